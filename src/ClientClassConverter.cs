@@ -49,7 +49,7 @@ public class ClientClassConverter
 	{
 		UserInfoHandler.Instance.UserInfo.pilotRank = user.pilotRank;
 		UserInfoHandler.Instance.UserInfo.honorPoint = user.honorPoint;
-		UserInfoHandler.Instance.UserInfo.honorPoint = user.idAvatar;
+		UserInfoHandler.Instance.UserInfo.idAvatar = user.idAvatar;
 	}
 
 	public static void SetCampaignLevelServer(List<CampainLevelServer> listCampaignLevel)
@@ -102,7 +102,7 @@ public class ClientClassConverter
 			}
 		}
 		// Server entries are matched to local levels by position, not by their number field.
-		for (int l = 0; l < num; l++)
+		for (int l = 0; l < listCampaignLevel.Count; l++)
 		{
 			CampainLevelManager.Instance.totalNormalLevel[l].SetNumber(listCampaignLevel[l].number);
 			CampainLevelManager.Instance.totalNormalLevel[l].SetNumberOfStar(listCampaignLevel[l].star);
@@ -194,7 +194,7 @@ public class ClientClassConverter
 			DeviceHandler.Instance.GetDeviceInfo((DeviceKind)listDeviceInfo[i].id).SetCraft(listDeviceInfo[i].craftNumber);
 			DeviceHandler.Instance.GetDeviceInfo((DeviceKind)listDeviceInfo[i].id).Save();
 		}
-		WingmanHandler.Instance.SetDataForServer();
+		DeviceHandler.Instance.SetDataForServer();
 	}
 
 	public static void SetSubscriptionOfferServer(SubscriptionOfferServer subscriptionOfferServer)

@@ -1,0 +1,4 @@
+/// <summary>Turns left today in the Bombarding mode.</summary>
+public class BombardingLevelManager : TurnPerDayManager<BombardingLevelManager>
+{
+}

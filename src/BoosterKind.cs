@@ -1,0 +1,7 @@
+public enum BoosterKind
+{
+	RefinedAmmo,
+	RefinedGun,
+	SystemOverclocking,
+	BackUpFuel,
+}

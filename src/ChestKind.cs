@@ -1,0 +1,6 @@
+public enum ChestKind
+{
+	Silver,
+	Gold,
+	Diamond,
+}

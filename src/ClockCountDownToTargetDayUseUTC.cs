@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// A ClockCountDownToTargetDay whose target date is in UTC.
+/// </summary>
+public class ClockCountDownToTargetDayUseUTC : ClockCountDownToTargetDay
+{
+    protected override DateTime Now => DateTime.UtcNow;
+}

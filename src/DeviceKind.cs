@@ -1,0 +1,6 @@
+public enum DeviceKind
+{
+	B52,
+	A10Warthog,
+	AC130Spectre,
+}

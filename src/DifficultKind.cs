@@ -1,0 +1,6 @@
+public enum DifficultKind
+{
+	Easy,
+	Medium,
+	Hard,
+}

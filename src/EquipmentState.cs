@@ -1,0 +1,6 @@
+public enum EquipmentState
+{
+	Locking,
+	Unlocked,
+	Bought,
+}

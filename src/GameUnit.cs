@@ -1,0 +1,11 @@
+public enum GameUnit
+{
+	Money,
+	Gem,
+	Energy,
+	HonorPoint,
+	ModuleAircraft,
+	ModuleWingman,
+	ModuleDevice,
+	Boost,
+}

@@ -1,0 +1,6 @@
+public enum LeaderboardMedal
+{
+	Gold,
+	Silver,
+	Bronze,
+}

@@ -1,0 +1,6 @@
+public enum LevelStateData
+{
+	Lock,
+	Unlocked,
+	Passed,
+}

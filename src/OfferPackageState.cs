@@ -1,0 +1,5 @@
+public enum OfferPackageState
+{
+	Selling,
+	Bought,
+}

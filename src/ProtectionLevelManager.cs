@@ -1,0 +1,4 @@
+/// <summary>Turns left today in the Protection mode.</summary>
+public class ProtectionLevelManager : TurnPerDayManager<ProtectionLevelManager>
+{
+}

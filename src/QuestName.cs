@@ -1,0 +1,23 @@
+public enum QuestName
+{
+	PrepareForBattle,
+	DoYourBest,
+	ForFreedom,
+	UnitedWeStand,
+	CountOnMe,
+	MoreGunsMoreFun,
+	GiftsFromTheSky,
+	Investment,
+	LuxuryInvestment,
+	EngineeringSideJob,
+	CareerSpecialization,
+	BoeingP26Veteran,
+	CurtissP36HawkVeteran,
+	GrummanF3FVeteran,
+	ArsenalDelanne10Veteran,
+	BeechcraftModel17Veteran,
+	GrummanF6FVeteran,
+	LockheedP38Veteran,
+	deHavillandVeteran,
+	Su34FullbackVeteran,
+}

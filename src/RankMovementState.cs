@@ -1,0 +1,6 @@
+public enum RankMovementState
+{
+	Unchanged,
+	Up,
+	Down,
+}

@@ -1,0 +1,9 @@
+public enum StatePlaneUpgrade
+{
+	Lock,
+	Craft,
+	Event,
+	Sell,
+	Bought,
+	Selected,
+}

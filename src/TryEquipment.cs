@@ -1,0 +1,7 @@
+public enum TryEquipment
+{
+	None,
+	TryAircraft,
+	TryWingman,
+	TryDevice,
+}

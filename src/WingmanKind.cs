@@ -1,0 +1,20 @@
+public enum WingmanKind
+{
+	RyanST,
+	AlbatrosDIII,
+	F4UCorsair,
+	FockeWulfFw190,
+	LockheedXFVI,
+	McDonnellDouglasF15Eagle,
+	McDonnellDouglasF4,
+	MesserschmittMe262,
+	P47Thunderbolt,
+	SupermarineSpitfire,
+	VoughtF7UCutlass,
+	XF5FSkyrocket,
+	XF5U1Pancake,
+	XF85Goblin,
+	XFY1Pogo,
+	XP56BlackBullet,
+	YakovlevYak9,
+}
