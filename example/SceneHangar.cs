@@ -58,6 +58,10 @@ public static partial class Scene
         Hangar.uiSelectWingmanManager = wingman;
         Hangar.uiSelectDeviceManager = device;
         SceneFiller.Fill(Hangar, Hangar.gameObject, lengths);
+        // A list wakes (clones its detail pages) on its tab's first open, so PanelShop refreshes only opened lists.
+        aircraft.gameObject.SetActive(false);
+        wingman.gameObject.SetActive(false);
+        device.gameObject.SetActive(false);
         Hangar.gameObject.SetActive(false);
         MenuManager.uiUpgrade = Hangar;
 

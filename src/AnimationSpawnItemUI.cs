@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// Reward items flying up from where they were earned. Each item is a pooled child named after its
-/// type: active while it flies, back in the pool (inactive) after flyTime, reused by the next spawn.
+/// type: active while it flies, back in the pool (inactive) after FlyTime, reused by the next spawn.
 /// </summary>
 public class AnimationSpawnItemUI : Singleton<AnimationSpawnItemUI>
 {
@@ -17,7 +17,7 @@ public class AnimationSpawnItemUI : Singleton<AnimationSpawnItemUI>
         ItemEnergy,
     }
 
-    public float flyTime = 1f;
+    private const float FlyTime = 1f;
 
     private readonly List<GameObject> pool = new List<GameObject>();
 
@@ -37,7 +37,7 @@ public class AnimationSpawnItemUI : Singleton<AnimationSpawnItemUI>
 
     private IEnumerator BackToPool(GameObject item)
     {
-        yield return new WaitForSeconds(flyTime);
+        yield return new WaitForSeconds(FlyTime);
         item.SetActive(false);
     }
 }

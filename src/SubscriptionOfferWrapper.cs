@@ -1,3 +1,4 @@
+using System;
 using MoreMountains.Tools;
 
 /// <summary>
@@ -20,11 +21,12 @@ public static class SubscriptionOfferWrapper
 
     public static string GetSalePrice(OfferKind kind) => Singleton<ShopHandler>.Instance.GetOfferInfo(kind).GetSalePrice();
 
-    /// <summary>Starts (or restarts) the subscription for SubscriptionDays from now.</summary>
+    /// <summary>Starts (or restarts) the subscription for SubscriptionDays from now; its perk days count from now too.</summary>
     public static void StartSubscription(string key, OfferKind kind)
     {
-        SubscriptionOffer offer = new SubscriptionOffer { key = key, id = kind };
-        offer.SetEndDate(DateTime1945.Now.AddDays(SubscriptionDays));
+        DateTime now = DateTime1945.Now;
+        SubscriptionOffer offer = new SubscriptionOffer { key = key, id = kind, freeEmergencyDate = now, plusAdvancedTechDate = now, plusGemDate = now };
+        offer.SetEndDate(now.AddDays(SubscriptionDays));
         SaveLoadHandler.Save(key, offer);
     }
 }

@@ -132,11 +132,18 @@ public class HangarTests
     [Fact]
     public void CraftingSpendsModulesAndUpgradingRaisesLevelThenRank()
     {
-        Player(10000, 0, 0, (AircraftKind.CurtissP36Hawk, "Unlocked", 35));
+        Player(10000, 0, 0, (AircraftKind.CurtissP36Hawk, "Unlocked", 25));
         ClientClassConverter.SetListAircraftInfo(new List<EquipmentInfoServer>
             { new EquipmentInfoServer { id = 0, rank = 1, subRank = 5, state = "Bought" } });
         Run("open UI-Upgrade", "click " + Row + "1/btnOpenDetailAircraft");
+        Assert.Equal("Sell", ShownAction());
         Assert.False(Manager.btnUpgrade.interactable);
+
+        // Modules bought in the shop: the count follows the event, the shop's refresh shows Craft.
+        AircraftHandler.Instance.GetAircraftInfo(AircraftKind.CurtissP36Hawk).AddModule(10);
+        Assert.Equal("35", Manager.txtCountModule.text);
+        Object.FindObjectsOfType<PanelShop>(true)[0].UpdateInfoUpgrade();
+        Assert.Equal("Craft", ShownAction());
         Run("click " + Aircraft + "groupCraftAircraft/btnCraftPlane");
         var hawk = AircraftHandler.Instance.GetAircraftInfo(AircraftKind.CurtissP36Hawk);
         Assert.Equal((EquipmentState.Bought, 5, 1), (hawk.state, hawk.module, hawk.craft));

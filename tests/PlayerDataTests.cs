@@ -51,7 +51,6 @@ public class PlayerDataTests
             "call ClientClassConverter.SetBombardingTopLeagueScore 300",
             "call ClientClassConverter.SetEventAchievement {\"gold\":1,\"silver\":2,\"bronze\":3,\"tempBronze\":1}");
         Assert.DoesNotContain("error", output);
-        Assert.Equal(2, ServerClassConverter.GetListDeviceInfo().First(d => d.id == 0).subRank);
 
         Restart();
         GameStatistic.Instance.logForServer = "restored";

@@ -108,7 +108,8 @@ public class ShopTests
         var kinds = new System.Collections.Generic.List<AircraftKind>(lot.Keys);
         ClientClassConverter.SetMoney(lot[kinds[0]].GoldToBuy);
         int modules = AircraftHandler.Instance.GetAircraftInfo(kinds[0]).module, changed = -1;
-        AircraftHandler.OnModuleAircraftChanged += (kind, count) => changed = count;
+        Action<AircraftKind, int> onChanged = (kind, count) => changed = count;
+        AircraftHandler.OnModuleAircraftChanged += onChanged;
         Run("open UI-PanelShop", "wait 0.1");
         Assert.True(Active("NavigationTabMenu/redDots_0"));
         Run("click " + Shop + "btnOpenTabShop_2", "wait 0.1");
@@ -117,6 +118,7 @@ public class ShopTests
         Assert.Equal(lot[kinds[0]].GoldToBuy + " <sprite=2>", Text(Lot + "0/txtPrice"));
 
         Run("click " + Lot + "0/btnBuyItem");
+        AircraftHandler.OnModuleAircraftChanged -= onChanged;
         Assert.Equal(0, Money);
         Assert.Equal(modules + lot[kinds[0]].NumberOfModule, changed);
         Assert.Equal("Sold", Text(Lot + "0/txtPrice"));
@@ -151,7 +153,7 @@ public class ShopTests
     {
         Player(0, 0);
         new GameObject("PaidStore").AddComponent<PaidStore>();
-        Run("open UI-PanelShop", "click " + Offer + "0/btnOpenPopup", "click UIOfferManager/popupStarterPack/btnBuy");
+        Run("open UI-PanelShop", "wait 0.1", "click " + Offer + "0/btnOpenPopup", "click UIOfferManager/popupStarterPack/btnBuy");
         Assert.Equal((300, 20000), (Gem, Money));
         Assert.False(Active("UIOfferManager/popupStarterPack"));
         Assert.Equal(OfferPackageState.Bought, ShopHandler.Instance.GetOfferInfo(OfferKind.StarterPack).state);

@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using Newtonsoft.Json;
+using UnityEngine;
+using Xunit;
+
+[Collection("Engine")]
+public class EventButtonTests : IDisposable
+{
+    const string Box = "UI-Event/boxUICarnival";
+    static readonly string DataFile = Path.Combine(AppContext.BaseDirectory, "Resources", "XmasEvent.json");
+    readonly string shipped = File.ReadAllText(DataFile);
+
+    public void Dispose() => File.WriteAllText(DataFile, shipped);
+
+    /// <summary>The event's data file with its start and end this many days from now, then a new menu.</summary>
+    void EventDays(double start, double end)
+    {
+        File.WriteAllText(DataFile, JsonConvert.SerializeObject(new
+        {
+            startDate = DateTime.UtcNow.AddDays(start),
+            endDate = DateTime.UtcNow.AddDays(end),
+            offer = "EventMerryChristmas"
+        }));
+        TestScene.Fresh();
+    }
+
+    static string Label => Shell.Find(Box + "/btnOpenUICarnival/txtLabel").GetComponent<TMPro.TextMeshProUGUI>().text;
+
+    [Fact]
+    public void DuringTheEventTheButtonOpensTheCarnivalAndFollowsTheLanguage()
+    {
+        EventDays(-1, 1);
+        Assert.Equal(0, Shell.Find(Box).transform.GetSiblingIndex());
+        Assert.Contains("clicked", TestScene.Run("click " + Box + "/btnOpenUICarnival"));
+        Assert.True(Shell.Find("UI-EventCarnival").activeSelf);
+
+        TestScene.Run("call ClientClassConverter.SetLanguage \"fr\"");
+        Assert.Equal("Ouvrir", Label);
+        Assert.Equal("Ouvrir", I2.Loc.LocalizationManager.GetTermTranslation("key_open"));
+    }
+
+    [Theory]
+    [InlineData(3, 10, "Coming soon", false, "2d ")]
+    [InlineData(-1, 1, "Open", true, "")]
+    [InlineData(-10, -3, "Off", false, "")]
+    public void TheButtonShowsTheStateOfTheEventDates(double start, double end, string label, bool during, string countdown)
+    {
+        EventDays(start, end);
+        Assert.Equal(label, Label);
+        Assert.Equal(during, Shell.Find(Box + "/btnOpenUICarnival").GetComponent<UnityEngine.UI.Button>().interactable);
+        Assert.StartsWith(countdown, Shell.Find(Box + "/txtTimerCarnival").GetComponent<TMPro.TextMeshProUGUI>().text);
+        Assert.Equal(during, XmasEventManager.Instance.GetOffer() == OfferKind.EventMerryChristmas);
+        Assert.Equal(during || CombatEventManager.Instance.IsInEvent(), GameStatistic.Instance.IsHasEvent());
+        Assert.Equal(during, TestScene.Run("click " + Box + "/btnOpenUICarnival").StartsWith("clicked"));
+    }
+}
