@@ -55,6 +55,20 @@ public static partial class Scene
         return sprites;
     }
 
+    /// <summary>A GameObject under parent with T added and its fields not yet filled, so references can be set first.</summary>
+    static T NewObject<T>(string name, Transform parent) where T : Component
+    {
+        var gameObject = new GameObject(name);
+        gameObject.transform.SetParent(parent);
+        return typeof(T) == typeof(RectTransform) ? gameObject.GetComponent<T>() : gameObject.AddComponent<T>();
+    }
+
+    /// <summary>A button under parent wired to onClick, as the inspector wires it.</summary>
+    static void AddButton(string name, Transform parent, UnityEngine.Events.UnityAction onClick)
+    {
+        SceneFiller.Create<UnityEngine.UI.Button>(name, parent).onClick.AddListener(onClick);
+    }
+
     static partial void BuildData(Transform root);
     static partial void BuildCampaign(Transform root);
     static partial void BuildQuests(Transform root);

@@ -24,7 +24,7 @@ public static partial class Scene
         chapterManager.ssItemPools = new SSItemPool[3];
         for (int i = 0; i < 3; i++)
         {
-            var page = NewCampaignObject<ItemChapterWrap>("page_" + i, chapterManager.scrollSnap.content);
+            var page = NewObject<ItemChapterWrap>("page_" + i, chapterManager.scrollSnap.content);
             page.chapterManager = chapterManager;
             page.tempIndexChapter = i;
             SceneFiller.Fill(page, page.gameObject, lengths);
@@ -50,8 +50,8 @@ public static partial class Scene
             { "txtValuePricePack1s", 4 }, { "buyAdTechPack0s", 4 }, { "buyAdTechPack1s", 4 },
             { "itemSlotReadys", SlotHandler.NumberOfSlot }, { "iconSlotAircrafts", SlotHandler.NumberOfSlot }
         };
-        var popup = NewCampaignObject<UISelectModeGameManager>("UIRoot_SelectModeGameManager", root);
-        var difficulty = NewCampaignObject<DifficultyLevelManager>("difficultyLevelManager", popup.transform);
+        var popup = NewObject<UISelectModeGameManager>("UIRoot_SelectModeGameManager", root);
+        var difficulty = NewObject<DifficultyLevelManager>("difficultyLevelManager", popup.transform);
         typeof(DifficultyLevelManager).GetField("parentSelectModeGameManagerScript", BindingFlags.Instance | BindingFlags.NonPublic)
             .SetValue(difficulty, popup);
         SceneFiller.Fill(difficulty, difficulty.gameObject, lengths);
@@ -73,29 +73,18 @@ public static partial class Scene
             adTech.buyAdTechPack1s[i].transform.SetParent(buyPopup);
             adTech.txtValuePricePack0s[i].transform.SetParent(adTech.buyAdTechPack0s[i].transform);
             adTech.txtValuePricePack1s[i].transform.SetParent(adTech.buyAdTechPack1s[i].transform);
-            AddCampaignBackButton(buyPopup, adTech.Back);
+            AddButton("btnBack", buyPopup, adTech.Back);
             buyPopup.gameObject.SetActive(false);
         }
 
         adTech.btnOpenShopAdTech.transform.SetParent(adTech.popupEnoughGemAdTech.transform);
-        AddCampaignBackButton(adTech.popupEnoughGemAdTech.transform, adTech.Back);
+        AddButton("btnBack", adTech.popupEnoughGemAdTech.transform, adTech.Back);
         adTech.popupEnoughGemAdTech.gameObject.SetActive(false);
 
         SceneFiller.Create<SlotAircraftReadyLevel>("SlotAircraftReadyLevel", popup.transform, lengths);
-        AddCampaignBackButton(popup.transform, popup.Back);
+        AddButton("btnBack", popup.transform, popup.Back);
         popup.gameObject.SetActive(false);
     }
 
-    static void AddCampaignBackButton(Transform parent, UnityEngine.Events.UnityAction back)
-    {
-        SceneFiller.Create<Button>("btnBack", parent).onClick.AddListener(back);
-    }
 
-    /// <summary>A GameObject under parent with T added and its fields not yet filled, so references can be set first.</summary>
-    static T NewCampaignObject<T>(string name, Transform parent) where T : Component
-    {
-        var gameObject = new GameObject(name);
-        gameObject.transform.SetParent(parent);
-        return gameObject.AddComponent<T>();
-    }
 }

@@ -12,11 +12,11 @@ public static partial class Scene
 
     static partial void BuildHangar(Transform root)
     {
-        Hangar = NewHangarObject<UISlotUpgrade>("UI-Upgrade", root);
+        Hangar = NewObject<UISlotUpgrade>("UI-Upgrade", root);
         var lengths = new Dictionary<string, int> { { "btnTabs", 3 }, { "txtValueInfos", 3 } };
 
-        var aircraft = NewHangarObject<UISelectAircraftManager>("UISelectAircraftManager", Hangar.transform);
-        var aircraftPage = NewHangarObject<ItemAircraftWrap>("ItemWrap", HangarPages(aircraft.transform,
+        var aircraft = NewObject<UISelectAircraftManager>("UISelectAircraftManager", Hangar.transform);
+        var aircraftPage = NewObject<ItemAircraftWrap>("ItemWrap", HangarPages(aircraft.transform,
             out aircraft.rootItemWrapTransform, out aircraft.scrollSnap, aircraft.ResetDetailAircraft));
         aircraftPage.uiSelectAircraftManager = aircraft;
         aircraft.uiListViewDetailAircrafts = new[] { aircraftPage };
@@ -28,8 +28,8 @@ public static partial class Scene
         IntoHangarGroup(aircraft.btnRankUnlockAircaft, aircraft.imgRankUnlockAircaft);
         IntoHangarGroup(aircraft.btnUpgrade, aircraft.txtValueUpgrade);
 
-        var wingman = NewHangarObject<UISelectWingmanManager>("UISelectWingmanManager", Hangar.transform);
-        var wingmanPage = NewHangarObject<ItemWingmanWrap>("ItemWrap", HangarPages(wingman.transform,
+        var wingman = NewObject<UISelectWingmanManager>("UISelectWingmanManager", Hangar.transform);
+        var wingmanPage = NewObject<ItemWingmanWrap>("ItemWrap", HangarPages(wingman.transform,
             out wingman.rootItemWrapTransform, out wingman.scrollSnap, wingman.ResetDetailWingman));
         wingmanPage.uiSelectWingmanManager = wingman;
         wingman.uiListViewDetailWingmans = new[] { wingmanPage };
@@ -41,8 +41,8 @@ public static partial class Scene
         IntoHangarGroup(wingman.btnRankUnlockWingman, wingman.imgRankUnlockWingman);
         IntoHangarGroup(wingman.btnUpgrade, wingman.txtValueUpgrade);
 
-        var device = NewHangarObject<UISelectDeviceManager>("UISelectDeviceManager", Hangar.transform);
-        var devicePage = NewHangarObject<ItemDeviceWrap>("ItemWrap", HangarPages(device.transform,
+        var device = NewObject<UISelectDeviceManager>("UISelectDeviceManager", Hangar.transform);
+        var devicePage = NewObject<ItemDeviceWrap>("ItemWrap", HangarPages(device.transform,
             out device.rootItemWrapTransform, out device.scrollSnap, device.ResetDetailDevice));
         devicePage.uiSelectDeviceManager = device;
         device.uiListViewDetailDevices = new[] { devicePage };
@@ -73,8 +73,8 @@ public static partial class Scene
     /// <summary>rootItemWrapTransform under the manager, and the snap that pages it.</summary>
     static RectTransform HangarPages(Transform manager, out RectTransform pages, out ScrollSnapWrap snap, UnityAction onSnapEnd)
     {
-        snap = NewHangarObject<ScrollSnapWrap>("scrollSnap", manager);
-        pages = NewHangarObject<RectTransform>("rootItemWrapTransform", snap.transform);
+        snap = NewObject<ScrollSnapWrap>("scrollSnap", manager);
+        pages = NewObject<RectTransform>("rootItemWrapTransform", snap.transform);
         snap.content = pages;
         snap.onSnapEnd.AddListener(onSnapEnd);
         return pages;
@@ -107,11 +107,4 @@ public static partial class Scene
         foreach (var part in parts) part.transform.SetParent(group.transform);
     }
 
-    /// <summary>A GameObject under parent with T added and its fields not yet filled, so references can be set first.</summary>
-    static T NewHangarObject<T>(string name, Transform parent) where T : Component
-    {
-        var gameObject = new GameObject(name);
-        gameObject.transform.SetParent(parent);
-        return typeof(T) == typeof(RectTransform) ? gameObject.GetComponent<T>() : gameObject.AddComponent<T>();
-    }
 }

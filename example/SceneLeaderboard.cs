@@ -27,9 +27,9 @@ public static partial class Scene
         Leaderboard.uiScrollViewYourLeague = yourLeague;
         Leaderboard.uIScrollViewLBTopLeague = topLeague;
         topLeague.gameObject.SetActive(false);
-        LeaderboardButton("btnTabYourLeague", list.transform, () => Leaderboard.OpenScrollViewLeaderboard(0));
-        LeaderboardButton("btnTabTopLeague", list.transform, () => Leaderboard.OpenScrollViewLeaderboard(1));
-        LeaderboardButton("btnClose", list.transform, Leaderboard.ClosePopup);
+        AddButton("btnTabYourLeague", list.transform, () => Leaderboard.OpenScrollViewLeaderboard(0));
+        AddButton("btnTabTopLeague", list.transform, () => Leaderboard.OpenScrollViewLeaderboard(1));
+        AddButton("btnClose", list.transform, Leaderboard.ClosePopup);
         list.gameObject.SetActive(false);
 
         SceneFiller.Fill(Leaderboard, screen, new Dictionary<string, int>
@@ -50,12 +50,12 @@ public static partial class Scene
         }
         Leaderboard.countDown.gameObject.AddComponent<TextMeshProUGUI>();
         Leaderboard.popupLeaderboardRules.gameObject.SetActive(false);
-        LeaderboardButton("btnRules", screen.transform, Leaderboard.OnClickPopupLeaderboardRules);
-        LeaderboardButton("btnClose", screen.transform, Leaderboard.ClosePopup);
+        AddButton("btnRules", screen.transform, Leaderboard.OnClickPopupLeaderboardRules);
+        AddButton("btnClose", screen.transform, Leaderboard.ClosePopup);
         screen.SetActive(false);
 
         var profiler = SceneFiller.Create<UIProfiler>("UI-Profiler", root);
-        LeaderboardButton("btnClose", profiler.transform, () => ZUIManager.Instance.Back());
+        AddButton("btnClose", profiler.transform, () => ZUIManager.Instance.Back());
         profiler.gameObject.SetActive(false);
     }
 
@@ -79,12 +79,6 @@ public static partial class Scene
         return view;
     }
 
-    static void LeaderboardButton(string name, Transform parent, UnityAction onClick)
-    {
-        var button = new GameObject(name).AddComponent<Button>();
-        button.transform.SetParent(parent);
-        button.onClick.AddListener(onClick);
-    }
 }
 
 /// <summary>

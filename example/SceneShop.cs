@@ -134,9 +134,7 @@ public static partial class Scene
     /// <summary>A "btnClose" in the popup that goes back, and the popup left closed.</summary>
     static void ShopCloseButton(Popup popup)
     {
-        var btnClose = new GameObject("btnClose").AddComponent<Button>();
-        btnClose.transform.SetParent(popup.transform);
-        btnClose.onClick.AddListener(() => ZUIManager.Instance.Back());
+        AddButton("btnClose", popup.transform, () => ZUIManager.Instance.Back());
         popup.gameObject.SetActive(false);
     }
 
