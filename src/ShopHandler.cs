@@ -147,6 +147,7 @@ public class ShopHandler : Singleton<ShopHandler>
         GrantRewards(UserRankOfferWrapper.Get(rank).rewards);
         ShopRankOffer.listRankBought.Add(rank);
         SaveShopRankOffer();
+        RefreshUpgrade();
         return true;
     }
 
@@ -189,6 +190,7 @@ public class ShopHandler : Singleton<ShopHandler>
             Daily.adsIndex++;
             SaveLoadHandler.Save(KeyDailyShop, daily);
             OnBuyComboCompleted?.Invoke(3);
+            RefreshUpgrade();
         });
     }
 
@@ -205,6 +207,7 @@ public class ShopHandler : Singleton<ShopHandler>
         GameUnitWrapper.Instance.MinusGem(combo.GemToBuy);
         GrantRewards(combo.rewards);
         OnBuyComboCompleted?.Invoke(index);
+        RefreshUpgrade();
         return true;
     }
 
@@ -225,6 +228,7 @@ public class ShopHandler : Singleton<ShopHandler>
         info.AddModule(item.NumberOfModule);
         item.IsBought = true;
         SaveLoadHandler.Save(KeyDailyShop, daily);
+        RefreshUpgrade();
         return true;
     }
 
@@ -263,6 +267,7 @@ public class ShopHandler : Singleton<ShopHandler>
         }
         GameUnitWrapper.Instance.MinusGem(item.Gem);
         GameUnitWrapper.Instance.AddMoney(item.Gold);
+        RefreshUpgrade();
         return true;
     }
 
@@ -275,8 +280,15 @@ public class ShopHandler : Singleton<ShopHandler>
             if (paid)
             {
                 onPaid();
+                RefreshUpgrade();
             }
         });
+    }
+
+    /// <summary>After a purchase the hangar's panels (open under the shop) show the new counts and states.</summary>
+    private static void RefreshUpgrade()
+    {
+        FindObjectOfType<PanelShop>()?.UpdateInfoUpgrade();
     }
 
     public void GrantRewards(Dictionary<GameUnit, int> rewards)

@@ -140,9 +140,10 @@ public class HangarTests
         Assert.False(Manager.btnUpgrade.interactable);
 
         // Modules bought in the shop: the count follows the event, the shop's refresh shows Craft.
-        AircraftHandler.Instance.GetAircraftInfo(AircraftKind.CurtissP36Hawk).AddModule(10);
+        ShopHandler.Instance.listItemModuleAircraftInShop[AircraftKind.CurtissP36Hawk] = new ItemModule { NumberOfModule = 10 };
+        Run("open UI-PanelShop");
+        Assert.True(ShopHandler.Instance.BuyModuleAircraft(AircraftKind.CurtissP36Hawk));
         Assert.Equal("35", Manager.txtCountModule.text);
-        Object.FindObjectsOfType<PanelShop>(true)[0].UpdateInfoUpgrade();
         Assert.Equal("Craft", ShownAction());
         Run("click " + Aircraft + "groupCraftAircraft/btnCraftPlane");
         var hawk = AircraftHandler.Instance.GetAircraftInfo(AircraftKind.CurtissP36Hawk);
