@@ -8,14 +8,13 @@ public static partial class Scene
 {
     public static GameObject Root;
     public static ResourceChapter Resources;
-    public static ZUIManager ZUI;
 
     public static void Build()
     {
         Root = new GameObject("Scene");
         Root.SetActive(false);
         Transform root = Root.transform;
-        ZUI = SceneFiller.Create<ZUIManager>("ZUIManager", root);
+        SceneFiller.Create<ZUIManager>("ZUIManager", root);
         Resources = SceneFiller.Create<ResourceChapter>("ResourceChapter", root, new Dictionary<string, int>
         {
             { "chapterDatas", 3 }, { "sprIconContainer", 3 }, { "sprIconRankUnlockAircraft", 20 },

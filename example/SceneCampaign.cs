@@ -83,6 +83,7 @@ public static partial class Scene
 
         SceneFiller.Create<SlotAircraftReadyLevel>("SlotAircraftReadyLevel", popup.transform, lengths);
         AddButton("btnBack", popup.transform, popup.Back);
+        AddButton("btnOpenShop", popup.transform, popup.OpenPanelShop);
         popup.gameObject.SetActive(false);
     }
 

@@ -5,5 +5,5 @@ using System;
 /// </summary>
 public class ClockCountDownToTargetDayUseUTC : ClockCountDownToTargetDay
 {
-    protected override DateTime Now => DateTime.UtcNow;
+    protected override DateTime Now => DateTime1945.Now.ToUniversalTime();
 }

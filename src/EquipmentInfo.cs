@@ -63,11 +63,14 @@ public abstract class EquipmentInfo<TKind> where TKind : struct, Enum
 
 	public bool IsMaxUpgrade => rank >= MaxRank && subrank >= MaxLevel;
 
+	/// <summary>Upgrade steps taken: each rank has levels 0 to MaxLevel.</summary>
+	private int Step => rank * (MaxLevel + 1) + subrank;
+
 	/// <summary>Gold for the next upgrade step; every step costs one more row price.</summary>
-	public int UpgradePrice => data.upgradeGold * (rank * MaxLevel + subrank + 1);
+	public int UpgradePrice => data.upgradeGold * (Step + 1);
 
 	/// <summary>A stat grows by a tenth of its base per upgrade step.</summary>
-	public int GetStat(int index) => data.stats[index] + data.stats[index] * (rank * MaxLevel + subrank) / 10;
+	public int GetStat(int index) => data.stats[index] + data.stats[index] * Step / 10;
 
 	/// <summary>Locking turns Unlocked once the pilot reaches the row's rank (event kinds wait for their event).</summary>
 	public void CheckUnlock(int pilotRank)

@@ -23,8 +23,9 @@ public class ShopHandler : Singleton<ShopHandler>
     private const string KeyDailyShop = "ShopDaily";
     private const string KeyShopRankOffer = "ShopRankOffer";
     private const string KeyFiveStarOffer = "FiveStarOffer";
-    /// <summary>Kinds sold a day for each equipment type; a lot holds 5 to 10 modules at this gold each.</summary>
+    /// <summary>Kinds sold a day for each equipment type; a lot holds 5 to 10 modules.</summary>
     public const int LotsPerType = 2;
+    /// <summary>A lot's gold price for each of its modules.</summary>
     private const int GoldPerModule = 150;
     /// <summary>Days the airman pack of a newly reached rank stays on sale.</summary>
     private const int RankOfferDays = 3;

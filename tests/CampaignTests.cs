@@ -163,9 +163,9 @@ public class CampaignTests
     public void ServerProgressUnlocksTheNextLevelAndSurvivesARestart()
     {
         TestScene.Fresh();
-        // Five entries, the last Passed at index 2: the list is rebuilt to 0-2 Passed, 3 Unlocked.
+        // Taken as it stands (numbers match positions); CheckUnlockLevel unlocks the level after the last Passed.
         ClientClassConverter.SetCampaignLevelServer(Enumerable.Range(0, 5).Select(i => new CampainLevelServer
-            { number = i * 2, star = 1, state = i <= 2 ? "Passed" : "Lock" }).ToList());
+            { number = i, star = i <= 2 ? 1 : 0, state = i <= 2 ? "Passed" : "Lock" }).ToList());
         ClientClassConverter.SetCampaignServerChapter(new List<CampainChapterServer> { new CampainChapterServer { state = "Passed", numberOfBoxOpened = 2 } });
         ClientClassConverter.SetSlotInfoServer(new List<SlotInfoServer> { new SlotInfoServer { isUnlocked = true, aircraftHoldingByInt = 2, wingmanHoldingByInt = 1, deviceHoldingByInt = -1 } });
 

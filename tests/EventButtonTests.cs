@@ -31,7 +31,7 @@ public class EventButtonTests : IDisposable
     public void DuringTheEventTheButtonOpensTheCarnivalAndFollowsTheLanguage()
     {
         EventDays(-1, 1);
-        Assert.Equal(0, Shell.Find(Box).transform.GetSiblingIndex());
+        Assert.Equal(Shell.Find(Box), Shell.Find("UI-Event").transform.GetChild(0).gameObject);
         Assert.Contains("clicked", TestScene.Run("click " + Box + "/btnOpenUICarnival"));
         Assert.True(Shell.Find("UI-EventCarnival").activeSelf);
 

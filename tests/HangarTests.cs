@@ -151,11 +151,11 @@ public class HangarTests
         Assert.Equal("5", Manager.txtCountModule.text);
         Assert.Equal(10000, GameUnitWrapper.Instance.Money);
 
-        // Level 5 of rank 1 is the last: the next step (the 11th, 100 gold each) is rank 2 level 0.
+        // Level 5 of rank 1 is the last: the next step (the 12th, 100 gold a step) is rank 2 level 0.
         Run("click " + Row + "0/btnOpenDetailAircraft", "click " + Aircraft + "btnUpgrade");
         var peashooter = AircraftHandler.Instance.GetAircraftInfo(AircraftKind.BoeingP26Peashooter);
         Assert.Equal((2, 0), (peashooter.rank, peashooter.subrank));
-        Assert.Equal(10000 - 1100, GameUnitWrapper.Instance.Money);
+        Assert.Equal(10000 - 1200, GameUnitWrapper.Instance.Money);
         Assert.Equal(2f, Manager.sliderBarStar.value);
         Assert.Equal(2f, Find(Row + "0/sliderStar").GetComponent<UnityEngine.UI.Slider>().value);
     }

@@ -23,9 +23,7 @@ namespace SuperScrollView
         readonly List<LoopListViewItem2> shown = new List<LoopListViewItem2>();
         readonly List<LoopListViewItem2> pool = new List<LoopListViewItem2>();
 
-        public int ShownItemCount => shown.Count;
 
-        public LoopListViewItem2 GetShownItemByIndex(int index) => shown[index];
 
         public void InitListView(int itemTotalCount, Func<LoopListView2, int, LoopListViewItem2> onGetItemByIndex)
         {

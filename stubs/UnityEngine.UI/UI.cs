@@ -39,8 +39,8 @@ namespace UnityEngine.UI
         [field: SerializeField, HideInInspector] public bool interactable { get; set; } = true;
         [field: SerializeField, HideInInspector] public ColorBlock colors { get; set; } = new() { normalColor = Color.white, disabledColor = new Color(0.784f, 0.784f, 0.784f, 0.502f) };
 
-        /// <summary>The Image on the same GameObject (one is added if missing).</summary>
-        public Image image => GetComponent<Image>() ?? gameObject.AddComponent<Image>();
+        /// <summary>The Image on the same GameObject.</summary>
+        public Image image => GetComponent<Image>();
     }
 
     public class Button : Selectable
@@ -55,9 +55,8 @@ namespace UnityEngine.UI
     {
         [SerializeField, HideInInspector] float m_MinValue, m_MaxValue = 1, m_Value;
 
-        public float minValue { get => m_MinValue; set { m_MinValue = value; this.value = m_Value; } }
         public float maxValue { get => m_MaxValue; set { m_MaxValue = value; this.value = m_Value; } }
-        /// <summary>Kept between minValue and maxValue.</summary>
+        /// <summary>Kept between the minimum (0) and maxValue.</summary>
         public float value { get => m_Value; set => m_Value = value < m_MinValue ? m_MinValue : value > m_MaxValue ? m_MaxValue : value; }
     }
 
@@ -66,7 +65,7 @@ namespace UnityEngine.UI
         [field: SerializeField, HideInInspector] public Vector2 normalizedPosition { get; set; }
     }
 
-    /// <summary>While enabled, stacks the active children top down from the top of this rect, each frame before LateUpdate.</summary>
+    /// <summary>While enabled, stacks the active children downward from y = 0, each frame before LateUpdate.</summary>
     public class VerticalLayoutGroup : MonoBehaviour
     {
         void Update()

@@ -11,7 +11,6 @@ namespace UnityEngine
         public Transform transform => go.transform;
         public override string name { get => go.name; set => go.name = value; }
         public T GetComponent<T>() => go.GetComponent<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
 
         internal virtual void Kill() => destroyed = true;
     }
@@ -91,10 +90,7 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        /// <summary>Stub-only: how many times Rebind was called.</summary>
-        public int RebindCount { get; private set; }
-
-        /// <summary>Returns the animator to its default state (here: counts the call).</summary>
-        public void Rebind() => RebindCount++;
+        /// <summary>Returns the animator to its default state; nothing animates here.</summary>
+        public void Rebind() { }
     }
 }

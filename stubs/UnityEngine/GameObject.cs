@@ -56,15 +56,6 @@ namespace UnityEngine
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         /// <summary>Depth first, this GameObject first; inactive GameObjects are skipped unless asked for.</summary>
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            if (!includeInactive && !activeInHierarchy) return default;
-            var found = GetComponent<T>();
-            for (int i = 0; found == null && i < transform.children.Count; i++)
-                found = transform.children[i].gameObject.GetComponentInChildren<T>(includeInactive);
-            return found;
-        }
-
         /// <summary>Brings every behaviour of the tree in line with its active/enabled state.</summary>
         internal void Cascade()
         {

@@ -11,7 +11,6 @@ namespace UnityEngine
             this.y = y;
         }
 
-        public static Vector2 zero => new(0, 0);
         public static Vector2 one => new(1, 1);
         public static Vector2 operator *(Vector2 a, float d) => new(a.x * d, a.y * d);
         public static implicit operator Vector3(Vector2 v) => new(v.x, v.y, 0);
@@ -29,7 +28,6 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public static Vector3 zero => new(0, 0, 0);
         public static Vector3 one => new(1, 1, 1);
         public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new(a.x - b.x, a.y - b.y, a.z - b.z);
@@ -60,8 +58,6 @@ namespace UnityEngine
         }
 
         public static Color white => new(1, 1, 1);
-        public static Color black => new(0, 0, 0);
-        public static Color clear => new(0, 0, 0, 0);
     }
 
     public struct Rect
@@ -81,7 +77,6 @@ namespace UnityEngine
     {
         static System.Random rng = new();
 
-        public static void InitState(int seed) => rng = new System.Random(seed);
 
         /// <summary>min inclusive, max exclusive; min when max is not above it.</summary>
         public static int Range(int minInclusive, int maxExclusive) => maxExclusive <= minInclusive ? minInclusive : rng.Next(minInclusive, maxExclusive);

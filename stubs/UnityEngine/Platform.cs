@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
 
@@ -20,7 +19,6 @@ namespace UnityEngine
         public static string operatingSystem => Environment.OSVersion.ToString();
         public static string deviceName => Environment.MachineName;
         /// <summary>A hash of the machine, the same on every run.</summary>
-        public static string deviceUniqueIdentifier => Convert.ToHexString(SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName))).ToLowerInvariant();
     }
 
     public static class Debug
@@ -29,7 +27,6 @@ namespace UnityEngine
         public static TextWriter Output { get; set; } = Console.Error;
 
         public static void Log(object message) => Output.WriteLine(message);
-        public static void LogWarning(object message) => Output.WriteLine("Warning: " + message);
         public static void LogError(object message) => Output.WriteLine("Error: " + message);
     }
 
@@ -70,8 +67,6 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "") => Data.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static void SetString(string key, string value) { Data[key] = value; Write(); }
         public static bool HasKey(string key) => Data.ContainsKey(key);
-        public static void DeleteKey(string key) { Data.Remove(key); Write(); }
-        public static void DeleteAll() { Data.Clear(); Write(); }
     }
 }
 

@@ -65,7 +65,7 @@ namespace UnityEngine
         static Component Add(GameObject go, Type type)
         {
             var component = go.Add(type, true);
-            if (component is Selectable s) _ = s.image;
+            if (component is Selectable) go.Add(typeof(Image), true);
             return component;
         }
     }

@@ -1,6 +1,5 @@
 // Stand-in for Unity's Transform and RectTransform: the parent/child tree, position and scale (no rotation), anchored position and size.
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -48,9 +47,6 @@ namespace UnityEngine
             parentT.children.Insert(0, this);
         }
 
-        public int GetSiblingIndex() => parentT != null
-            ? parentT.children.IndexOf(this)
-            : EngineLoop.objects.Where(g => g.transform.parentT == null).ToList().IndexOf(gameObject);
 
         /// <summary>The child with this name; "a/b" goes down a path.</summary>
         public Transform Find(string n)
@@ -71,7 +67,6 @@ namespace UnityEngine
         [SerializeField, HideInInspector] Vector2 m_SizeDelta = new(100, 100);
 
         public Vector3 anchoredPosition3D { get => local; set => local = value; }
-        public Vector2 anchoredPosition { get => local; set => local = new Vector3(value.x, value.y, local.z); }
         public Vector2 sizeDelta { get => m_SizeDelta; set => m_SizeDelta = value; }
     }
 }
