@@ -42,10 +42,16 @@ public static partial class Scene
             Shop.redDotNotifyTabShops[i].transform.SetParent(Shop.btnOpenTabShop[i].transform);
         }
 
-        // Offers: one card each; the five-star card's price group has five variant children after its price button.
+        // Offers: one card each, holding its popup button, its sale price and its price group (the price button and
+        // the original price); the five-star card's price group has five variant children after its price button.
         foreach (var offer in Shop.uiOffers)
         {
-            offer.btnPriceOffer.transform.parent.SetParent(tabs[0]);
+            var card = offer.btnPriceOffer.transform.parent;
+            card.SetParent(tabs[0]);
+            var priceGroup = new GameObject("priceGroup").transform;
+            priceGroup.SetParent(card);
+            offer.btnPriceOffer.transform.SetParent(priceGroup);
+            offer.txtPriceOriginal.transform.SetParent(priceGroup);
         }
         var fiveStar = Shop.uiOffers[6];
         for (int i = 1; i <= 5; i++)
@@ -68,11 +74,7 @@ public static partial class Scene
             ads.clockContainer.saveKey = "ClockContainerAds_" + i;
         }
         Shop.btnWatchClaimContainerInPopup.transform.SetParent(Shop.popupContainerAds.transform);
-        Shop.btnWatchClaimContainerInPopup.AddComponent<Button>().onClick.AddListener(() =>
-        {
-            ShopHandler.Instance.ClaimAdsContainer();
-            ZUIManager.Instance.Back();
-        });
+        Shop.btnWatchClaimContainerInPopup.AddComponent<Button>().onClick.AddListener(Shop.ClaimContainerSupplyAds);
         ShopCloseButton(Shop.popupContainerAds);
         for (int i = 0; i < 3; i++)
         {
@@ -85,17 +87,7 @@ public static partial class Scene
             Shop.txtPricePopupContainerSupplys[i].transform.SetParent(popup.transform);
             var btnBuy = new GameObject("btnBuy").AddComponent<Button>();
             btnBuy.transform.SetParent(popup.transform);
-            btnBuy.onClick.AddListener(() =>
-            {
-                if (ShopHandler.Instance.BuyCombo(index))
-                {
-                    ZUIManager.Instance.Back();
-                }
-                else
-                {
-                    Shop.OpenPopupNotEnough(GameUnit.Gem, 2);
-                }
-            });
+            btnBuy.onClick.AddListener(() => Shop.BuyContainerSupply(index));
             ShopCloseButton(popup);
         }
 

@@ -1,6 +1,8 @@
 using System;
 
-/// <summary>Leaderboard medals won (settled and temp) on the server.</summary>
+/// <summary>
+/// Leaderboard medals won (settled and temp) on the server.
+/// </summary>
 [Serializable]
 public class AchievementInfoServer
 {

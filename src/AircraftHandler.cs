@@ -9,24 +9,51 @@ using UnityEngine;
 /// </summary>
 public class AircraftHandler : EquipmentHandler<AircraftHandler, AircraftKind, AircraftInfo>
 {
-	/// <summary>(kind, its module count) after the count changes.</summary>
+	/// <summary>
+	/// (kind, its module count) after the count changes.
+	/// </summary>
 	public static event Action<AircraftKind, int> OnModuleAircraftChanged;
 
-	/// <summary>What the server gets; rebuilt by SetDataForServer after every save.</summary>
+	/// <summary>
+	/// What the server gets; rebuilt by SetDataForServer after every save.
+	/// </summary>
 	public List<EquipmentInfoServer> listAircraftsInfoServer;
 
-	protected override string SheetName => "AircraftSheet";
+	protected override string SheetName
+	{
+		get
+		{
+			return "AircraftSheet";
+		}
+	}
 
-	protected override void RaiseModuleChanged(AircraftKind kind, int count) => OnModuleAircraftChanged?.Invoke(kind, count);
+	protected override void RaiseModuleChanged(AircraftKind kind, int count)
+	{
+		if (OnModuleAircraftChanged != null)
+		{
+			OnModuleAircraftChanged(kind, count);
+		}
+	}
 
-	public override void SetDataForServer() => listAircraftsInfoServer = GetListServer();
+	public override void SetDataForServer()
+	{
+		listAircraftsInfoServer = GetListServer();
+	}
 
-	protected override EquipmentState NewPlayerState(AircraftKind kind) =>
-		kind.ToString() == JObject.Parse(Resources.Load<TextAsset>("PlayerDefaults").text)["aircraftInFirstSlot"].ToString()
+	protected override EquipmentState NewPlayerState(AircraftKind kind)
+	{
+		return kind.ToString() == JObject.Parse(Resources.Load<TextAsset>("PlayerDefaults").text)["aircraftInFirstSlot"].ToString()
 			? EquipmentState.Bought
 			: EquipmentState.Locking;
+	}
 
-	public AircraftInfo GetAircraftInfo(AircraftKind kind) => GetInfo(kind);
+	public AircraftInfo GetAircraftInfo(AircraftKind kind)
+	{
+		return GetInfo(kind);
+	}
 
-	public int GetIndexOfAircraftOnListAfterSort(int kind) => GetIndexOfOnListAfterSort(kind);
+	public int GetIndexOfAircraftOnListAfterSort(int kind)
+	{
+		return GetIndexOfOnListAfterSort(kind);
+	}
 }

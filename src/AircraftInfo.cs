@@ -1,4 +1,6 @@
-/// <summary>The player's copy of one aircraft (see EquipmentInfo).</summary>
+/// <summary>
+/// The player's copy of one aircraft (see EquipmentInfo).
+/// </summary>
 public class AircraftInfo : EquipmentInfo<AircraftKind>
 {
 }

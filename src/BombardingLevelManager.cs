@@ -1,4 +1,6 @@
-/// <summary>Turns left today in the Bombarding mode.</summary>
+/// <summary>
+/// Turns left today in the Bombarding mode.
+/// </summary>
 public class BombardingLevelManager : TurnPerDayManager<BombardingLevelManager>
 {
 }

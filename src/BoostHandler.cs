@@ -10,10 +10,14 @@ using UnityEngine;
 /// </summary>
 public class BoostHandler : Singleton<BoostHandler>
 {
-    /// <summary>The boosters as the server gets them, rebuilt whenever one is saved.</summary>
+    /// <summary>
+    /// The boosters as the server gets them, rebuilt whenever one is saved.
+    /// </summary>
     public List<BoostInfoServer> listBoosters;
 
-    /// <summary>Boosters chosen for the next mission.</summary>
+    /// <summary>
+    /// Boosters chosen for the next mission.
+    /// </summary>
     public List<BoosterKind> listBoostChosen = new List<BoosterKind>();
 
     Dictionary<BoosterKind, BoostInfo> boosts;
@@ -39,7 +43,9 @@ public class BoostHandler : Singleton<BoostHandler>
             { id = boost.id.ToString(), numberOfBoost = boost.numberOfBoost, value = boost.value }).ToList();
     }
 
-    /// <summary>Chooses the booster for the next mission; a second call for it takes the choice back.</summary>
+    /// <summary>
+    /// Chooses the booster for the next mission; a second call for it takes the choice back.
+    /// </summary>
     public void ChooseBoost(BoosterKind kind)
     {
         if (!listBoostChosen.Remove(kind))

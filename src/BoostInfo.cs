@@ -13,9 +13,14 @@ public class BoostInfo
     public int[] numberOfBoostCanBuy = new int[2];
     public int[] gemToBuy = new int[2];
 
-    internal static string SaveKey(BoosterKind kind) => "BoostInfo_" + kind;
+    internal static string SaveKey(BoosterKind kind)
+    {
+        return "BoostInfo_" + kind;
+    }
 
-    /// <summary>Adds (or with a negative amount takes) boosters and saves.</summary>
+    /// <summary>
+    /// Adds (or with a negative amount takes) boosters and saves.
+    /// </summary>
     public void AddBoostNumber(int amount)
     {
         numberOfBoost += amount;

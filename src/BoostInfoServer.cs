@@ -1,6 +1,8 @@
 using System;
 
-/// <summary>One booster on the server; id is a BoosterKind name.</summary>
+/// <summary>
+/// One booster on the server; id is a BoosterKind name.
+/// </summary>
 [Serializable]
 public class BoostInfoServer
 {

@@ -19,7 +19,9 @@ public class CampainChapter
     [JsonIgnore]
     public List<CampainLevel> listLevelInChapter = new List<CampainLevel>();
 
-    /// <summary>Levels that are Unlocked or Passed. They come first, so with 3 the levels 0 to 2 are open.</summary>
+    /// <summary>
+    /// Levels that are Unlocked or Passed. They come first, so with 3 the levels 0 to 2 are open.
+    /// </summary>
     public int NumberOfUnlockedLevel()
     {
         return listLevelInChapter.Count(level => level.state != LevelStateData.Lock);

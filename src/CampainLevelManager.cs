@@ -13,10 +13,14 @@ public class CampainLevelManager : Singleton<CampainLevelManager>
     public const int NumberOfChapter = 3;
     public const int NumberOfLevelInChapter = 10;
 
-    /// <summary>Raised by ChooseDifficult with the current level and its rewards at that difficulty.</summary>
+    /// <summary>
+    /// Raised by ChooseDifficult with the current level and its rewards at that difficulty.
+    /// </summary>
     public static event Action<CampainLevel, LevelRewardInfo> OnChooseDifficult;
 
-    /// <summary>Raised by CheckCanPlayLevel with the reason, "NotEnoughEnergy".</summary>
+    /// <summary>
+    /// Raised by CheckCanPlayLevel with the reason, "NotEnoughEnergy".
+    /// </summary>
     public static event Action<string> OnPlayGameFailed;
 
     public List<CampainLevel> totalNormalLevel;
@@ -24,16 +28,28 @@ public class CampainLevelManager : Singleton<CampainLevelManager>
     public List<CampainLevelServer> listCampainLevelServer;
     public List<CampainChapterServer> listCampainChapterServer;
 
-    /// <summary>The level the play popup shows, zero-based across the chapters.</summary>
-    public int CurrentLevel { get; private set; }
+    /// <summary>
+    /// The level the play popup shows, zero-based across the chapters.
+    /// </summary>
+    public int CurrentLevel;
 
-    public DifficultKind CurrentDifficult { get; private set; }
+    public DifficultKind CurrentDifficult;
 
-    /// <summary>The chapter centred on the map.</summary>
-    public int CurrentChapter { get; private set; }
+    /// <summary>
+    /// The chapter centred on the map.
+    /// </summary>
+    public int CurrentChapter;
 
-    /// <summary>Number of the furthest level that is not Lock.</summary>
-    public int HighestLevel => totalNormalLevel.FindLastIndex(level => level.state != LevelStateData.Lock);
+    /// <summary>
+    /// Number of the furthest level that is not Lock.
+    /// </summary>
+    public int HighestLevel
+    {
+        get
+        {
+            return totalNormalLevel.FindLastIndex(level => level.state != LevelStateData.Lock);
+        }
+    }
 
     protected override void Awake()
     {
@@ -57,9 +73,15 @@ public class CampainLevelManager : Singleton<CampainLevelManager>
         }
     }
 
-    static string LevelKey(LevelKind kind, int index) => "CampainLevel_" + kind + "_" + index;
+    static string LevelKey(LevelKind kind, int index)
+    {
+        return "CampainLevel_" + kind + "_" + index;
+    }
 
-    static string ChapterKey(int index) => "CampainChapter_" + index;
+    static string ChapterKey(int index)
+    {
+        return "CampainChapter_" + index;
+    }
 
     public void SaveLevel(LevelKind kind, int index)
     {
@@ -69,9 +91,12 @@ public class CampainLevelManager : Singleton<CampainLevelManager>
     public void SaveCampainChapter(int index)
     {
         SaveLoadHandler.Save(ChapterKey(index), totalChapter[index]);
+        SetDataForServer();
     }
 
-    /// <summary>The level after a Passed one is Unlocked if it was Lock.</summary>
+    /// <summary>
+    /// The level after a Passed one is Unlocked if it was Lock.
+    /// </summary>
     public void CheckUnlockLevel()
     {
         for (int i = 0; i + 1 < totalNormalLevel.Count; i++)
@@ -116,7 +141,10 @@ public class CampainLevelManager : Singleton<CampainLevelManager>
     {
         CurrentDifficult = difficult;
         var levelInfo = GetLevelInfo(CurrentLevel, difficult);
-        OnChooseDifficult?.Invoke(levelInfo.Item1, levelInfo.Item2);
+        if (OnChooseDifficult != null)
+        {
+            OnChooseDifficult(levelInfo.Item1, levelInfo.Item2);
+        }
     }
 
     public Tuple<CampainLevel, LevelRewardInfo> GetLevelInfo(int level, DifficultKind difficult)
@@ -139,11 +167,16 @@ public class CampainLevelManager : Singleton<CampainLevelManager>
             return true;
         }
 
-        OnPlayGameFailed?.Invoke("NotEnoughEnergy");
+        if (OnPlayGameFailed != null)
+        {
+            OnPlayGameFailed("NotEnoughEnergy");
+        }
         return false;
     }
 
-    /// <summary>A difficulty's reward is claimed once it is passed: Easy with 1 star, Hard with 3.</summary>
+    /// <summary>
+    /// A difficulty's reward is claimed once it is passed: Easy with 1 star, Hard with 3.
+    /// </summary>
     public bool IsRewardClaimed(DifficultKind difficult, int level)
     {
         return totalNormalLevel[level].numberOfStar > (int) difficult;

@@ -1,6 +1,8 @@
 using System;
 
-/// <summary>One campaign level on the server; state is a LevelStateData name.</summary>
+/// <summary>
+/// One campaign level on the server; state is a LevelStateData name.
+/// </summary>
 [Serializable]
 public class CampainLevelServer
 {

@@ -11,8 +11,16 @@ public class ClockCountDownToTargetDay : MonoBehaviour
     TextMeshProUGUI txtClock;
     DateTime? targetDate;
 
-    /// <summary>The time the countdown is measured from.</summary>
-    protected virtual DateTime Now => DateTime1945.Now;
+    /// <summary>
+    /// The time the countdown is measured from.
+    /// </summary>
+    protected virtual DateTime Now
+    {
+        get
+        {
+            return DateTime1945.Now;
+        }
+    }
 
     void Awake()
     {

@@ -5,5 +5,11 @@ using System;
 /// </summary>
 public class ClockCountDownToTargetDayUseUTC : ClockCountDownToTargetDay
 {
-    protected override DateTime Now => DateTime1945.Now.ToUniversalTime();
+    protected override DateTime Now
+    {
+        get
+        {
+            return DateTime1945.Now.ToUniversalTime();
+        }
+    }
 }

@@ -17,16 +17,31 @@ public class ClockCountToNextHours : MonoBehaviour
     private DateTime? endTime;
     private bool isCompleteRaised;
 
-    private DateTime EndTime => endTime ??= SaveLoadHandler.Load<DateTime>(saveKey);
+    private DateTime EndTime
+    {
+        get
+        {
+            if (endTime == null)
+            {
+                endTime = SaveLoadHandler.Load<DateTime>(saveKey);
+            }
+            return endTime.Value;
+        }
+    }
 
     private void OnEnable()
     {
         isCompleteRaised = false;
     }
 
-    public bool IsCompleteCountDownTime() => DateTime1945.Now >= EndTime;
+    public bool IsCompleteCountDownTime()
+    {
+        return DateTime1945.Now >= EndTime;
+    }
 
-    /// <summary>Starts the count again from now.</summary>
+    /// <summary>
+    /// Starts the count again from now.
+    /// </summary>
     public void ResetTime()
     {
         endTime = DateTime1945.Now.AddHours(hours);
@@ -44,7 +59,10 @@ public class ClockCountToNextHours : MonoBehaviour
         else if (!isCompleteRaised)
         {
             isCompleteRaised = true;
-            OnCompleteCountDownTime?.Invoke();
+            if (OnCompleteCountDownTime != null)
+            {
+                OnCompleteCountDownTime();
+            }
         }
     }
 }

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 
-/// <summary>The combat event boss on the server.</summary>
+/// <summary>
+/// The combat event boss on the server.
+/// </summary>
 [Serializable]
 public class CombatEventBossStateServer
 {

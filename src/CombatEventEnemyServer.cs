@@ -1,6 +1,8 @@
 using System;
 
-/// <summary>One enemy of the combat event boss on the server; state is an EnemyStates name.</summary>
+/// <summary>
+/// One enemy of the combat event boss on the server; state is an EnemyStates name.
+/// </summary>
 [Serializable]
 public class CombatEventEnemyServer
 {

@@ -53,9 +53,15 @@ public class CombatEventManager : Singleton<CombatEventManager>
 
 	public int numberOfEventEnergy;
 	public CombatEventBossStateServer combatEventBossStateServer;
-	public CombatEventBossState CombatEventBoss { get; private set; }
-	public EnergyGotPerDay EventEnergyGotPerDay { get; private set; }
-	public int NumberOfEventEnergy => numberOfEventEnergy;
+	public CombatEventBossState CombatEventBoss;
+	public EnergyGotPerDay EventEnergyGotPerDay;
+	public int NumberOfEventEnergy
+	{
+		get
+		{
+			return numberOfEventEnergy;
+		}
+	}
 
 	protected override void Awake()
 	{
@@ -73,12 +79,23 @@ public class CombatEventManager : Singleton<CombatEventManager>
 		datumPointGot = SaveLoadHandler.Load<int>("CombatDatumPoint");
 	}
 
-	public bool IsInEvent() => data.IsIn;
+	public bool IsInEvent()
+	{
+		return data.IsIn;
+	}
 
-	/// <summary>The event's offer while the event runs, else null.</summary>
-	public OfferKind? GetOffer() => IsInEvent() ? data.offer : (OfferKind?)null;
+	/// <summary>
+	/// The event's offer while the event runs, else null.
+	/// </summary>
+	public OfferKind? GetOffer()
+	{
+		return IsInEvent() ? data.offer : (OfferKind?)null;
+	}
 
-	public void SaveNumberOfEnergy() => SaveLoadHandler.Save("NumberOfEventEnergy", numberOfEventEnergy);
+	public void SaveNumberOfEnergy()
+	{
+		SaveLoadHandler.Save("NumberOfEventEnergy", numberOfEventEnergy);
+	}
 
 	public void SetDatumPointGot(int datum)
 	{
@@ -86,7 +103,10 @@ public class CombatEventManager : Singleton<CombatEventManager>
 		SaveLoadHandler.Save("CombatDatumPoint", datumPointGot);
 	}
 
-	public int GetRewardDatumPointClaimed() => datumPointGot;
+	public int GetRewardDatumPointClaimed()
+	{
+		return datumPointGot;
+	}
 
 	public void SetEnergyGotPerDay(DateTime date, int number)
 	{

@@ -1,6 +1,8 @@
 using System;
 
-/// <summary>Daily reward progress on the server; lastDateTime is a Windows file time.</summary>
+/// <summary>
+/// Daily reward progress on the server; lastDateTime is a Windows file time.
+/// </summary>
 [Serializable]
 public class DailyRewardDateServer
 {

@@ -5,5 +5,11 @@ using System;
 /// </summary>
 public static class DateTime1945
 {
-	public static DateTime Now => DateTime.Now;
+	public static DateTime Now
+	{
+		get
+		{
+			return DateTime.Now;
+		}
+	}
 }

@@ -1,20 +1,44 @@
 using System;
 using System.Collections.Generic;
 
-/// <summary>The player's devices, from the sheet "DeviceSheet".</summary>
+/// <summary>
+/// The player's devices, from the sheet "DeviceSheet".
+/// </summary>
 public class DeviceHandler : EquipmentHandler<DeviceHandler, DeviceKind, DeviceInfo>
 {
-	/// <summary>(kind, its module count) after the count changes.</summary>
+	/// <summary>
+	/// (kind, its module count) after the count changes.
+	/// </summary>
 	public static event Action<DeviceKind, int> OnModuleChanged;
 
-	/// <summary>What the server gets; rebuilt by SetDataForServer after every save.</summary>
+	/// <summary>
+	/// What the server gets; rebuilt by SetDataForServer after every save.
+	/// </summary>
 	public List<EquipmentInfoServer> listDeviceInfoServer;
 
-	protected override string SheetName => "DeviceSheet";
+	protected override string SheetName
+	{
+		get
+		{
+			return "DeviceSheet";
+		}
+	}
 
-	protected override void RaiseModuleChanged(DeviceKind kind, int count) => OnModuleChanged?.Invoke(kind, count);
+	protected override void RaiseModuleChanged(DeviceKind kind, int count)
+	{
+		if (OnModuleChanged != null)
+		{
+			OnModuleChanged(kind, count);
+		}
+	}
 
-	public override void SetDataForServer() => listDeviceInfoServer = GetListServer();
+	public override void SetDataForServer()
+	{
+		listDeviceInfoServer = GetListServer();
+	}
 
-	public DeviceInfo GetDeviceInfo(DeviceKind kind) => GetInfo(kind);
+	public DeviceInfo GetDeviceInfo(DeviceKind kind)
+	{
+		return GetInfo(kind);
+	}
 }

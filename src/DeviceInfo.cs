@@ -1,4 +1,6 @@
-/// <summary>The player's copy of one device (see EquipmentInfo).</summary>
+/// <summary>
+/// The player's copy of one device (see EquipmentInfo).
+/// </summary>
 public class DeviceInfo : EquipmentInfo<DeviceKind>
 {
 }

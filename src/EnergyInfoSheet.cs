@@ -18,8 +18,11 @@ public class EnergyInfoSheet
 
     public static EnergyInfoSheet Get(int level)
     {
-        rows ??= JsonConvert.DeserializeObject<List<EnergyInfoSheet>>(Resources.Load<TextAsset>("EnergyInfoSheet").text)
-            .ToDictionary(row => row.level);
+        if (rows == null)
+        {
+            rows = JsonConvert.DeserializeObject<List<EnergyInfoSheet>>(Resources.Load<TextAsset>("EnergyInfoSheet").text)
+                .ToDictionary(row => row.level);
+        }
         return rows[level];
     }
 }

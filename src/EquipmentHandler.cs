@@ -17,16 +17,31 @@ public abstract class EquipmentHandler<THandler, TKind, TInfo> : Singleton<THand
 {
 	private List<TInfo> infos;
 
-	/// <summary>The sheet's name in src/Resources.</summary>
+	/// <summary>
+	/// The sheet's name in src/Resources.
+	/// </summary>
 	protected abstract string SheetName { get; }
 
 	protected abstract void RaiseModuleChanged(TKind kind, int count);
 
 	public abstract void SetDataForServer();
 
-	protected virtual EquipmentState NewPlayerState(TKind kind) => EquipmentState.Locking;
+	protected virtual EquipmentState NewPlayerState(TKind kind)
+	{
+		return EquipmentState.Locking;
+	}
 
-	protected List<TInfo> Infos => infos ??= Load();
+	protected List<TInfo> Infos
+	{
+		get
+		{
+			if (infos == null)
+			{
+				infos = Load();
+			}
+			return infos;
+		}
+	}
 
 	private List<TInfo> Load()
 	{
@@ -47,9 +62,14 @@ public abstract class EquipmentHandler<THandler, TKind, TInfo> : Singleton<THand
 		return list;
 	}
 
-	public TInfo GetInfo(TKind kind) => Infos.First(info => info.id.Equals(kind));
+	public TInfo GetInfo(TKind kind)
+	{
+		return Infos.First(info => info.id.Equals(kind));
+	}
 
-	/// <summary>Owned first, then the sheet's order. Unlocks what the pilot's rank now reaches.</summary>
+	/// <summary>
+	/// Owned first, then the sheet's order. Unlocks what the pilot's rank now reaches.
+	/// </summary>
 	public List<TInfo> GetListAfterSort()
 	{
 		int pilotRank = UserInfoHandler.Instance.UserInfo.pilotRank;
@@ -60,17 +80,24 @@ public abstract class EquipmentHandler<THandler, TKind, TInfo> : Singleton<THand
 		return Infos.OrderBy(info => info.state == EquipmentState.Bought ? 0 : 1).ToList();
 	}
 
-	/// <summary>Position of the kind (as its number) in GetListAfterSort, -1 if the sheet lacks it.</summary>
-	public int GetIndexOfOnListAfterSort(int kind) =>
-		GetListAfterSort().FindIndex(info => Convert.ToInt32(info.id) == kind);
-
-	protected List<EquipmentInfoServer> GetListServer() => Infos.Select(info => new EquipmentInfoServer
+	/// <summary>
+	/// Position of the kind (as its number) in GetListAfterSort, -1 if the sheet lacks it.
+	/// </summary>
+	public int GetIndexOfOnListAfterSort(int kind)
 	{
-		id = Convert.ToInt32(info.id),
-		rank = info.rank,
-		subRank = info.subrank,
-		state = info.state.ToString(),
-		moduleNumber = info.module,
-		craftNumber = info.craft
-	}).ToList();
+		return GetListAfterSort().FindIndex(info => Convert.ToInt32(info.id) == kind);
+	}
+
+	protected List<EquipmentInfoServer> GetListServer()
+	{
+		return Infos.Select(info => new EquipmentInfoServer
+		{
+			id = Convert.ToInt32(info.id),
+			rank = info.rank,
+			subRank = info.subrank,
+			state = info.state.ToString(),
+			moduleNumber = info.module,
+			craftNumber = info.craft
+		}).ToList();
+	}
 }

@@ -12,7 +12,9 @@ public abstract class EquipmentInfo<TKind> where TKind : struct, Enum
 	public const int MaxRank = 5;
 	public const int MaxLevel = 5;
 
-	/// <summary>One row of the kind's sheet (src/Resources).</summary>
+	/// <summary>
+	/// One row of the kind's sheet (src/Resources).
+	/// </summary>
 	[Serializable]
 	public class Row
 	{
@@ -36,43 +38,100 @@ public abstract class EquipmentInfo<TKind> where TKind : struct, Enum
 	public int craft;
 
 	[JsonIgnore] public Row data;
-	/// <summary>Set by the handler: raises its module event, refreshes its server list.</summary>
+	/// <summary>
+	/// Set by the handler: raises its module event, refreshes its server list.
+	/// </summary>
 	[JsonIgnore] internal Action<TKind, int> moduleChanged;
 	[JsonIgnore] internal Action saved;
 
-	public int GetRank() => rank;
-	public void SetRank(int value) => rank = value;
-	public void SetSubrank(int value) => subrank = value;
-	public void SetState(EquipmentState value) => state = value;
-	public void SetModule(int value) => module = value;
-	public void SetCraft(int value) => craft = value;
+	public int GetRank()
+	{
+		return rank;
+	}
+	public void SetRank(int value)
+	{
+		rank = value;
+	}
+	public void SetSubrank(int value)
+	{
+		subrank = value;
+	}
+	public void SetState(EquipmentState value)
+	{
+		state = value;
+	}
+	public void SetModule(int value)
+	{
+		module = value;
+	}
+	public void SetCraft(int value)
+	{
+		craft = value;
+	}
 
 	public void Save()
 	{
 		SaveLoadHandler.Save(GetType().Name + "_" + id, this);
-		saved?.Invoke();
+		if (saved != null)
+		{
+			saved();
+		}
 	}
 
-	/// <summary>Adds modules (a shop purchase or a reward), saves and raises the module event.</summary>
+	/// <summary>
+	/// Adds modules (a shop purchase or a reward), saves and raises the module event.
+	/// </summary>
 	public void AddModule(int amount)
 	{
 		module += amount;
 		Save();
-		moduleChanged?.Invoke(id, module);
+		if (moduleChanged != null)
+		{
+			moduleChanged(id, module);
+		}
 	}
 
-	public bool IsMaxUpgrade => rank >= MaxRank && subrank >= MaxLevel;
+	public bool IsMaxUpgrade
+	{
+		get
+		{
+			return rank >= MaxRank && subrank >= MaxLevel;
+		}
+	}
 
-	/// <summary>Upgrade steps taken: each rank has levels 0 to MaxLevel.</summary>
-	private int Step => rank * (MaxLevel + 1) + subrank;
+	/// <summary>
+	/// Upgrade steps taken: each rank has levels 0 to MaxLevel.
+	/// </summary>
+	private int Step
+	{
+		get
+		{
+			return rank * (MaxLevel + 1) + subrank;
+		}
+	}
 
-	/// <summary>Gold for the next upgrade step; every step costs one more row price.</summary>
-	public int UpgradePrice => data.upgradeGold * (Step + 1);
+	/// <summary>
+	/// Gold for the next upgrade step; every step costs one more row price.
+	/// </summary>
+	public int UpgradePrice
+	{
+		get
+		{
+			return data.upgradeGold * (Step + 1);
+		}
+	}
 
-	/// <summary>A stat grows by a tenth of its base per upgrade step.</summary>
-	public int GetStat(int index) => data.stats[index] + data.stats[index] * Step / 10;
+	/// <summary>
+	/// A stat grows by a tenth of its base per upgrade step.
+	/// </summary>
+	public int GetStat(int index)
+	{
+		return data.stats[index] + data.stats[index] * Step / 10;
+	}
 
-	/// <summary>Locking turns Unlocked once the pilot reaches the row's rank (event kinds wait for their event).</summary>
+	/// <summary>
+	/// Locking turns Unlocked once the pilot reaches the row's rank (event kinds wait for their event).
+	/// </summary>
 	public void CheckUnlock(int pilotRank)
 	{
 		if (state == EquipmentState.Locking && !data.isEvent && pilotRank >= data.pilotRank)
@@ -99,7 +158,9 @@ public abstract class EquipmentInfo<TKind> where TKind : struct, Enum
 		return module >= data.moduleCraft ? StatePlaneUpgrade.Craft : StatePlaneUpgrade.Sell;
 	}
 
-	/// <summary>Levels up to MaxLevel, then the next rank starts at level 0.</summary>
+	/// <summary>
+	/// Levels up to MaxLevel, then the next rank starts at level 0.
+	/// </summary>
 	public void Upgrade()
 	{
 		if (subrank < MaxLevel)
@@ -114,13 +175,18 @@ public abstract class EquipmentInfo<TKind> where TKind : struct, Enum
 		Save();
 	}
 
-	/// <summary>Spends the row's modules on crafting it.</summary>
+	/// <summary>
+	/// Spends the row's modules on crafting it.
+	/// </summary>
 	public void Craft()
 	{
 		module -= data.moduleCraft;
 		craft++;
 		state = EquipmentState.Bought;
 		Save();
-		moduleChanged?.Invoke(id, module);
+		if (moduleChanged != null)
+		{
+			moduleChanged(id, module);
+		}
 	}
 }

@@ -1,6 +1,8 @@
 using System;
 
-/// <summary>One aircraft, wingman or device on the server; id is the kind's number, state an EquipmentState name.</summary>
+/// <summary>
+/// One aircraft, wingman or device on the server; id is the kind's number, state an EquipmentState name.
+/// </summary>
 [Serializable]
 public class EquipmentInfoServer
 {

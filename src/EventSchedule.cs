@@ -9,7 +9,25 @@ public class EventSchedule
 	public DateTime endDate;
 	public OfferKind offer;
 
-	public bool IsOpen => DateTime1945.Now.ToUniversalTime() >= startDate;
-	public bool IsClosed => DateTime1945.Now.ToUniversalTime() >= endDate;
-	public bool IsIn => IsOpen && !IsClosed;
+	public bool IsOpen
+	{
+		get
+		{
+			return DateTime1945.Now.ToUniversalTime() >= startDate;
+		}
+	}
+	public bool IsClosed
+	{
+		get
+		{
+			return DateTime1945.Now.ToUniversalTime() >= endDate;
+		}
+	}
+	public bool IsIn
+	{
+		get
+		{
+			return IsOpen && !IsClosed;
+		}
+	}
 }

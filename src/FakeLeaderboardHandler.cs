@@ -16,15 +16,25 @@ using UnityEngine;
 public class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
 {
     const string SaveKey = "FakeLeaderboard";
-    /// <summary>Rows in the player's league, the player included.</summary>
+    /// <summary>
+    /// Rows in the player's league, the player included.
+    /// </summary>
     const int LeagueSize = 15;
-    /// <summary>Rows in the top league.</summary>
+    /// <summary>
+    /// Rows in the top league.
+    /// </summary>
     const int TopLeagueSize = 15;
-    /// <summary>Top league scores lie within TopLeagueSpread of TopLeagueScore.</summary>
+    /// <summary>
+    /// Top league scores lie within TopLeagueSpread of TopLeagueScore.
+    /// </summary>
     const int TopLeagueScore = 175000, TopLeagueSpread = 75000;
-    /// <summary>Players in the world per point of score below the top league's last row.</summary>
+    /// <summary>
+    /// Players in the world per point of score below the top league's last row.
+    /// </summary>
     const int PlayersPerPointBelowTop = 2;
-    /// <summary>Gems per medal, by LeaderboardMedal (the prizes UILeaderboard shows).</summary>
+    /// <summary>
+    /// Gems per medal, by LeaderboardMedal (the prizes UILeaderboard shows).
+    /// </summary>
     static readonly int[] PrizeGems = { 100, 75, 50 };
 
     static string[] names;
@@ -41,7 +51,9 @@ public class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
     Record record;
     bool isFirstOpenThisWeek;
 
-    /// <summary>Medals won in a league: settled ones, and temp ones won but not yet paid.</summary>
+    /// <summary>
+    /// Medals won in a league: settled ones, and temp ones won but not yet paid.
+    /// </summary>
     public class Achievement
     {
         public int numberOfGoldAchievement, numberOfSilverAchievement, numberOfBronzeAchievement;
@@ -57,7 +69,9 @@ public class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
             }
         }
 
-        /// <summary>Moves the temp medals to the settled ones; returns their counts by LeaderboardMedal.</summary>
+        /// <summary>
+        /// Moves the temp medals to the settled ones; returns their counts by LeaderboardMedal.
+        /// </summary>
         internal int[] Settle()
         {
             int[] won = { tempNumberOfGoldAchievement, tempNumberOfSilverAchievement, tempNumberOfBronzeAchievement };
@@ -69,41 +83,107 @@ public class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
         }
     }
 
-    /// <summary>One mode's league.</summary>
+    /// <summary>
+    /// One mode's league.
+    /// </summary>
     public class League
     {
         public int score;
-        /// <summary>The score this week's rivals were made around; -1 until they are made.</summary>
+        /// <summary>
+        /// The score this week's rivals were made around; -1 until they are made.
+        /// </summary>
         public int baseScore = -1;
-        /// <summary>The player's rank when last week ended; 0 when there was no league.</summary>
+        /// <summary>
+        /// The player's rank when last week ended; 0 when there was no league.
+        /// </summary>
         public int lastWeekRank;
         public Achievement achievement = new Achievement();
     }
 
-    /// <summary>The saved state.</summary>
+    /// <summary>
+    /// The saved state.
+    /// </summary>
     public class Record
     {
-        /// <summary>Monday 00:00 of the week the leagues belong to.</summary>
+        /// <summary>
+        /// Monday 00:00 of the week the leagues belong to.
+        /// </summary>
         public DateTime weekStart;
         public DateTime lastOpenWeek;
         public Dictionary<LeaderboardKind, League> leagues = new Dictionary<LeaderboardKind, League>();
     }
 
-    public int BombardingTopLeagueScore => LeagueOf(LeaderboardKind.Bombarding).score;
-    public int ProtectTopLeagueScore => LeagueOf(LeaderboardKind.Protect).score;
-    public int EventTopLeagueScore => LeagueOf(LeaderboardKind.Event).score;
-    public Achievement BombardingAchievement => LeagueOf(LeaderboardKind.Bombarding).achievement;
-    public Achievement ProtectAchievement => LeagueOf(LeaderboardKind.Protect).achievement;
-    public Achievement EventAchievement => LeagueOf(LeaderboardKind.Event).achievement;
+    public int BombardingTopLeagueScore
+    {
+        get
+        {
+            return LeagueOf(LeaderboardKind.Bombarding).score;
+        }
+    }
+    public int ProtectTopLeagueScore
+    {
+        get
+        {
+            return LeagueOf(LeaderboardKind.Protect).score;
+        }
+    }
+    public int EventTopLeagueScore
+    {
+        get
+        {
+            return LeagueOf(LeaderboardKind.Event).score;
+        }
+    }
+    public Achievement BombardingAchievement
+    {
+        get
+        {
+            return LeagueOf(LeaderboardKind.Bombarding).achievement;
+        }
+    }
+    public Achievement ProtectAchievement
+    {
+        get
+        {
+            return LeagueOf(LeaderboardKind.Protect).achievement;
+        }
+    }
+    public Achievement EventAchievement
+    {
+        get
+        {
+            return LeagueOf(LeaderboardKind.Event).achievement;
+        }
+    }
 
-    public void SetBombardingTopLeagueScore(int score) => SetScore(LeaderboardKind.Bombarding, score);
-    public void SetProtectTopLeagueScore(int score) => SetScore(LeaderboardKind.Protect, score);
-    public void SetEventTopLeagueScore(int score) => SetScore(LeaderboardKind.Event, score);
-    public void SetBombardingAchievement(AchievementInfoServer achieve) => SetAchievement(LeaderboardKind.Bombarding, achieve);
-    public void SetProtectAchievement(AchievementInfoServer achieve) => SetAchievement(LeaderboardKind.Protect, achieve);
-    public void SetEventAchievement(AchievementInfoServer achieve) => SetAchievement(LeaderboardKind.Event, achieve);
+    public void SetBombardingTopLeagueScore(int score)
+    {
+        SetScore(LeaderboardKind.Bombarding, score);
+    }
+    public void SetProtectTopLeagueScore(int score)
+    {
+        SetScore(LeaderboardKind.Protect, score);
+    }
+    public void SetEventTopLeagueScore(int score)
+    {
+        SetScore(LeaderboardKind.Event, score);
+    }
+    public void SetBombardingAchievement(AchievementInfoServer achieve)
+    {
+        SetAchievement(LeaderboardKind.Bombarding, achieve);
+    }
+    public void SetProtectAchievement(AchievementInfoServer achieve)
+    {
+        SetAchievement(LeaderboardKind.Protect, achieve);
+    }
+    public void SetEventAchievement(AchievementInfoServer achieve)
+    {
+        SetAchievement(LeaderboardKind.Event, achieve);
+    }
 
-    /// <summary>Starts the week (ending last week's leagues if the week has turned) and notes the week's first open.</summary>
+    /// <summary>
+    /// Starts the week (ending last week's leagues if the week has turned) and notes the week's first open.
+    /// </summary>
     public void OpenLeaderboard()
     {
         Record data = Current();
@@ -117,13 +197,17 @@ public class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
         return isFirstOpenThisWeek;
     }
 
-    /// <summary>The end of the current week, when its leagues close.</summary>
+    /// <summary>
+    /// The end of the current week, when its leagues close.
+    /// </summary>
     public DateTime GetEndDate()
     {
         return Current().weekStart.AddDays(7);
     }
 
-    /// <summary>Pays the medals won last week in gems and raises OnHasReward with one entry per medal.</summary>
+    /// <summary>
+    /// Pays the medals won last week in gems and raises OnHasReward with one entry per medal.
+    /// </summary>
     public void CheckYourLeagueReward()
     {
         var rewards = new List<Tuple<LeaderboardKind, LeaderboardMedal>>();
@@ -142,10 +226,16 @@ public class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
         }
         Save();
         GameUnitWrapper.Instance.AddGem(gems);
-        OnHasReward?.Invoke(rewards);
+        if (OnHasReward != null)
+        {
+            OnHasReward(rewards);
+        }
     }
 
-    /// <summary>Asks for the player's league; the reply (or, for the event league out of an event, the failure) comes next frame.</summary>
+    /// <summary>
+    /// Asks for the player's league; the reply (or, for the event league out of an event, the failure) comes
+    /// next frame.
+    /// </summary>
     public void OpenYourLeague(LeaderboardKind kind)
     {
         currentYourLeaderboard = kind;
@@ -153,16 +243,24 @@ public class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
         {
             if (IsRunning(kind))
             {
-                OnGotYourLeague?.Invoke(kind, MakeYourLeague(kind));
+                if (OnGotYourLeague != null)
+                {
+                    OnGotYourLeague(kind, MakeYourLeague(kind));
+                }
             }
             else
             {
-                OnGetYourLeagueFail?.Invoke(kind);
+                if (OnGetYourLeagueFail != null)
+                {
+                    OnGetYourLeagueFail(kind);
+                }
             }
         }));
     }
 
-    /// <summary>Asks for the top league and the player's rank in the world; the reply comes next frame.</summary>
+    /// <summary>
+    /// Asks for the top league and the player's rank in the world; the reply comes next frame.
+    /// </summary>
     public void OpenTopLeague(LeaderboardKind kind)
     {
         currentTopLeaderboard = kind;
@@ -170,7 +268,10 @@ public class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
         {
             if (!IsRunning(kind))
             {
-                OnGetTopLeagueFail?.Invoke(kind);
+                if (OnGetTopLeagueFail != null)
+                {
+                    OnGetTopLeagueFail(kind);
+                }
                 return;
             }
             FakeUserLeaderboardInfo user = UserEntry(kind);
@@ -183,18 +284,25 @@ public class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
                 // Below the top league, the players between it and the player count too.
                 user.leaderboardRank += (lowest - user.score - 1) * PlayersPerPointBelowTop;
             }
-            OnGotTopLeague?.Invoke(kind, user.leaderboardRank, top);
+            if (OnGotTopLeague != null)
+            {
+                OnGotTopLeague(kind, user.leaderboardRank, top);
+            }
         }));
     }
 
-    /// <summary>The player's rank in their league and how it moved since last week.</summary>
+    /// <summary>
+    /// The player's rank in their league and how it moved since last week.
+    /// </summary>
     public Tuple<int, RankMovementState> GetRankOfUserInLeaderboard(LeaderboardKind kind)
     {
         FakeUserLeaderboardInfo user = GetUserLeaderboardScore(kind);
         return Tuple.Create(user.leaderboardRank, user.rankState);
     }
 
-    /// <summary>The player's row in their league.</summary>
+    /// <summary>
+    /// The player's row in their league.
+    /// </summary>
     public FakeUserLeaderboardInfo GetUserLeaderboardScore(LeaderboardKind kind)
     {
         return MakeYourLeague(kind).Find(user => user.isUser);
@@ -206,7 +314,9 @@ public class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
         reply();
     }
 
-    /// <summary>The event league runs only during an event.</summary>
+    /// <summary>
+    /// The event league runs only during an event.
+    /// </summary>
     static bool IsRunning(LeaderboardKind kind)
     {
         return kind != LeaderboardKind.Event || GameStatistic.Instance.IsHasEvent();
@@ -230,7 +340,9 @@ public class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
         return rows;
     }
 
-    /// <summary>The week's rivals of a league, made around its base score, with the player ranked among them.</summary>
+    /// <summary>
+    /// The week's rivals of a league, made around its base score, with the player ranked among them.
+    /// </summary>
     static List<FakeUserLeaderboardInfo> RankedLeague(LeaderboardKind kind, DateTime week, League league, FakeUserLeaderboardInfo user)
     {
         List<FakeUserLeaderboardInfo> rows = MakeRivals(kind, week, league.baseScore, league.baseScore / 2 + 100, LeagueSize - 1, 0);
@@ -254,7 +366,10 @@ public class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
     static List<FakeUserLeaderboardInfo> MakeRivals(LeaderboardKind kind, DateTime week, int center, int spread, int count, int salt)
     {
         var random = new System.Random(week.Year * 1000 + week.DayOfYear + 10000 * (int)kind + 100000 * salt);
-        names ??= JsonConvert.DeserializeObject<string[]>(Resources.Load<TextAsset>("LeaderboardNames").text);
+        if (names == null)
+        {
+            names = JsonConvert.DeserializeObject<string[]>(Resources.Load<TextAsset>("LeaderboardNames").text);
+        }
         string[] shuffled = names.OrderBy(n => random.Next()).ToArray();
         ResourceChapter resources = ResourceChapter.Instance;
         var rivals = new List<FakeUserLeaderboardInfo>();
@@ -275,7 +390,10 @@ public class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
         return rivals;
     }
 
-    /// <summary>Puts the player into the sorted rows, above every rival with no more than the player's score, and numbers the rows.</summary>
+    /// <summary>
+    /// Puts the player into the sorted rows, above every rival with no more than the player's score, and
+    /// numbers the rows.
+    /// </summary>
     static void RankAmong(List<FakeUserLeaderboardInfo> rows, FakeUserLeaderboardInfo user)
     {
         rows.Insert(rows.Count(row => row.score > user.score), user);
@@ -285,12 +403,17 @@ public class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
         }
     }
 
-    /// <summary>The saved state, after ending last week's leagues if the week has turned.</summary>
+    /// <summary>
+    /// The saved state, after ending last week's leagues if the week has turned.
+    /// </summary>
     Record Current()
     {
         DateTime today = DateTime1945.Now.Date;
         DateTime week = today.AddDays(-(((int)today.DayOfWeek + 6) % 7));
-        record ??= SaveLoadHandler.Load<Record>(SaveKey) ?? new Record { weekStart = week };
+        if (record == null)
+        {
+            record = SaveLoadHandler.Load<Record>(SaveKey) ?? new Record { weekStart = week };
+        }
         if (record.weekStart != week)
         {
             foreach (var pair in record.leagues)

@@ -26,13 +26,17 @@ public class GameStatistic : PersistentSingleton<GameStatistic>
 		deviceID = SaveLoadHandler.Load<string>("DeviceID");
 	}
 
-	/// <summary>True while the Xmas or the combat event is in progress.</summary>
+	/// <summary>
+	/// True while the Xmas or the combat event is in progress.
+	/// </summary>
 	public bool IsHasEvent()
 	{
 		return XmasEventManager.Instance.IsInEvent() || CombatEventManager.Instance.IsInEvent();
 	}
 
-	/// <summary>Sends what ServerClassConverter reads, with logForServer, to the game server and clears the log.</summary>
+	/// <summary>
+	/// Sends what ServerClassConverter reads, with logForServer, to the game server and clears the log.
+	/// </summary>
 	public void UpdateToServer()
 	{
 		var payload = new Dictionary<string, object>

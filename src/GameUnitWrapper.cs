@@ -18,16 +18,62 @@ public class GameUnitWrapper : Singleton<GameUnitWrapper>
 	const string SaveKey = "GameUnit";
 	Units units;
 
-	Units Data => units ??= SaveLoadHandler.Exist(SaveKey)
-		? SaveLoadHandler.Load<Units>(SaveKey)
-		: JsonConvert.DeserializeObject<Units>(Resources.Load<TextAsset>("PlayerDefaults").text);
+	Units Data
+	{
+		get
+		{
+			if (units == null)
+			{
+				units = SaveLoadHandler.Exist(SaveKey)
+					? SaveLoadHandler.Load<Units>(SaveKey)
+					: JsonConvert.DeserializeObject<Units>(Resources.Load<TextAsset>("PlayerDefaults").text);
+			}
+			return units;
+		}
+	}
 
-	public int Money => Data.money;
-	public int Gem => Data.gem;
-	public int Energy => Data.energy;
-	public int ModuleGoldenAircraft => Data.moduleGoldenAircraft;
-	public int ModuleGoldenWingman => Data.moduleGoldenWingman;
-	public int ModuleGoldenDevice => Data.moduleGoldenDevice;
+	public int Money
+	{
+		get
+		{
+			return Data.money;
+		}
+	}
+	public int Gem
+	{
+		get
+		{
+			return Data.gem;
+		}
+	}
+	public int Energy
+	{
+		get
+		{
+			return Data.energy;
+		}
+	}
+	public int ModuleGoldenAircraft
+	{
+		get
+		{
+			return Data.moduleGoldenAircraft;
+		}
+	}
+	public int ModuleGoldenWingman
+	{
+		get
+		{
+			return Data.moduleGoldenWingman;
+		}
+	}
+	public int ModuleGoldenDevice
+	{
+		get
+		{
+			return Data.moduleGoldenDevice;
+		}
+	}
 
 	public void AddMoney(int amount) { Data.money += amount; Save(); }
 	public void AddGem(int amount) { Data.gem += amount; Save(); }

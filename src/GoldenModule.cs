@@ -1,6 +1,8 @@
 using System;
 
-/// <summary>Golden module counts sent to and from the server.</summary>
+/// <summary>
+/// Golden module counts sent to and from the server.
+/// </summary>
 [Serializable]
 public class GoldenModule
 {

@@ -1,26 +1,70 @@
 using System.Collections.Generic;
 using UnityEngine.UI;
 
-/// <summary>A detail page of the aircraft list (see ItemEquipmentWrap).</summary>
+/// <summary>
+/// A detail page of the aircraft list (see ItemEquipmentWrap).
+/// </summary>
 public class ItemAircraftWrap : ItemEquipmentWrap<AircraftKind, AircraftInfo>
 {
 	public UISelectAircraftManager uiSelectAircraftManager;
 	public int tempIndexAircraft;
 	public Image imgIconAircraft;
 
-	protected override int TempIndex { get => tempIndexAircraft; set => tempIndexAircraft = value; }
+	protected override int TempIndex
+	{
+		get
+		{
+			return tempIndexAircraft;
+		}
+		set
+		{
+			tempIndexAircraft = value;
+		}
+	}
 	protected override int SelectedIndex
 	{
-		get => uiSelectAircraftManager.indexSelectAircraft;
-		set => uiSelectAircraftManager.indexSelectAircraft = value;
+		get
+		{
+			return uiSelectAircraftManager.indexSelectAircraft;
+		}
+		set
+		{
+			uiSelectAircraftManager.indexSelectAircraft = value;
+		}
 	}
-	protected override List<AircraftInfo> List => uiSelectAircraftManager.listAircraftInfoCache;
-	protected override ScrollLoopManager Manager => uiSelectAircraftManager;
-	protected override TryEquipment TryKind => TryEquipment.TryAircraft;
-	protected override bool IsInSlot(SlotInfo slot, AircraftKind kind) => slot.CheckUsingAircraftKind(kind);
-	protected override void SetHolding(SlotInfo slot, int kind) => slot.SetAircraftHoldingInInt(kind);
+	protected override List<AircraftInfo> List
+	{
+		get
+		{
+			return uiSelectAircraftManager.listAircraftInfoCache;
+		}
+	}
+	protected override ScrollLoopManager Manager
+	{
+		get
+		{
+			return uiSelectAircraftManager;
+		}
+	}
+	protected override TryEquipment TryKind
+	{
+		get
+		{
+			return TryEquipment.TryAircraft;
+		}
+	}
+	protected override bool IsInSlot(SlotInfo slot, AircraftKind kind)
+	{
+		return slot.CheckUsingAircraftKind(kind);
+	}
+	protected override void SetHolding(SlotInfo slot, int kind)
+	{
+		slot.SetAircraftHoldingInInt(kind);
+	}
 
-	/// <summary>Fills the manager's info fields for its selected aircraft and shows its action.</summary>
+	/// <summary>
+	/// Fills the manager's info fields for its selected aircraft and shows its action.
+	/// </summary>
 	public override void SetupUIGlobal()
 	{
 		var m = uiSelectAircraftManager;

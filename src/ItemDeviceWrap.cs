@@ -1,26 +1,70 @@
 using System.Collections.Generic;
 using UnityEngine.UI;
 
-/// <summary>A detail page of the device list (see ItemEquipmentWrap).</summary>
+/// <summary>
+/// A detail page of the device list (see ItemEquipmentWrap).
+/// </summary>
 public class ItemDeviceWrap : ItemEquipmentWrap<DeviceKind, DeviceInfo>
 {
 	public UISelectDeviceManager uiSelectDeviceManager;
 	public int tempIndexDevice;
 	public Image imgIconDevice;
 
-	protected override int TempIndex { get => tempIndexDevice; set => tempIndexDevice = value; }
+	protected override int TempIndex
+	{
+		get
+		{
+			return tempIndexDevice;
+		}
+		set
+		{
+			tempIndexDevice = value;
+		}
+	}
 	protected override int SelectedIndex
 	{
-		get => uiSelectDeviceManager.indexSelectDevice;
-		set => uiSelectDeviceManager.indexSelectDevice = value;
+		get
+		{
+			return uiSelectDeviceManager.indexSelectDevice;
+		}
+		set
+		{
+			uiSelectDeviceManager.indexSelectDevice = value;
+		}
 	}
-	protected override List<DeviceInfo> List => uiSelectDeviceManager.listDeviceInfoCache;
-	protected override ScrollLoopManager Manager => uiSelectDeviceManager;
-	protected override TryEquipment TryKind => TryEquipment.TryDevice;
-	protected override bool IsInSlot(SlotInfo slot, DeviceKind kind) => slot.CheckUsingDeviceKind(kind);
-	protected override void SetHolding(SlotInfo slot, int kind) => slot.SetDeviceHoldingInInt(kind);
+	protected override List<DeviceInfo> List
+	{
+		get
+		{
+			return uiSelectDeviceManager.listDeviceInfoCache;
+		}
+	}
+	protected override ScrollLoopManager Manager
+	{
+		get
+		{
+			return uiSelectDeviceManager;
+		}
+	}
+	protected override TryEquipment TryKind
+	{
+		get
+		{
+			return TryEquipment.TryDevice;
+		}
+	}
+	protected override bool IsInSlot(SlotInfo slot, DeviceKind kind)
+	{
+		return slot.CheckUsingDeviceKind(kind);
+	}
+	protected override void SetHolding(SlotInfo slot, int kind)
+	{
+		slot.SetDeviceHoldingInInt(kind);
+	}
 
-	/// <summary>Fills the manager's info fields for its selected device and shows its action.</summary>
+	/// <summary>
+	/// Fills the manager's info fields for its selected device and shows its action.
+	/// </summary>
 	public override void SetupUIGlobal()
 	{
 		var m = uiSelectDeviceManager;

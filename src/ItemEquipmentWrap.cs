@@ -16,15 +16,21 @@ public abstract class ItemEquipmentWrap<TKind, TInfo> : MonoBehaviour
 	where TKind : struct, Enum
 	where TInfo : EquipmentInfo<TKind>
 {
-	/// <summary>The scene that flies the tried equipment.</summary>
+	/// <summary>
+	/// The scene that flies the tried equipment.
+	/// </summary>
 	public const string TryScene = "LevelTryEquipment";
 
 	private RectTransform rectTransform;
 
-	/// <summary>This page's item on the manager's sorted list.</summary>
+	/// <summary>
+	/// This page's item on the manager's sorted list.
+	/// </summary>
 	protected abstract int TempIndex { get; set; }
 
-	/// <summary>The manager's selected index, the item its info fields show.</summary>
+	/// <summary>
+	/// The manager's selected index, the item its info fields show.
+	/// </summary>
 	protected abstract int SelectedIndex { get; set; }
 
 	protected abstract List<TInfo> List { get; }
@@ -59,7 +65,9 @@ public abstract class ItemEquipmentWrap<TKind, TInfo> : MonoBehaviour
 		StartCoroutine(DelayResetIndexWrap());
 	}
 
-	/// <summary>One frame later, so the middle page has set the selected index first.</summary>
+	/// <summary>
+	/// One frame later, so the middle page has set the selected index first.
+	/// </summary>
 	private IEnumerator DelayResetIndexWrap()
 	{
 		yield return null;
@@ -75,12 +83,22 @@ public abstract class ItemEquipmentWrap<TKind, TInfo> : MonoBehaviour
 		SetupUISelf();
 	}
 
-	protected TInfo Selected => List[SelectedIndex];
+	protected TInfo Selected
+	{
+		get
+		{
+			return List[SelectedIndex];
+		}
+	}
 
-	protected StatePlaneUpgrade GetState(TInfo info) =>
-		info.GetStatePlane(IsInSlot(SlotHandler.Instance.GetSlot(SlotHandler.Instance.CurrentSlot), info.id));
+	protected StatePlaneUpgrade GetState(TInfo info)
+	{
+		return info.GetStatePlane(IsInSlot(SlotHandler.Instance.GetSlot(SlotHandler.Instance.CurrentSlot), info.id));
+	}
 
-	/// <summary>Points the manager's action buttons at the selected item.</summary>
+	/// <summary>
+	/// Points the manager's action buttons at the selected item.
+	/// </summary>
 	protected void WireActions(Button buyByGem, Button buyByGold, Button craft, Button use, Button upgrade,
 		Button tryItNow, Button openLockEvent)
 	{
@@ -127,7 +145,9 @@ public abstract class ItemEquipmentWrap<TKind, TInfo> : MonoBehaviour
 		}
 	}
 
-	/// <summary>Takes the price; with too little it takes nothing and tells the player.</summary>
+	/// <summary>
+	/// Takes the price; with too little it takes nothing and tells the player.
+	/// </summary>
 	private static bool Spend(bool gem, int price)
 	{
 		GameUnitWrapper units = GameUnitWrapper.Instance;
@@ -155,7 +175,9 @@ public abstract class ItemEquipmentWrap<TKind, TInfo> : MonoBehaviour
 		Refresh();
 	}
 
-	/// <summary>Redraws the manager's info and the shown rows (can-buy mark, slot number, stars).</summary>
+	/// <summary>
+	/// Redraws the manager's info and the shown rows (can-buy mark, slot number, stars).
+	/// </summary>
 	private void Refresh()
 	{
 		SetupUIGlobal();

@@ -61,14 +61,18 @@ public class ItemSlotDevice : ScrollLoopSubItem
         });
     }
 
-    /// <summary>Locked devices are toned; the buy icon shows only for Unlocked, not yet Bought.</summary>
+    /// <summary>
+    /// Locked devices are toned; the buy icon shows only for Unlocked, not yet Bought.
+    /// </summary>
     public void SetupStateDevice()
     {
         imgEffectIconSlot.toneLevel = deviceInfo.state == EquipmentState.Locking ? 1f : 0f;
         objIconCanBuy.SetActive(deviceInfo.state == EquipmentState.Unlocked);
     }
 
-    /// <summary>Shows the one-based number of the first unlocked slot holding this device.</summary>
+    /// <summary>
+    /// Shows the one-based number of the first unlocked slot holding this device.
+    /// </summary>
     public void SetupSlotSelected(DeviceKind deviceKind)
     {
         var amount = Singleton<SlotHandler>.Instance.GetNumberOfUnlockedSlot();

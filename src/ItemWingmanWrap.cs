@@ -1,26 +1,70 @@
 using System.Collections.Generic;
 using UnityEngine.UI;
 
-/// <summary>A detail page of the wingman list (see ItemEquipmentWrap).</summary>
+/// <summary>
+/// A detail page of the wingman list (see ItemEquipmentWrap).
+/// </summary>
 public class ItemWingmanWrap : ItemEquipmentWrap<WingmanKind, WingmanInfo>
 {
 	public UISelectWingmanManager uiSelectWingmanManager;
 	public int tempIndexWingman;
 	public Image imgIconWingman;
 
-	protected override int TempIndex { get => tempIndexWingman; set => tempIndexWingman = value; }
+	protected override int TempIndex
+	{
+		get
+		{
+			return tempIndexWingman;
+		}
+		set
+		{
+			tempIndexWingman = value;
+		}
+	}
 	protected override int SelectedIndex
 	{
-		get => uiSelectWingmanManager.indexSelectWingman;
-		set => uiSelectWingmanManager.indexSelectWingman = value;
+		get
+		{
+			return uiSelectWingmanManager.indexSelectWingman;
+		}
+		set
+		{
+			uiSelectWingmanManager.indexSelectWingman = value;
+		}
 	}
-	protected override List<WingmanInfo> List => uiSelectWingmanManager.listWingmanInfoCache;
-	protected override ScrollLoopManager Manager => uiSelectWingmanManager;
-	protected override TryEquipment TryKind => TryEquipment.TryWingman;
-	protected override bool IsInSlot(SlotInfo slot, WingmanKind kind) => slot.CheckUsingWingmanKind(kind);
-	protected override void SetHolding(SlotInfo slot, int kind) => slot.SetWingmanHoldingInInt(kind);
+	protected override List<WingmanInfo> List
+	{
+		get
+		{
+			return uiSelectWingmanManager.listWingmanInfoCache;
+		}
+	}
+	protected override ScrollLoopManager Manager
+	{
+		get
+		{
+			return uiSelectWingmanManager;
+		}
+	}
+	protected override TryEquipment TryKind
+	{
+		get
+		{
+			return TryEquipment.TryWingman;
+		}
+	}
+	protected override bool IsInSlot(SlotInfo slot, WingmanKind kind)
+	{
+		return slot.CheckUsingWingmanKind(kind);
+	}
+	protected override void SetHolding(SlotInfo slot, int kind)
+	{
+		slot.SetWingmanHoldingInInt(kind);
+	}
 
-	/// <summary>Fills the manager's info fields for its selected wingman and shows its action.</summary>
+	/// <summary>
+	/// Fills the manager's info fields for its selected wingman and shows its action.
+	/// </summary>
 	public override void SetupUIGlobal()
 	{
 		var m = uiSelectWingmanManager;

@@ -17,8 +17,11 @@ public class LevelRewardInfo
 
     public static LevelRewardInfo Get(int level, DifficultKind difficult)
     {
-        sheet ??= JsonConvert.DeserializeObject<List<Dictionary<DifficultKind, List<string>>>>(
-            Resources.Load<TextAsset>("LevelRewardInfo").text);
+        if (sheet == null)
+        {
+            sheet = JsonConvert.DeserializeObject<List<Dictionary<DifficultKind, List<string>>>>(
+                Resources.Load<TextAsset>("LevelRewardInfo").text);
+        }
         return new LevelRewardInfo { rewards = sheet[level][difficult] };
     }
 

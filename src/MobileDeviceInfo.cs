@@ -1,6 +1,8 @@
 using System;
 
-/// <summary>The device the game runs on.</summary>
+/// <summary>
+/// The device the game runs on.
+/// </summary>
 [Serializable]
 public class MobileDeviceInfo
 {

@@ -1,6 +1,8 @@
 using System;
 
-/// <summary>Turns left in a game mode on a day (Windows file time).</summary>
+/// <summary>
+/// Turns left in a game mode on a day (Windows file time).
+/// </summary>
 [Serializable]
 public class ModeGameTurnNumberRemain
 {

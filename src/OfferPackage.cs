@@ -13,13 +13,27 @@ public class OfferPackage
     public OfferKind kind;
     public OfferPackageState state;
 
-    private ShopOfferInitInfoSheet Row => ShopOfferInitInfoSheet.Get(kind.ToString());
+    private ShopOfferInitInfoSheet Row
+    {
+        get
+        {
+            return ShopOfferInitInfoSheet.Get(kind.ToString());
+        }
+    }
 
-    public string GetPrice() => Singleton<IAPController>.Instance.GetLocalizePrice(Row.productID);
+    public string GetPrice()
+    {
+        return Singleton<IAPController>.Instance.GetLocalizePrice(Row.productID);
+    }
 
-    public string GetSalePrice() => Singleton<IAPController>.Instance.GetLocalizePrice(Row.productIDSale);
+    public string GetSalePrice()
+    {
+        return Singleton<IAPController>.Instance.GetLocalizePrice(Row.productIDSale);
+    }
 
-    /// <summary>Buys the sale product; once paid, grants the row's rewards, saves Bought, then runs onBought.</summary>
+    /// <summary>
+    /// Buys the sale product; once paid, grants the row's rewards, saves Bought, then runs onBought.
+    /// </summary>
     public void Buy(Action onBought)
     {
         Singleton<ShopHandler>.Instance.BuyInStore(Row.productIDSale, () =>
@@ -27,7 +41,10 @@ public class OfferPackage
             Singleton<ShopHandler>.Instance.GrantRewards(Row.rewards);
             state = OfferPackageState.Bought;
             SaveLoadHandler.Save(SaveKey + kind, this);
-            onBought?.Invoke();
+            if (onBought != null)
+            {
+                onBought();
+            }
         });
     }
 }

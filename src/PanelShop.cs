@@ -942,6 +942,31 @@ public class PanelShop : MonoBehaviour
         ZUIManager.Instance.Back();
     }
 
+    /// <summary>
+    /// The ads container popup's claim button: plays the video for the current container, then closes the popup.
+    /// </summary>
+    public void ClaimContainerSupplyAds()
+    {
+        Singleton<ShopHandler>.Instance.ClaimAdsContainer();
+        ZUIManager.Instance.Back();
+    }
+
+    /// <summary>
+    /// A supply container popup's buy button: buys the container and closes the popup, or else opens the
+    /// not-enough popup, whose button goes back past it to the gem tab.
+    /// </summary>
+    public void BuyContainerSupply(int index)
+    {
+        if (Singleton<ShopHandler>.Instance.BuyCombo(index))
+        {
+            ZUIManager.Instance.Back();
+        }
+        else
+        {
+            OpenPopupNotEnough(GameUnit.Gem, 2);
+        }
+    }
+
     public void BlockUIMenuManager(bool isActive)
     {
         Singleton<UIMenuManager>.Instance.BlockScrollMenu(isActive);

@@ -10,7 +10,9 @@ public class PopupBounce : Singleton<PopupBounce>
     public RectTransform popup;
     public TextMeshProUGUI txtContent;
 
-    /// <summary>Seconds the message stays up.</summary>
+    /// <summary>
+    /// Seconds the message stays up.
+    /// </summary>
     private const float ShowTime = 1.5f;
 
     private float hideTime;

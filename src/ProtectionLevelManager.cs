@@ -1,4 +1,6 @@
-/// <summary>Turns left today in the Protection mode.</summary>
+/// <summary>
+/// Turns left today in the Protection mode.
+/// </summary>
 public class ProtectionLevelManager : TurnPerDayManager<ProtectionLevelManager>
 {
 }

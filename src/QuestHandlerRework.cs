@@ -14,7 +14,7 @@ public class QuestHandlerRework : Singleton<QuestHandlerRework>
     const string SaveKey = "QuestRework";
 
     public QuestReworkServer questReworkServer;
-    public QuestRework QuestRework { get; private set; }
+    public QuestRework QuestRework;
 
     protected override void Awake()
     {
@@ -28,7 +28,9 @@ public class QuestHandlerRework : Singleton<QuestHandlerRework>
         CheckAddNewQuest();
     }
 
-    /// <summary>On a new day the list is replaced by QuestsPerDay different quests of the sheet.</summary>
+    /// <summary>
+    /// On a new day the list is replaced by QuestsPerDay different quests of the sheet.
+    /// </summary>
     public void CheckAddNewQuest()
     {
         if (QuestRework.lastUpdateNewQuest.Date >= DateTime1945.Now.Date)
@@ -45,7 +47,9 @@ public class QuestHandlerRework : Singleton<QuestHandlerRework>
         SetDataForServer();
     }
 
-    /// <summary>Advances every quest of that name by amount.</summary>
+    /// <summary>
+    /// Advances every quest of that name by amount.
+    /// </summary>
     public void DoTheQuest(QuestName name, int amount)
     {
         foreach (QuestItemData quest in QuestRework.listQuest.Where(quest => quest.id == name))
@@ -81,14 +85,18 @@ public class QuestHandlerRework : Singleton<QuestHandlerRework>
         SetDataForServer();
     }
 
-    /// <summary>Replaces left today: the count restarts on the first replace of a new day.</summary>
+    /// <summary>
+    /// Replaces left today: the count restarts on the first replace of a new day.
+    /// </summary>
     public int ReplaceTimeLeft()
     {
         bool replacedToday = QuestRework.lastTimeReplaceQuest.Date == DateTime1945.Now.Date;
         return QuestWrapperRework.ReplacesPerDay - (replacedToday ? QuestRework.numberOfReplaceTime : 0);
     }
 
-    /// <summary>Swaps the quest for one not in the list, while a replace is left today.</summary>
+    /// <summary>
+    /// Swaps the quest for one not in the list, while a replace is left today.
+    /// </summary>
     public void ReplaceQuest(int index)
     {
         int left = ReplaceTimeLeft();
@@ -103,7 +111,9 @@ public class QuestHandlerRework : Singleton<QuestHandlerRework>
         SetDataForServer();
     }
 
-    /// <summary>Rebuilds questReworkServer from the quests and saves it.</summary>
+    /// <summary>
+    /// Rebuilds questReworkServer from the quests and saves it.
+    /// </summary>
     public void SetDataForServer()
     {
         questReworkServer = new QuestReworkServer

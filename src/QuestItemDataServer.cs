@@ -1,6 +1,8 @@
 using System;
 
-/// <summary>One daily quest on the server; id is a QuestName name.</summary>
+/// <summary>
+/// One daily quest on the server; id is a QuestName name.
+/// </summary>
 [Serializable]
 public class QuestItemDataServer
 {

@@ -9,13 +9,15 @@ public class QuestRework
 {
     public List<QuestItemData> listQuest = new List<QuestItemData>();
     public ChestKind chestRewardKind;
-    /// <summary>File time 0 (1601) stands for never, so a new player gets quests at once.</summary>
+    /// <summary>
+    /// File time 0 (1601) stands for never, so a new player gets quests at once.
+    /// </summary>
     public DateTime lastTimeReplaceQuest = DateTime.FromFileTime(0);
     public DateTime lastUpdateNewQuest = DateTime.FromFileTime(0);
     public int numberOfReplaceTime;
 
-    public int TargetQuestPoint { get; private set; }
-    public int QuestPointProgess { get; private set; }
+    public int TargetQuestPoint;
+    public int QuestPointProgess;
 
     public void SetTargetQuestPoint(int point)
     {

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 
-/// <summary>Daily quests on the server; chestKind is a ChestKind name, dates are Windows file times.</summary>
+/// <summary>
+/// Daily quests on the server; chestKind is a ChestKind name, dates are Windows file times.
+/// </summary>
 [Serializable]
 public class QuestReworkServer
 {

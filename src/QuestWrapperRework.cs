@@ -18,14 +18,50 @@ public static class QuestWrapperRework
     }
 
     static Sheet sheet;
-    static Sheet Data => sheet ??= JsonConvert.DeserializeObject<Sheet>(Resources.Load<TextAsset>("QuestWrapperRework").text);
+    static Sheet Data
+    {
+        get
+        {
+            if (sheet == null)
+            {
+                sheet = JsonConvert.DeserializeObject<Sheet>(Resources.Load<TextAsset>("QuestWrapperRework").text);
+            }
+            return sheet;
+        }
+    }
 
-    public static int QuestsPerDay => Data.questsPerDay;
-    public static int ReplacesPerDay => Data.replacesPerDay;
-    public static int TargetQuestPoint => Data.targetQuestPoint;
-    public static IEnumerable<QuestName> QuestNames => Data.quests.Select(quest => quest.id);
+    public static int QuestsPerDay
+    {
+        get
+        {
+            return Data.questsPerDay;
+        }
+    }
+    public static int ReplacesPerDay
+    {
+        get
+        {
+            return Data.replacesPerDay;
+        }
+    }
+    public static int TargetQuestPoint
+    {
+        get
+        {
+            return Data.targetQuestPoint;
+        }
+    }
+    public static IEnumerable<QuestName> QuestNames
+    {
+        get
+        {
+            return Data.quests.Select(quest => quest.id);
+        }
+    }
 
-    /// <summary>A fresh copy of the sheet's quest, progress 0.</summary>
+    /// <summary>
+    /// A fresh copy of the sheet's quest, progress 0.
+    /// </summary>
     public static QuestItemData GetNewQuestItemData(QuestName id)
     {
         return JsonConvert.DeserializeObject<QuestItemData>(JsonConvert.SerializeObject(Data.quests.Find(quest => quest.id == id)));

@@ -16,7 +16,9 @@ public static class SaveLoadHandler
 		PlayerPrefs.SetString(key, JsonConvert.SerializeObject(value));
 	}
 
-	/// <summary>The saved record, or default when the key was never saved.</summary>
+	/// <summary>
+	/// The saved record, or default when the key was never saved.
+	/// </summary>
 	public static T Load<T>(string key)
 	{
 		return Exist(key) ? JsonConvert.DeserializeObject<T>(PlayerPrefs.GetString(key)) : default(T);

@@ -8,8 +8,11 @@ public class ScrollLoopItem : MonoBehaviour
 {
     protected int mItemDataIndex;
 
-    /// <summary>The manager the row was made for; null until Init.</summary>
-    public ScrollLoopManager Owner { get; private set; }
+    /// <summary>
+    /// The manager the row was made for; null until Init.
+    /// </summary>
+    [System.NonSerialized]
+    public ScrollLoopManager Owner;
 
     public virtual void Init(ScrollLoopManager input)
     {

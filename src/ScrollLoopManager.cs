@@ -9,7 +9,9 @@ public class ScrollLoopManager : MonoBehaviour
 {
     public LoopListView2 mLoopListView;
 
-    /// <summary>The number of rows SetupScrollLoopView makes.</summary>
+    /// <summary>
+    /// The number of rows SetupScrollLoopView makes.
+    /// </summary>
     protected int totalItemCount;
 
     protected virtual void OnEnable()

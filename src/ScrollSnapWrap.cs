@@ -18,10 +18,14 @@ namespace ScrollSnapExtension
         public float itemDistance = 1000f;
         public UnityEvent onSnapEnd = new UnityEvent();
 
-        /// <summary>Index of the page at x = 0.</summary>
-        public int CurrentIndex { get; private set; }
+        /// <summary>
+        /// Index of the page at x = 0.
+        /// </summary>
+        public int CurrentIndex;
 
-        /// <summary>Pages crossed per second while snapping.</summary>
+        /// <summary>
+        /// Pages crossed per second while snapping.
+        /// </summary>
         private const float PagesPerSecond = 5f;
 
         private readonly List<RectTransform> pages = new List<RectTransform>();
@@ -103,7 +107,9 @@ namespace ScrollSnapExtension
             }
         }
 
-        /// <summary>With three pages, x = ±2 steps becomes ∓1 step.</summary>
+        /// <summary>
+        /// With three pages, x = ±2 steps becomes ∓1 step.
+        /// </summary>
         private float Wrap(float x)
         {
             if (pages.Count == 3)

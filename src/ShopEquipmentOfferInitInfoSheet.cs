@@ -22,12 +22,21 @@ public class ShopEquipmentOfferInitInfoSheet
 
     private static Dictionary<int, ShopEquipmentOfferInitInfoSheet> rows;
 
-    /// <summary>Rows by their index in the data file.</summary>
+    /// <summary>
+    /// Rows by their index in the data file.
+    /// </summary>
     public static Dictionary<int, ShopEquipmentOfferInitInfoSheet> GetDictionary()
     {
-        return rows ??= JsonConvert.DeserializeObject<List<ShopEquipmentOfferInitInfoSheet>>(Resources.Load<TextAsset>("ShopEquipmentOfferInitInfoSheet").text)
-            .Select((row, index) => (row, index)).ToDictionary(pair => pair.index, pair => pair.row);
+        if (rows == null)
+        {
+            rows = JsonConvert.DeserializeObject<List<ShopEquipmentOfferInitInfoSheet>>(Resources.Load<TextAsset>("ShopEquipmentOfferInitInfoSheet").text)
+                .Select((row, index) => (row, index)).ToDictionary(pair => pair.index, pair => pair.row);
+        }
+        return rows;
     }
 
-    public static ShopEquipmentOfferInitInfoSheet Get(int index) => GetDictionary()[index];
+    public static ShopEquipmentOfferInitInfoSheet Get(int index)
+    {
+        return GetDictionary()[index];
+    }
 }

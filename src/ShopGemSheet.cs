@@ -15,7 +15,10 @@ public class ShopGemSheet
 
     public static ShopGemSheet Get(int index)
     {
-        rows ??= JsonConvert.DeserializeObject<List<ShopGemSheet>>(Resources.Load<TextAsset>("ShopGemSheet").text);
+        if (rows == null)
+        {
+            rows = JsonConvert.DeserializeObject<List<ShopGemSheet>>(Resources.Load<TextAsset>("ShopGemSheet").text);
+        }
         return rows[index];
     }
 }

@@ -23,14 +23,22 @@ public class ShopHandler : Singleton<ShopHandler>
     private const string KeyDailyShop = "ShopDaily";
     private const string KeyShopRankOffer = "ShopRankOffer";
     private const string KeyFiveStarOffer = "FiveStarOffer";
-    /// <summary>Kinds sold a day for each equipment type; a lot holds 5 to 10 modules.</summary>
+    /// <summary>
+    /// Kinds sold a day for each equipment type; a lot holds 5 to 10 modules.
+    /// </summary>
     public const int LotsPerType = 2;
-    /// <summary>A lot's gold price for each of its modules.</summary>
+    /// <summary>
+    /// A lot's gold price for each of its modules.
+    /// </summary>
     private const int GoldPerModule = 150;
-    /// <summary>Days the airman pack of a newly reached rank stays on sale.</summary>
+    /// <summary>
+    /// Days the airman pack of a newly reached rank stays on sale.
+    /// </summary>
     private const int RankOfferDays = 3;
 
-    /// <summary>The supply container index bought with gems (0..2), or 3 for an ads container.</summary>
+    /// <summary>
+    /// The supply container index bought with gems (0..2), or 3 for an ads container.
+    /// </summary>
     public event Action<int> OnBuyComboCompleted;
     public event Action OnResetShopAds;
     public event Action OnResetShopModule;
@@ -48,13 +56,43 @@ public class ShopHandler : Singleton<ShopHandler>
         }
     }
 
-    public Dictionary<AircraftKind, ItemModule> listItemModuleAircraftInShop => Daily.aircraft;
-    public Dictionary<WingmanKind, ItemModule> listItemModuleWingmanInShop => Daily.wingman;
-    public Dictionary<DeviceKind, ItemModule> listItemModuleDeviceInShop => Daily.device;
+    public Dictionary<AircraftKind, ItemModule> listItemModuleAircraftInShop
+    {
+        get
+        {
+            return Daily.aircraft;
+        }
+    }
+    public Dictionary<WingmanKind, ItemModule> listItemModuleWingmanInShop
+    {
+        get
+        {
+            return Daily.wingman;
+        }
+    }
+    public Dictionary<DeviceKind, ItemModule> listItemModuleDeviceInShop
+    {
+        get
+        {
+            return Daily.device;
+        }
+    }
 
-    public ShopRankOffer ShopRankOffer => shopRankOffer ??= SaveLoadHandler.Load<ShopRankOffer>(KeyShopRankOffer) ?? new ShopRankOffer();
+    public ShopRankOffer ShopRankOffer
+    {
+        get
+        {
+            if (shopRankOffer == null)
+            {
+                shopRankOffer = SaveLoadHandler.Load<ShopRankOffer>(KeyShopRankOffer) ?? new ShopRankOffer();
+            }
+            return shopRankOffer;
+        }
+    }
 
-    /// <summary>Today's five-star pack: the sheet's offers take turns by day of the year.</summary>
+    /// <summary>
+    /// Today's five-star pack: the sheet's offers take turns by day of the year.
+    /// </summary>
     public EquipmentOfferImpl FiveStarOffer
     {
         get
@@ -69,7 +107,9 @@ public class ShopHandler : Singleton<ShopHandler>
         }
     }
 
-    /// <summary>Checked every frame, so midnight renews the day's state while the menu is open.</summary>
+    /// <summary>
+    /// Checked every frame, so midnight renews the day's state while the menu is open.
+    /// </summary>
     private void Update()
     {
         CheckNewDay();
@@ -81,7 +121,10 @@ public class ShopHandler : Singleton<ShopHandler>
     /// </summary>
     private void CheckNewDay()
     {
-        daily ??= SaveLoadHandler.Load<DailyShop>(KeyDailyShop);
+        if (daily == null)
+        {
+            daily = SaveLoadHandler.Load<DailyShop>(KeyDailyShop);
+        }
         if (daily != null && daily.date == DateTime1945.Now.Date)
         {
             return;
@@ -94,8 +137,14 @@ public class ShopHandler : Singleton<ShopHandler>
             device = NewLots(DeviceHandler.Instance.GetListAfterSort().Select(info => info.id))
         };
         SaveLoadHandler.Save(KeyDailyShop, daily);
-        OnResetShopAds?.Invoke();
-        OnResetShopModule?.Invoke();
+        if (OnResetShopAds != null)
+        {
+            OnResetShopAds();
+        }
+        if (OnResetShopModule != null)
+        {
+            OnResetShopModule();
+        }
     }
 
     private static Dictionary<T, ItemModule> NewLots<T>(IEnumerable<T> kinds)
@@ -135,7 +184,9 @@ public class ShopHandler : Singleton<ShopHandler>
             && DateTime1945.Now < ShopRankOffer.lastSellDate.AddDays(RankOfferDays);
     }
 
-    /// <summary>Buys the airman pack on sale for its sale gems; false when the gems are short.</summary>
+    /// <summary>
+    /// Buys the airman pack on sale for its sale gems; false when the gems are short.
+    /// </summary>
     public bool BuyRankOffer()
     {
         int rank = ShopRankOffer.currentRankSellInShop;
@@ -152,10 +203,17 @@ public class ShopHandler : Singleton<ShopHandler>
         return true;
     }
 
-    /// <summary>The five-star pack shows until today's one is bought.</summary>
-    public bool IsShowSupplyPack() => !FiveStarOffer.isBought;
+    /// <summary>
+    /// The five-star pack shows until today's one is bought.
+    /// </summary>
+    public bool IsShowSupplyPack()
+    {
+        return !FiveStarOffer.isBought;
+    }
 
-    /// <summary>Buys today's five-star pack in the store; once paid it gives the gold, gems and the three equipments.</summary>
+    /// <summary>
+    /// Buys today's five-star pack in the store; once paid it gives the gold, gems and the three equipments.
+    /// </summary>
     public void BuyFiveStarOffer(Action onBought)
     {
         EquipmentOfferImpl offer = FiveStarOffer;
@@ -170,7 +228,10 @@ public class ShopHandler : Singleton<ShopHandler>
             Own(DeviceHandler.Instance.GetDeviceInfo(EquipmentOfferMechanim.GetListDeviceKind(kind)));
             offer.isBought = true;
             SaveLoadHandler.Save(KeyFiveStarOffer, offer);
-            onBought?.Invoke();
+            if (onBought != null)
+            {
+                onBought();
+            }
         });
     }
 
@@ -180,9 +241,14 @@ public class ShopHandler : Singleton<ShopHandler>
         info.Save();
     }
 
-    public int GetCurrentShopAdsIndex() => Daily.adsIndex;
+    public int GetCurrentShopAdsIndex()
+    {
+        return Daily.adsIndex;
+    }
 
-    /// <summary>Plays a rewarded video; when watched, the current ads container is granted and the next one comes up.</summary>
+    /// <summary>
+    /// Plays a rewarded video; when watched, the current ads container is granted and the next one comes up.
+    /// </summary>
     public void ClaimAdsContainer()
     {
         AdsService.ShowRewardedVideo(() =>
@@ -190,14 +256,22 @@ public class ShopHandler : Singleton<ShopHandler>
             GrantRewards(ShopWrapper.GetListItemAdsContainer()[Daily.adsIndex].rewards);
             Daily.adsIndex++;
             SaveLoadHandler.Save(KeyDailyShop, daily);
-            OnBuyComboCompleted?.Invoke(3);
+            if (OnBuyComboCompleted != null)
+            {
+                OnBuyComboCompleted(3);
+            }
             RefreshUpgrade();
         });
     }
 
-    public List<ItemComboInShop> GetListComboInShop() => ShopWrapper.GetListItemComboInShop();
+    public List<ItemComboInShop> GetListComboInShop()
+    {
+        return ShopWrapper.GetListItemComboInShop();
+    }
 
-    /// <summary>Buys supply container index for its gems; false when the gems are short.</summary>
+    /// <summary>
+    /// Buys supply container index for its gems; false when the gems are short.
+    /// </summary>
     public bool BuyCombo(int index)
     {
         ItemComboInShop combo = GetListComboInShop()[index];
@@ -207,18 +281,32 @@ public class ShopHandler : Singleton<ShopHandler>
         }
         GameUnitWrapper.Instance.MinusGem(combo.GemToBuy);
         GrantRewards(combo.rewards);
-        OnBuyComboCompleted?.Invoke(index);
+        if (OnBuyComboCompleted != null)
+        {
+            OnBuyComboCompleted(index);
+        }
         RefreshUpgrade();
         return true;
     }
 
-    public bool BuyModuleAircraft(AircraftKind kind) => BuyModule(listItemModuleAircraftInShop[kind], AircraftHandler.Instance.GetAircraftInfo(kind));
+    public bool BuyModuleAircraft(AircraftKind kind)
+    {
+        return BuyModule(listItemModuleAircraftInShop[kind], AircraftHandler.Instance.GetAircraftInfo(kind));
+    }
 
-    public bool BuyModuleWingman(WingmanKind kind) => BuyModule(listItemModuleWingmanInShop[kind], WingmanHandler.Instance.GetWingmanInfo(kind));
+    public bool BuyModuleWingman(WingmanKind kind)
+    {
+        return BuyModule(listItemModuleWingmanInShop[kind], WingmanHandler.Instance.GetWingmanInfo(kind));
+    }
 
-    public bool BuyModuleDevice(DeviceKind kind) => BuyModule(listItemModuleDeviceInShop[kind], DeviceHandler.Instance.GetDeviceInfo(kind));
+    public bool BuyModuleDevice(DeviceKind kind)
+    {
+        return BuyModule(listItemModuleDeviceInShop[kind], DeviceHandler.Instance.GetDeviceInfo(kind));
+    }
 
-    /// <summary>Pays the lot's gold and adds its modules to the equipment; false when the gold is short.</summary>
+    /// <summary>
+    /// Pays the lot's gold and adds its modules to the equipment; false when the gold is short.
+    /// </summary>
     private bool BuyModule<T>(ItemModule item, EquipmentInfo<T> info) where T : struct, Enum
     {
         if (GameUnitWrapper.Instance.Money < item.GoldToBuy)
@@ -238,13 +326,18 @@ public class ShopHandler : Singleton<ShopHandler>
         BuyGemPack(index, ShopGemSheet.Get(index).packageName, position, onGemAdded);
     }
 
-    /// <summary>Buys today's sale pack; once paid the sale is used up for the day.</summary>
+    /// <summary>
+    /// Buys today's sale pack; once paid the sale is used up for the day.
+    /// </summary>
     public void BuyGemSale(int index, Vector3 position, Action<Vector3> onGemAdded)
     {
         BuyGemPack(index, ShopGemSheet.Get(index).packageNameSaleOff, position, x =>
         {
             ShopGemSaleOffMechanim.BoughtGemSaleOff();
-            OnBuyShopGemSaleOff?.Invoke();
+            if (OnBuyShopGemSaleOff != null)
+            {
+                OnBuyShopGemSaleOff();
+            }
             onGemAdded(x);
         });
     }
@@ -258,7 +351,9 @@ public class ShopHandler : Singleton<ShopHandler>
         });
     }
 
-    /// <summary>Gold pack index for its gems; false when the gems are short.</summary>
+    /// <summary>
+    /// Gold pack index for its gems; false when the gems are short.
+    /// </summary>
     public bool BuyGold(int index)
     {
         ItemExchangeGemToGold item = ShopWrapper.GetListItemExchangeGemToGold()[index];
@@ -272,7 +367,9 @@ public class ShopHandler : Singleton<ShopHandler>
         return true;
     }
 
-    /// <summary>Asks the store to charge the product; onPaid runs only when it is paid.</summary>
+    /// <summary>
+    /// Asks the store to charge the product; onPaid runs only when it is paid.
+    /// </summary>
     public void BuyInStore(string productId, Action onPaid)
     {
         Singleton<IAPController>.Instance.BuyProduct(productId, paid =>
@@ -286,10 +383,16 @@ public class ShopHandler : Singleton<ShopHandler>
         });
     }
 
-    /// <summary>After a purchase the hangar's panels (open under the shop) show the new counts and states.</summary>
+    /// <summary>
+    /// After a purchase the hangar's panels (open under the shop) show the new counts and states.
+    /// </summary>
     private static void RefreshUpgrade()
     {
-        FindObjectOfType<PanelShop>()?.UpdateInfoUpgrade();
+        PanelShop panelShop = FindObjectOfType<PanelShop>();
+        if (panelShop != null)
+        {
+            panelShop.UpdateInfoUpgrade();
+        }
     }
 
     public void GrantRewards(Dictionary<GameUnit, int> rewards)

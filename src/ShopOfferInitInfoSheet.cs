@@ -18,8 +18,11 @@ public class ShopOfferInitInfoSheet
 
     public static ShopOfferInitInfoSheet Get(string id)
     {
-        rows ??= JsonConvert.DeserializeObject<List<ShopOfferInitInfoSheet>>(Resources.Load<TextAsset>("ShopOfferInitInfoSheet").text)
-            .ToDictionary(row => row.id);
+        if (rows == null)
+        {
+            rows = JsonConvert.DeserializeObject<List<ShopOfferInitInfoSheet>>(Resources.Load<TextAsset>("ShopOfferInitInfoSheet").text)
+                .ToDictionary(row => row.id);
+        }
         return rows[id];
     }
 }

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 
-/// <summary>The shop's rank offer on the server; lastSellDate is a Windows file time.</summary>
+/// <summary>
+/// The shop's rank offer on the server; lastSellDate is a Windows file time.
+/// </summary>
 [Serializable]
 public class ShopRankOfferInfoServer
 {

@@ -18,13 +18,35 @@ public static class ShopWrapper
 
     private static Data data;
 
-    private static Data Sheet => data ??= JsonConvert.DeserializeObject<Data>(Resources.Load<TextAsset>("ShopWrapper").text);
+    private static Data Sheet
+    {
+        get
+        {
+            if (data == null)
+            {
+                data = JsonConvert.DeserializeObject<Data>(Resources.Load<TextAsset>("ShopWrapper").text);
+            }
+            return data;
+        }
+    }
 
-    public static List<ItemGemInShop> GetListItemGemInShop() => Sheet.gems;
+    public static List<ItemGemInShop> GetListItemGemInShop()
+    {
+        return Sheet.gems;
+    }
 
-    public static List<ItemExchangeGemToGold> GetListItemExchangeGemToGold() => Sheet.golds;
+    public static List<ItemExchangeGemToGold> GetListItemExchangeGemToGold()
+    {
+        return Sheet.golds;
+    }
 
-    public static List<ItemComboInShop> GetListItemComboInShop() => Sheet.combos;
+    public static List<ItemComboInShop> GetListItemComboInShop()
+    {
+        return Sheet.combos;
+    }
 
-    public static List<ItemComboInShop> GetListItemAdsContainer() => Sheet.adsContainers;
+    public static List<ItemComboInShop> GetListItemAdsContainer()
+    {
+        return Sheet.adsContainers;
+    }
 }

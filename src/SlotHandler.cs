@@ -13,18 +13,27 @@ public class SlotHandler : Singleton<SlotHandler>
 {
     public const int NumberOfSlot = 4;
 
-    /// <summary>Raised when a slot is saved, with the changed slot's index.</summary>
+    /// <summary>
+    /// Raised when a slot is saved, with the changed slot's index.
+    /// </summary>
     public static event Action<List<int>> OnSlotHasNotification;
 
-    /// <summary>The slots as the server gets them, rebuilt whenever one is saved.</summary>
+    /// <summary>
+    /// The slots as the server gets them, rebuilt whenever one is saved.
+    /// </summary>
     public List<SlotInfoServer> listSlot;
 
-    /// <summary>The slot the hangar edits.</summary>
-    public int CurrentSlot { get; set; }
+    /// <summary>
+    /// The slot the hangar edits.
+    /// </summary>
+    public int CurrentSlot;
 
     List<SlotInfo> slots;
 
-    internal static string SaveKey(int index) => "SlotInfo_" + index;
+    internal static string SaveKey(int index)
+    {
+        return "SlotInfo_" + index;
+    }
 
     protected override void Awake()
     {
@@ -62,6 +71,9 @@ public class SlotHandler : Singleton<SlotHandler>
     internal void SlotChanged(int index)
     {
         SetDataForServer();
-        OnSlotHasNotification?.Invoke(new List<int> { index });
+        if (OnSlotHasNotification != null)
+        {
+            OnSlotHasNotification(new List<int> { index });
+        }
     }
 }

@@ -48,7 +48,9 @@ public class SlotInfo
         return deviceHolding == kind;
     }
 
-    /// <summary>Saves the slot and raises SlotHandler.OnSlotHasNotification with its index.</summary>
+    /// <summary>
+    /// Saves the slot and raises SlotHandler.OnSlotHasNotification with its index.
+    /// </summary>
     public void Save()
     {
         SaveLoadHandler.Save(SlotHandler.SaveKey(index), this);

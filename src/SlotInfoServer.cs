@@ -1,6 +1,8 @@
 using System;
 
-/// <summary>One squad slot on the server; holdings are kind numbers.</summary>
+/// <summary>
+/// One squad slot on the server; holdings are kind numbers.
+/// </summary>
 [Serializable]
 public class SlotInfoServer
 {

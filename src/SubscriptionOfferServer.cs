@@ -1,6 +1,8 @@
 using System;
 
-/// <summary>A subscription on the server; id is an OfferKind name, dates are Windows file times.</summary>
+/// <summary>
+/// A subscription on the server; id is an OfferKind name, dates are Windows file times.
+/// </summary>
 [Serializable]
 public class SubscriptionOfferServer
 {

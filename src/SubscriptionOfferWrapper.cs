@@ -8,8 +8,13 @@ public static class SubscriptionOfferWrapper
 {
     private const int SubscriptionDays = 30;
 
-    /// <summary>The saved subscription, or null when none was ever saved under the key.</summary>
-    public static SubscriptionOffer GetSubscriptionOfferInfo(string key) => SaveLoadHandler.Load<SubscriptionOffer>(key);
+    /// <summary>
+    /// The saved subscription, or null when none was ever saved under the key.
+    /// </summary>
+    public static SubscriptionOffer GetSubscriptionOfferInfo(string key)
+    {
+        return SaveLoadHandler.Load<SubscriptionOffer>(key);
+    }
 
     public static bool IsInSubscription(string key)
     {
@@ -17,11 +22,19 @@ public static class SubscriptionOfferWrapper
         return offer != null && offer.endDate > DateTime1945.Now;
     }
 
-    public static string GetPrice(OfferKind kind) => Singleton<ShopHandler>.Instance.GetOfferInfo(kind).GetPrice();
+    public static string GetPrice(OfferKind kind)
+    {
+        return Singleton<ShopHandler>.Instance.GetOfferInfo(kind).GetPrice();
+    }
 
-    public static string GetSalePrice(OfferKind kind) => Singleton<ShopHandler>.Instance.GetOfferInfo(kind).GetSalePrice();
+    public static string GetSalePrice(OfferKind kind)
+    {
+        return Singleton<ShopHandler>.Instance.GetOfferInfo(kind).GetSalePrice();
+    }
 
-    /// <summary>Starts (or restarts) the subscription for SubscriptionDays from now; its perk days count from now too.</summary>
+    /// <summary>
+    /// Starts (or restarts) the subscription for SubscriptionDays from now; its perk days count from now too.
+    /// </summary>
     public static void StartSubscription(string key, OfferKind kind)
     {
         DateTime now = DateTime1945.Now;

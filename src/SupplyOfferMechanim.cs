@@ -29,8 +29,13 @@ public class SupplyOfferMechanim
         return offer;
     }
 
-    /// <summary>The pack is on sale until it is bought that day.</summary>
-    public static bool IsShowSupplyPack() => !GetSupplyOffer().boughtOnCurrentDate;
+    /// <summary>
+    /// The pack is on sale until it is bought that day.
+    /// </summary>
+    public static bool IsShowSupplyPack()
+    {
+        return !GetSupplyOffer().boughtOnCurrentDate;
+    }
 
     public static void BoughtSupplyOffer()
     {

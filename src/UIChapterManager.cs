@@ -9,17 +9,23 @@ using UnityEngine;
 /// </summary>
 public class UIChapterManager : MonoBehaviour
 {
-    /// <summary>Set when the tapped level has fewer than 3 stars, so its star effect may play.</summary>
+    /// <summary>
+    /// Set when the tapped level has fewer than 3 stars, so its star effect may play.
+    /// </summary>
     public static bool acceptFxStarLevel;
 
-    /// <summary>Where the last tapped level sits.</summary>
+    /// <summary>
+    /// Where the last tapped level sits.
+    /// </summary>
     public static Vector3 positionLevelSelected;
 
     public ScrollSnapWrap scrollSnap;
     public ItemChapterWrap[] itemChapterWraps;
     public SSItemPool[] ssItemPools;
 
-    /// <summary>The x of the middle page.</summary>
+    /// <summary>
+    /// The x of the middle page.
+    /// </summary>
     public float posXMiddle;
     public int indexChapter;
     public int maxCountChapter = CampainLevelManager.NumberOfChapter;

@@ -29,7 +29,9 @@ public class UIDailyQuest : Singleton<UIDailyQuest>
             .AddTo(this);
     }
 
-    /// <summary>True lets the list scroll again, false stops it.</summary>
+    /// <summary>
+    /// True lets the list scroll again, false stops it.
+    /// </summary>
     public void BlockScroll(bool isActive)
     {
         scrollRect.enabled = isActive;
@@ -52,7 +54,9 @@ public class UIDailyQuest : Singleton<UIDailyQuest>
         }
     }
 
-    /// <summary>Opens the replace popup for the quest at index; confirm swaps it and redraws.</summary>
+    /// <summary>
+    /// Opens the replace popup for the quest at index; confirm swaps it and redraws.
+    /// </summary>
     public void ShowPopupReplaceItemDailyQuest(int index)
     {
         int left = QuestHandlerRework.Instance.ReplaceTimeLeft();

@@ -20,7 +20,9 @@ public class UIMenuManager : Singleton<UIMenuManager>
         scrollSnap.UpdateLerp();
     }
 
-    /// <summary>True lets the menu pages be swiped again, false stops it.</summary>
+    /// <summary>
+    /// True lets the menu pages be swiped again, false stops it.
+    /// </summary>
     public void BlockScrollMenu(bool isActive)
     {
         scrollSnap.enabled = isActive;

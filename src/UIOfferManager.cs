@@ -44,29 +44,41 @@ public class UIOfferManager : Singleton<UIOfferManager>
         ShowPopupEvent(popupOfferEventHoliFestival, Singleton<CombatEventManager>.Instance.GetOffer().Value);
     }
 
-    /// <summary>A paid purchase starts the premium subscription.</summary>
+    /// <summary>
+    /// A paid purchase starts the premium subscription.
+    /// </summary>
     public void ShowPopupOfferPremium(string priceOriginal, string priceSale, bool isSold, Action onBought)
     {
         ShowPopup(popupOfferPremium, priceOriginal, priceSale, isSold, () =>
             Singleton<ShopHandler>.Instance.GetOfferInfo(OfferKind.PremiumStatus).Buy(Bought(() =>
             {
                 SubscriptionOfferWrapper.StartSubscription(PremiumKey, OfferKind.PremiumStatus);
-                onBought?.Invoke();
+                if (onBought != null)
+                {
+                    onBought();
+                }
             })));
     }
 
-    /// <summary>A paid purchase ends today's supply pack.</summary>
+    /// <summary>
+    /// A paid purchase ends today's supply pack.
+    /// </summary>
     public void ShowPopupOfferSupplyPack(string priceOriginal, string priceSale, bool isSold, Action onBought)
     {
         ShowPopup(popupOfferSupplyPack, priceOriginal, priceSale, isSold, () =>
             Singleton<ShopHandler>.Instance.GetOfferInfo((OfferKind)SupplyOfferMechanim.GetSupplyOffer().currentIndexOfGem).Buy(Bought(() =>
             {
                 SupplyOfferMechanim.BoughtSupplyOffer();
-                onBought?.Invoke();
+                if (onBought != null)
+                {
+                    onBought();
+                }
             })));
     }
 
-    /// <summary>Paid in gems; when they are short the shop's not-enough popup leads to the gem tab.</summary>
+    /// <summary>
+    /// Paid in gems; when they are short the shop's not-enough popup leads to the gem tab.
+    /// </summary>
     public void ShowPopupAirmanSupplyPack(string priceOriginal, string priceSale, bool isSold, Action onBought)
     {
         ShowPopup(popupAirmanSupplyPack, priceOriginal, priceSale, isSold, () =>
@@ -88,7 +100,9 @@ public class UIOfferManager : Singleton<UIOfferManager>
             Singleton<ShopHandler>.Instance.BuyFiveStarOffer(Bought(onBought)));
     }
 
-    /// <summary>An event pack is priced from its row and can be bought once.</summary>
+    /// <summary>
+    /// An event pack is priced from its row and can be bought once.
+    /// </summary>
     private void ShowPopupEvent(PopupOffer popup, OfferKind kind)
     {
         OfferPackage offer = Singleton<ShopHandler>.Instance.GetOfferInfo(kind);
@@ -105,13 +119,18 @@ public class UIOfferManager : Singleton<UIOfferManager>
         popup.btnBuy.onClick.AddListener(() => buy());
     }
 
-    /// <summary>After a purchase: the popup closes, then the caller's completion runs.</summary>
+    /// <summary>
+    /// After a purchase: the popup closes, then the caller's completion runs.
+    /// </summary>
     private static Action Bought(Action onBought)
     {
         return () =>
         {
             ZUIManager.Instance.Back();
-            onBought?.Invoke();
+            if (onBought != null)
+            {
+                onBought();
+            }
         };
     }
 }

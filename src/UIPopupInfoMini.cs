@@ -40,7 +40,9 @@ public class UIPopupInfoMini : Singleton<UIPopupInfoMini>
         btnClose.onClick.AddListener(() => gameObject.SetActive(false));
     }
 
-    /// <summary>Shows the popup, inactive as it may be, so Instance finds it.</summary>
+    /// <summary>
+    /// Shows the popup, inactive as it may be, so Instance finds it.
+    /// </summary>
     public static void ForceOpen()
     {
         FindObjectsOfType<UIPopupInfoMini>(true)[0].gameObject.SetActive(true);

@@ -73,6 +73,7 @@ public class UISelectModeGameManager : Popup
     public override void Open()
     {
         base.Open();
+        advancedTechManager.RefreshAdTech();
         // Stays disabled until SetupPopupPlayGame finds the level playable.
         SwitchButtonPlayInteractable(false);
         SetupPopupPlayGame();

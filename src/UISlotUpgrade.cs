@@ -10,7 +10,9 @@ public class UISlotUpgrade : Popup
 	public UISelectWingmanManager uiSelectWingmanManager;
 	public UISelectDeviceManager uiSelectDeviceManager;
 
-	/// <summary>Aircraft, wingman, device.</summary>
+	/// <summary>
+	/// Aircraft, wingman, device.
+	/// </summary>
 	public Button[] btnTabs;
 
 	private int currentTab;

@@ -14,10 +14,49 @@ public class UserInfo
 	[JsonProperty("honorPoint")] int honorPoint_;
 	[JsonProperty("idAvatar")] int idAvatar_;
 
-	[JsonIgnore] public string name => name_;
-	[JsonIgnore] public int pilotRank { get => pilotRank_; set { pilotRank_ = value; Save(); } }
-	[JsonIgnore] public int honorPoint { get => honorPoint_; set { honorPoint_ = value; Save(); } }
-	[JsonIgnore] public int idAvatar { get => idAvatar_; set { idAvatar_ = value; Save(); } }
+	[JsonIgnore] public string name
+	{
+		get
+		{
+			return name_;
+		}
+	}
+	[JsonIgnore] public int pilotRank
+	{
+		get
+		{
+			return pilotRank_;
+		}
+		set
+		{
+			pilotRank_ = value;
+			Save();
+		}
+	}
+	[JsonIgnore] public int honorPoint
+	{
+		get
+		{
+			return honorPoint_;
+		}
+		set
+		{
+			honorPoint_ = value;
+			Save();
+		}
+	}
+	[JsonIgnore] public int idAvatar
+	{
+		get
+		{
+			return idAvatar_;
+		}
+		set
+		{
+			idAvatar_ = value;
+			Save();
+		}
+	}
 
 	public void ChangeUserName(string newName)
 	{

@@ -10,11 +10,23 @@ public class UserInfoHandler : Singleton<UserInfoHandler>
 {
 	UserInfo userInfo;
 
-	public UserInfo UserInfo => userInfo ??= SaveLoadHandler.Exist(UserInfo.SaveKey)
-		? SaveLoadHandler.Load<UserInfo>(UserInfo.SaveKey)
-		: JsonConvert.DeserializeObject<UserInfo>(Resources.Load<TextAsset>("PlayerDefaults").text);
+	public UserInfo UserInfo
+	{
+		get
+		{
+			if (userInfo == null)
+			{
+				userInfo = SaveLoadHandler.Exist(UserInfo.SaveKey)
+					? SaveLoadHandler.Load<UserInfo>(UserInfo.SaveKey)
+					: JsonConvert.DeserializeObject<UserInfo>(Resources.Load<TextAsset>("PlayerDefaults").text);
+			}
+			return userInfo;
+		}
+	}
 
-	/// <summary>The DailyRewardDate saved under "DailyRewardDate" in its server form; null while none is saved.</summary>
+	/// <summary>
+	/// The DailyRewardDate saved under "DailyRewardDate" in its server form; null while none is saved.
+	/// </summary>
 	public DailyRewardDateServer dailyRewardServer
 	{
 		get

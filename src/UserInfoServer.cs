@@ -1,6 +1,8 @@
 using System;
 
-/// <summary>The pilot's profile as the server keeps it.</summary>
+/// <summary>
+/// The pilot's profile as the server keeps it.
+/// </summary>
 [Serializable]
 public class UserInfoServer
 {

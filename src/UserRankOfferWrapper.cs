@@ -19,14 +19,25 @@ public static class UserRankOfferWrapper
 
     private static Dictionary<int, Row> rows;
 
-    /// <summary>The rank's pack, or null when that rank has none.</summary>
+    /// <summary>
+    /// The rank's pack, or null when that rank has none.
+    /// </summary>
     public static Row Get(int rank)
     {
-        rows ??= JsonConvert.DeserializeObject<List<Row>>(Resources.Load<TextAsset>("UserRankOfferWrapper").text).ToDictionary(row => row.rank);
+        if (rows == null)
+        {
+            rows = JsonConvert.DeserializeObject<List<Row>>(Resources.Load<TextAsset>("UserRankOfferWrapper").text).ToDictionary(row => row.rank);
+        }
         return rows.TryGetValue(rank, out Row row) ? row : null;
     }
 
-    public static int GetGemOriginal(int rank) => Get(rank).gemOriginal;
+    public static int GetGemOriginal(int rank)
+    {
+        return Get(rank).gemOriginal;
+    }
 
-    public static int GetGemSaleOff(int rank) => Get(rank).gemSaleOff;
+    public static int GetGemSaleOff(int rank)
+    {
+        return Get(rank).gemSaleOff;
+    }
 }

@@ -1,4 +1,6 @@
-/// <summary>The player's copy of one wingman (see EquipmentInfo).</summary>
+/// <summary>
+/// The player's copy of one wingman (see EquipmentInfo).
+/// </summary>
 public class WingmanInfo : EquipmentInfo<WingmanKind>
 {
 }

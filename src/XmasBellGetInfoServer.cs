@@ -1,6 +1,8 @@
 using System;
 
-/// <summary>A day (Windows file time) and the bells (or event energy) got that day.</summary>
+/// <summary>
+/// A day (Windows file time) and the bells (or event energy) got that day.
+/// </summary>
 [Serializable]
 public class XmasBellGetInfoServer
 {

@@ -20,8 +20,14 @@ public class XmasEventManager : Singleton<XmasEventManager>
 	int numberOfBell;
 	int rewardDatumPointClaimed;
 
-	public XmasBellGetInfo XmasBellInfo { get; private set; }
-	public int NumberOfBell => numberOfBell;
+	public XmasBellGetInfo XmasBellInfo;
+	public int NumberOfBell
+	{
+		get
+		{
+			return numberOfBell;
+		}
+	}
 
 	protected override void Awake()
 	{
@@ -32,20 +38,55 @@ public class XmasEventManager : Singleton<XmasEventManager>
 		rewardDatumPointClaimed = SaveLoadHandler.Load<int>("RewardDatumPointClaimed");
 	}
 
-	public bool IsEventOpen() => schedule.IsOpen;
-	public bool IsInEvent() => schedule.IsIn;
-	public bool IsEventClosed() => schedule.IsClosed;
-	public DateTime GetStartDate() => schedule.startDate;
+	public bool IsEventOpen()
+	{
+		return schedule.IsOpen;
+	}
+	public bool IsInEvent()
+	{
+		return schedule.IsIn;
+	}
+	public bool IsEventClosed()
+	{
+		return schedule.IsClosed;
+	}
+	public DateTime GetStartDate()
+	{
+		return schedule.startDate;
+	}
 
-	/// <summary>The event's offer while the event runs, else null.</summary>
-	public OfferKind? GetOffer() => IsInEvent() ? schedule.offer : (OfferKind?)null;
+	/// <summary>
+	/// The event's offer while the event runs, else null.
+	/// </summary>
+	public OfferKind? GetOffer()
+	{
+		return IsInEvent() ? schedule.offer : (OfferKind?)null;
+	}
 
-	public void SaveXmasBellGetInfo() => SaveLoadHandler.Save("XmasBellGetInfo", XmasBellInfo);
+	public void SaveXmasBellGetInfo()
+	{
+		SaveLoadHandler.Save("XmasBellGetInfo", XmasBellInfo);
+	}
 
-	public void SetBell(int amount) => numberOfBell = amount;
-	public void SaveNumberOfBell() => SaveLoadHandler.Save("NumberOfBell", numberOfBell);
+	public void SetBell(int amount)
+	{
+		numberOfBell = amount;
+	}
+	public void SaveNumberOfBell()
+	{
+		SaveLoadHandler.Save("NumberOfBell", numberOfBell);
+	}
 
-	public void SetRewardDatumPointClaimed(int datum) => rewardDatumPointClaimed = datum;
-	public int GetRewardDatumPointClaimed() => rewardDatumPointClaimed;
-	public void SaveRewardDatumPointClaimed() => SaveLoadHandler.Save("RewardDatumPointClaimed", rewardDatumPointClaimed);
+	public void SetRewardDatumPointClaimed(int datum)
+	{
+		rewardDatumPointClaimed = datum;
+	}
+	public int GetRewardDatumPointClaimed()
+	{
+		return rewardDatumPointClaimed;
+	}
+	public void SaveRewardDatumPointClaimed()
+	{
+		SaveLoadHandler.Save("RewardDatumPointClaimed", rewardDatumPointClaimed);
+	}
 }

@@ -123,6 +123,9 @@ public class CampaignTests
         Run("click " + Level(0, 0) + "btnSelectLevel", "click " + AdTech + "btnUseAdvancedTechs_1", "click " + AdTech + "btnUseAdvancedTechs_1");
         Assert.Equal("1", Text(AdTech + "txtCountAdvancedTechs_1"));
         Assert.Empty(BoostHandler.Instance.listBoostChosen);
+        ClientClassConverter.SetBoostInfoServer(new List<BoostInfoServer> { new BoostInfoServer { id = "RefinedAmmo", numberOfBoost = 7, value = 25 } });
+        Run("click " + Level(0, 0) + "btnSelectLevel", "wait 0.1");
+        Assert.Equal("7", Text(AdTech + "txtCountAdvancedTechs_0"));
 
         Run("click " + AdTech + "btnUseAdvancedTechs_2");
         Assert.True(Find(AdTech + "popupAdTechs_2").activeSelf);

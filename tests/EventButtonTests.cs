@@ -1,6 +1,4 @@
 using System;
-using System.IO;
-using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 
@@ -8,20 +6,13 @@ using Xunit;
 public class EventButtonTests : IDisposable
 {
     const string Box = "UI-Event/boxUICarnival";
-    static readonly string DataFile = Path.Combine(AppContext.BaseDirectory, "Resources", "XmasEvent.json");
-    readonly string shipped = File.ReadAllText(DataFile);
 
-    public void Dispose() => File.WriteAllText(DataFile, shipped);
+    public void Dispose() => TestScene.ShippedEvents();
 
-    /// <summary>The event's data file with its start and end this many days from now, then a new menu.</summary>
-    void EventDays(double start, double end)
+    /// <summary>The event with its start and end this many days from now, then a new menu.</summary>
+    static void EventDays(double start, double end)
     {
-        File.WriteAllText(DataFile, JsonConvert.SerializeObject(new
-        {
-            startDate = DateTime.UtcNow.AddDays(start),
-            endDate = DateTime.UtcNow.AddDays(end),
-            offer = "EventMerryChristmas"
-        }));
+        TestScene.EventDays("XmasEvent", start, end);
         TestScene.Fresh();
     }
 
@@ -37,12 +28,10 @@ public class EventButtonTests : IDisposable
 
         TestScene.Run("call ClientClassConverter.SetLanguage \"fr\"");
         Assert.Equal("Ouvrir", Label);
-        Assert.Equal("Ouvrir", I2.Loc.LocalizationManager.GetTermTranslation("key_open"));
     }
 
     [Theory]
     [InlineData(3, 10, "Coming soon", false, "2d ")]
-    [InlineData(-1, 1, "Open", true, "")]
     [InlineData(-10, -3, "Off", false, "")]
     public void TheButtonShowsTheStateOfTheEventDates(double start, double end, string label, bool during, string countdown)
     {

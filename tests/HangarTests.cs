@@ -50,8 +50,8 @@ public class HangarTests
     {
         Player(2000, 0, 0);
         Run("open UI-Upgrade");
-        Assert.Equal(5, Manager.listAircraftInfoCache.Count);
-        Assert.True(Find(Row + "4").activeSelf);
+        Assert.Equal(25, Manager.listAircraftInfoCache.Count);
+        Assert.True(Find(Row + "24").activeSelf);
         Assert.True(Find(Row + "0/cursorSelect").activeSelf);
         Assert.Equal("1", Find(Row + "0/txtNumberSlot").GetComponent<TMPro.TextMeshProUGUI>().text);
         Assert.True(Find(Row + "1/objIconCanBuy").activeSelf);
@@ -92,15 +92,15 @@ public class HangarTests
         // Sorted: the owned Peashooter, then the sheet's order.
         Player(0, 0, 1, (AircraftKind.CurtissP36Hawk, "Unlocked", 30), (AircraftKind.GrummanF3F, "Locking", 0));
         Run("open UI-Upgrade");
-        var expected = new[] { "none", "Craft", "Sell", "Lock", "Event" };
-        for (int i = 0; i < expected.Length; i++)
+        var expected = new[] { (0, "none"), (1, "Craft"), (2, "Sell"), (3, "Lock"), (10, "Event") };
+        foreach (var (row, action) in expected)
         {
-            Run("click " + Row + i + "/btnOpenDetailAircraft");
-            Assert.Equal(expected[i], ShownAction());
+            Run("click " + Row + row + "/btnOpenDetailAircraft");
+            Assert.Equal(action, ShownAction());
         }
-        // P-51 asks for pilot rank 3: its rank icon is shown. The rank gained unlocked the F3F.
+        // The Arsenal-Delanne 10 asks for pilot rank 2: its rank icon is shown. The rank gained unlocked the F3F.
         Run("click " + Row + "3/btnOpenDetailAircraft");
-        Assert.Equal("sprIconRankUnlockAircraft_3", Manager.imgRankUnlockAircaft.sprite.name);
+        Assert.Equal("sprIconRankUnlockAircraft_2", Manager.imgRankUnlockAircaft.sprite.name);
         Assert.Equal(1f, Find(Row + "3/imgEffectIconSlot").GetComponent<Coffee.UIExtensions.UIEffect>().toneLevel);
         Assert.Equal(EquipmentState.Unlocked, AircraftHandler.Instance.GetAircraftInfo(AircraftKind.GrummanF3F).state);
     }
@@ -168,14 +168,14 @@ public class HangarTests
         string Icon(int page) => Find(Aircraft + "scrollSnap/rootItemWrapTransform/Item Wrap " + page + "/imgIconAircraft")
             .GetComponent<UnityEngine.UI.Image>().sprite.name;
         // Page 0 is in the middle with the Peashooter, page 1 right of it, page 2 left, wrapping to the last.
-        Assert.Equal(new[] { "BoeingP26Peashooter", "CurtissP36Hawk", "B17EFlyingFortress" }, new[] { Icon(0), Icon(1), Icon(2) });
+        Assert.Equal(new[] { "BoeingP26Peashooter", "CurtissP36Hawk", "XP55Ascender" }, new[] { Icon(0), Icon(1), Icon(2) });
 
         Run("send " + Aircraft + "scrollSnap ScrollSnapWrap.SnapToIndex 2", "wait 1");
         Assert.Equal(2, Manager.scrollSnap.CurrentIndex);
-        Assert.Equal(4, Manager.indexSelectAircraft);
-        Assert.Equal("B-17E Flying Fortress", Manager.txtNameAircraft.text);
+        Assert.Equal(24, Manager.indexSelectAircraft);
+        Assert.Equal("XP-55 Ascender", Manager.txtNameAircraft.text);
         Assert.Equal("Event", ShownAction());
-        Assert.True(Find(Row + "4/cursorSelect").activeSelf);
-        Assert.Equal(new[] { "BoeingP26Peashooter", "P51Mustang" }, new[] { Icon(0), Icon(1) });
+        Assert.True(Find(Row + "24/cursorSelect").activeSelf);
+        Assert.Equal(new[] { "BoeingP26Peashooter", "P82TwinMustang" }, new[] { Icon(0), Icon(1) });
     }
 }

@@ -6,13 +6,15 @@ using Xunit;
 using League = FakeLeaderboardHandler.League;
 
 [Collection("Engine")]
-public class LeaderboardTests
+public class LeaderboardTests : IDisposable
 {
     const string Cards = "UI-Leaderboard/statisLeaderboardUsers_";
     const string List = "UI-Leaderboard/popupShowListLeaderboard/";
     const string YourRows = List + "uiScrollViewYourLeague/mLoopListView/Content/ItemLBYourLeague_";
 
     static FakeLeaderboardHandler Handler => FakeLeaderboardHandler.Instance;
+
+    public void Dispose() => TestScene.ShippedEvents();
 
     static string Text(string path) => Shell.Find(path).GetComponent<TMPro.TextMeshProUGUI>().text;
 
@@ -128,11 +130,17 @@ public class LeaderboardTests
     [Fact]
     public void TheEventLeagueAnswersOnlyDuringAnEvent()
     {
+        TestScene.EventDays("XmasEvent", -10, -3);
+        TestScene.EventDays("CombatEvent", 3, 10);
         TestScene.Fresh();
         bool failed = false;
         Handler.OnGetYourLeagueFail += kind => failed = kind == LeaderboardKind.Event;
-        Assert.Equal(GameStatistic.Instance.IsHasEvent(), YourLeague(LeaderboardKind.Event) != null);
-        Assert.Equal(!GameStatistic.Instance.IsHasEvent(), failed);
+        Assert.Null(YourLeague(LeaderboardKind.Event));
+        Assert.True(failed);
+
+        TestScene.EventDays("XmasEvent", -1, 1);
+        TestScene.Fresh();
+        Assert.NotNull(YourLeague(LeaderboardKind.Event));
     }
 
     [Fact]

@@ -34,6 +34,7 @@ public class PlayerDataTests
             "call ClientClassConverter.SetGoldenModule {\"aircraft\":1,\"wingman\":2,\"device\":3}",
             "call ClientClassConverter.SetUserName \"Ace\"",
             "call ClientClassConverter.SetUserInfoServer {\"pilotRank\":3,\"honorPoint\":50,\"idAvatar\":2}",
+            "call ClientClassConverter.SetCampaignLevelServer [{\"number\":0,\"star\":3,\"state\":\"Passed\"},{\"number\":1,\"star\":0,\"state\":\"Unlocked\"}]",
             "call ClientClassConverter.SetCampaignServerChapter [{\"state\":\"Unlocked\",\"numberOfBoxOpened\":1}]",
             "call ClientClassConverter.SetListAircraftInfo [{\"id\":1,\"rank\":2,\"subRank\":1,\"state\":\"Bought\",\"moduleNumber\":5}]",
             "call ClientClassConverter.SetListWingmanInfo [{\"id\":0,\"rank\":1,\"state\":\"Unlocked\",\"moduleNumber\":3}]",
@@ -51,6 +52,7 @@ public class PlayerDataTests
             "call ClientClassConverter.SetBombardingTopLeagueScore 300",
             "call ClientClassConverter.SetEventAchievement {\"gold\":1,\"silver\":2,\"bronze\":3,\"tempBronze\":1}");
         Assert.DoesNotContain("error", output);
+        Assert.Equal(1, ServerClassConverter.GetCampaignServerChapter()[0].numberOfBoxOpened);
 
         Restart();
         GameStatistic.Instance.logForServer = "restored";

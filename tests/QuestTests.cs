@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 [Collection("Engine")]
-public class QuestTests
+public class QuestTests : IDisposable
 {
     const string Card = "UI-DailyQuest/verticalLayoutGroupContent/itemDailyQuests_";
     const string Replace = "UI-DailyQuest/popupReplaceQuest/";
@@ -15,6 +15,8 @@ public class QuestTests
     static readonly long Yesterday = DateTime.Now.AddDays(-1).ToFileTime();
 
     static QuestRework Quests => QuestHandlerRework.Instance.QuestRework;
+
+    public void Dispose() => TestScene.ShippedEvents();
 
     static string Run(params string[] lines)
     {
@@ -78,6 +80,8 @@ public class QuestTests
     [Fact]
     public void ClaimGrantsOnlyItsRewardsAddsQuestPointsAndSurvivesARestart()
     {
+        TestScene.EventDays("XmasEvent", -1, 1);
+        TestScene.EventDays("CombatEvent", -1, 1);
         TestScene.Fresh();
         int money = GameUnitWrapper.Instance.Money, gem = GameUnitWrapper.Instance.Gem;
         int bells = XmasEventManager.Instance.NumberOfBell, energy = CombatEventManager.Instance.NumberOfEventEnergy;
@@ -88,13 +92,16 @@ public class QuestTests
         Assert.Equal(gem + 10, GameUnitWrapper.Instance.Gem);
         Assert.Null(Shell.Find("AnimationSpawnItemUI").transform.Find("ItemGold"));
         Assert.Equal(45, Quests.QuestPointProgess);
-        Assert.Equal(bells + (XmasEventManager.Instance.IsInEvent() ? 1 : 0), XmasEventManager.Instance.NumberOfBell);
-        Assert.Equal(energy + (CombatEventManager.Instance.IsInEvent() ? 1 : 0), CombatEventManager.Instance.NumberOfEventEnergy);
+        Assert.Equal(bells + 1, XmasEventManager.Instance.NumberOfBell);
+        Assert.Equal(energy + 1, CombatEventManager.Instance.NumberOfEventEnergy);
         Assert.Equal(QuestName.GiftsFromTheSky, Quests.listQuest.Single().id);
         Assert.Equal(45, ServerClassConverter.GetQuestServer().pointProgess);
 
-        // A restart reads the save: same day, so the list is kept, each quest rebuilt from its name.
+        // A restart, after the events have ended, reads the save: same day, so the list is kept, each quest rebuilt
+        // from its name.
         QuestHandlerRework.Instance.DoTheQuest(QuestName.GiftsFromTheSky, 1);
+        TestScene.EventDays("XmasEvent", -10, -3);
+        TestScene.EventDays("CombatEvent", -10, -3);
         EngineLoop.Reset();
         Scene.Build();
         EngineLoop.Step();
@@ -102,6 +109,13 @@ public class QuestTests
         Assert.Equal((QuestName.GiftsFromTheSky, 1, 1, 10), (quest.id, quest.questProgess, quest.TargetQuestAmount, quest.QuestPoint));
         Assert.Equal((45, ChestKind.Gold), (Quests.QuestPointProgess, Quests.chestRewardKind));
         Assert.Equal("Claim", Text(Card + "0/stateActiveQuest/btnGoQuest/txtLabel"));
+
+        // Outside the events a claim gives no bell and no event energy.
+        bells = XmasEventManager.Instance.NumberOfBell;
+        energy = CombatEventManager.Instance.NumberOfEventEnergy;
+        Run("click " + Card + "0/stateActiveQuest/btnGoQuest", "wait 2");
+        Assert.Equal((bells, energy), (XmasEventManager.Instance.NumberOfBell, CombatEventManager.Instance.NumberOfEventEnergy));
+        Assert.Empty(Quests.listQuest);
     }
 
     [Fact]

@@ -41,11 +41,11 @@ public class ShopTests
     {
         Player(500, 1000);
         Run("open UI-PanelShop", "wait 0.1");
-        Assert.Equal("$9.99", Text(Offer + "0/txtPriceOriginal"));
+        Assert.Equal("$9.99", Text(Offer + "0/priceGroup/txtPriceOriginal"));
         Assert.Equal("$4.99", Text(Offer + "0/txtPriceSale"));
         Assert.Equal("100 <sprite=3>", Text(Offer + "5/txtPriceSale"));
-        Assert.True(Active(Offer + "6/variant_1"));
-        Assert.False(Active(Offer + "6/variant_2"));
+        Assert.True(Active(Offer + "6/priceGroup/variant_1"));
+        Assert.False(Active(Offer + "6/priceGroup/variant_2"));
 
         Run("click " + Offer + "0/btnOpenPopup", "click UIOfferManager/popupStarterPack/btnBuy");
         Assert.True(Active("UIOfferManager/popupStarterPack"));
@@ -57,7 +57,7 @@ public class ShopTests
         Assert.Equal(400, Gem);
         Assert.Equal(11000, Money);
         Assert.Equal("SOLD", Text(Offer + "5/txtPriceSale"));
-        Assert.False(Active(Offer + "5"));
+        Assert.True(Shell.Find(Offer + "5/txtPriceSale").activeInHierarchy);
         Assert.Equal(new[] { 0 }, ServerClassConverter.GetShopRankOffer().listRankBought);
         Assert.False(ShopHandler.Instance.IsSellingRankOffer());
     }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -18,6 +20,25 @@ public static class TestScene
         PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "menu-test-" + Guid.NewGuid().ToString("N") + ".json");
         Scene.Build();
         EngineLoop.Step();
+    }
+
+    static readonly Dictionary<string, string> shippedEvents = new Dictionary<string, string>();
+
+    /// <summary>The event's data file in the build output (e.g. "XmasEvent") with its start and end this many days
+    /// from now, the rest as shipped; read by the next scene. ShippedEvents puts the files back.</summary>
+    public static void EventDays(string dataFile, double start, double end)
+    {
+        string path = Path.Combine(AppContext.BaseDirectory, "Resources", dataFile + ".json");
+        if (!shippedEvents.ContainsKey(path)) shippedEvents[path] = File.ReadAllText(path);
+        var data = JObject.Parse(shippedEvents[path]);
+        data["startDate"] = DateTime.UtcNow.AddDays(start);
+        data["endDate"] = DateTime.UtcNow.AddDays(end);
+        File.WriteAllText(path, data.ToString());
+    }
+
+    public static void ShippedEvents()
+    {
+        foreach (var pair in shippedEvents) File.WriteAllText(pair.Key, pair.Value);
     }
 
     /// <summary>Runs typed commands as the start does and returns what they printed.</summary>

@@ -23,8 +23,6 @@ namespace SuperScrollView
         readonly List<LoopListViewItem2> shown = new List<LoopListViewItem2>();
         readonly List<LoopListViewItem2> pool = new List<LoopListViewItem2>();
 
-
-
         public void InitListView(int itemTotalCount, Func<LoopListView2, int, LoopListViewItem2> onGetItemByIndex)
         {
             this.onGetItemByIndex = onGetItemByIndex;

@@ -68,16 +68,14 @@ namespace UniRx
         public static void AddTo(this IDisposable disposable, CompositeDisposable container) => container.Add(disposable);
     }
 
-    public sealed class CompositeDisposable : IDisposable
+    public sealed class CompositeDisposable
     {
         readonly List<IDisposable> disposables = new List<IDisposable>();
-        bool disposed;
 
-        /// <summary>Keeps the item; once this is disposed, an added item is disposed at once.</summary>
+        /// <summary>Keeps the item.</summary>
         public void Add(IDisposable item)
         {
-            if (disposed) item.Dispose();
-            else disposables.Add(item);
+            disposables.Add(item);
         }
 
         /// <summary>Disposes every item and empties the group, which stays usable.</summary>
@@ -86,12 +84,6 @@ namespace UniRx
             var items = disposables.ToArray();
             disposables.Clear();
             foreach (var item in items) item.Dispose();
-        }
-
-        public void Dispose()
-        {
-            disposed = true;
-            Clear();
         }
     }
 

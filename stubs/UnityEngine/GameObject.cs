@@ -19,7 +19,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get; }
-        public GameObject gameObject => this;
         public bool activeSelf => active;
         public bool activeInHierarchy => active && !destroyed && (transform.parentT == null || transform.parentT.gameObject.activeInHierarchy);
 
@@ -55,7 +54,6 @@ namespace UnityEngine
 
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
-        /// <summary>Depth first, this GameObject first; inactive GameObjects are skipped unless asked for.</summary>
         /// <summary>Brings every behaviour of the tree in line with its active/enabled state.</summary>
         internal void Cascade()
         {

@@ -13,7 +13,6 @@ namespace UnityEngine
 
         public static Vector2 one => new(1, 1);
         public static Vector2 operator *(Vector2 a, float d) => new(a.x * d, a.y * d);
-        public static implicit operator Vector3(Vector2 v) => new(v.x, v.y, 0);
         public static implicit operator Vector2(Vector3 v) => new(v.x, v.y);
     }
 
@@ -31,7 +30,6 @@ namespace UnityEngine
         public static Vector3 one => new(1, 1, 1);
         public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new(a.x - b.x, a.y - b.y, a.z - b.z);
-        public static Vector3 operator *(Vector3 a, float d) => new(a.x * d, a.y * d, a.z * d);
 
         /// <summary>Approximately equal, as in Unity (squared distance below 1e-10).</summary>
         public static bool operator ==(Vector3 a, Vector3 b)
@@ -77,11 +75,7 @@ namespace UnityEngine
     {
         static System.Random rng = new();
 
-
         /// <summary>min inclusive, max exclusive; min when max is not above it.</summary>
         public static int Range(int minInclusive, int maxExclusive) => maxExclusive <= minInclusive ? minInclusive : rng.Next(minInclusive, maxExclusive);
-
-        /// <summary>Both ends inclusive.</summary>
-        public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)rng.NextDouble() * (maxInclusive - minInclusive);
     }
 }

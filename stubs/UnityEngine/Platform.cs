@@ -2,12 +2,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 using System.Text.Json;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+    public enum RuntimePlatform { IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
     public static class Application
     {
@@ -18,7 +17,6 @@ namespace UnityEngine
     {
         public static string operatingSystem => Environment.OSVersion.ToString();
         public static string deviceName => Environment.MachineName;
-        /// <summary>A hash of the machine, the same on every run.</summary>
     }
 
     public static class Debug

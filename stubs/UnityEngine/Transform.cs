@@ -47,7 +47,6 @@ namespace UnityEngine
             parentT.children.Insert(0, this);
         }
 
-
         /// <summary>The child with this name; "a/b" goes down a path.</summary>
         public Transform Find(string n)
         {
