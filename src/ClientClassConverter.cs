@@ -62,9 +62,8 @@ public class ClientClassConverter
 		// entries 0–2 are Passed and entry 3 is Unlocked.
 		if (listCampaignLevel[num - 1].number != num - 1)
 		{
-			// Stays 0 when nothing is Passed, so the rebuilt list is level 0 Passed and level 1
-			// Unlocked.
-			int num2 = 0;
+			// Stays -1 when nothing is Passed, so the rebuilt list is level 0 Unlocked alone.
+			int num2 = -1;
 			for (int i = 0; i < num; i++)
 			{
 				if (listCampaignLevel[i].state == LevelStateData.Passed.ToString())

@@ -196,6 +196,8 @@ public class ItemDailyQuest : MonoBehaviour
             btnGoQuest.transform.GetChild(1).GetComponent<TextMeshProUGUI>().SetText(ScriptLocalization.key_claim);
             btnGoQuest.onClick.AddListener(() =>
             {
+                // One claim a tap: RefreshUIQuest rewires the button once the animation ends.
+                btnGoQuest.onClick.RemoveAllListeners();
                 StartCoroutine(ClaimQuest());
             });
         }

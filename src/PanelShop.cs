@@ -585,6 +585,7 @@ public class PanelShop : MonoBehaviour
                     break;
             }
         });
+        uiStarterPack.btnOpenPopup.onClick.RemoveAllListeners();
         uiStarterPack.btnOpenPopup.onClick.AddListener(() => {
             cacheFunctionShowPopupOffer[indexUIOffer].Invoke();
         });
@@ -699,10 +700,13 @@ public class PanelShop : MonoBehaviour
             CheckAdsContainersState();
 
             //RedDot
-            PlayerPrefs.SetInt(RedDotNotifyTab.RedDotContainer.ToString(), 0);
-            if (conditionApplyRedDotNotify.Count > 0)
+            if (PlayerPrefs.GetInt(RedDotNotifyTab.RedDotContainer.ToString(), 0) == 1)
             {
-                conditionApplyRedDotNotify.RemoveAt(0);
+                PlayerPrefs.SetInt(RedDotNotifyTab.RedDotContainer.ToString(), 0);
+                if (conditionApplyRedDotNotify.Count > 0)
+                {
+                    conditionApplyRedDotNotify.RemoveAt(0);
+                }
             }
         }
     }

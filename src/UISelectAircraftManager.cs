@@ -262,6 +262,7 @@ if (GameStatistic.Instance.equipmentKind == TryEquipment.TryAircraft)
         if (!clickItem && isSetupSnapDone)
         {
             ActiveCursorItemSlot(indexSelectAircraft);
+            tempIndexDefaultUIListView = -1;
         }
 
         clickItem = false;
@@ -270,8 +271,9 @@ if (GameStatistic.Instance.equipmentKind == TryEquipment.TryAircraft)
 
     public void OnClickSelectAircraft(int index)
     {
-        // A repeat click on the same index is ignored. clickItem is cleared again by the
-        // ResetDetailAircraft call in this same block.
+        // A repeat click on the same index is ignored until a reset not caused by a click
+        // forgets it. clickItem is cleared again by the ResetDetailAircraft call in this same
+        // block.
         if (!clickItem && tempIndexDefaultUIListView != index)
         {
             tempIndexDefaultUIListView = index;

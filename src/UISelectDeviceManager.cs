@@ -273,7 +273,10 @@ public class UISelectDeviceManager : ScrollLoopManager
         }
         //when switch device not default scene !
         if (!clickItem && isSetupSnapDone)
+        {
             ActiveCursorItemSlot(indexSelectDevice);
+            tempIndexDefaultUIListView = -1;
+        }
 
         clickItem = false;
         isSetupSnapDone = true;

@@ -279,9 +279,9 @@ public class UISelectWingmanManager : ScrollLoopManager
 
 
     /// <summary>
-    /// Resets all three panels. The cursor returns to indexSelectWingman only for resets not caused
-    /// by a click and only after the first setup; clickItem is cleared here, so it shields just
-    /// this one call.
+    /// Resets all three panels. The cursor returns to indexSelectWingman, and the last clicked
+    /// index is forgotten, only for resets not caused by a click and only after the first setup;
+    /// clickItem is cleared here, so it shields just this one call.
     /// </summary>
     public void ResetDetailWingman()
     {
@@ -293,6 +293,7 @@ public class UISelectWingmanManager : ScrollLoopManager
         if (!clickItem && isSetupSnapDone)
         {
             ActiveCursorItemSlot(indexSelectWingman);
+            tempIndexDefaultUIListView = -1;
         }
         clickItem = false;
 
@@ -301,10 +302,10 @@ public class UISelectWingmanManager : ScrollLoopManager
 
     bool clickItem = false;
     /// <summary>
-    /// Ignores clicks while one is being handled or on the index clicked last. Example: after
-    /// clicking 4, clicking 4 again does nothing, while clicking 2 shows 2 in the current panel,
-    /// moves the cursor to 2, and the nested ResetDetailWingman sees clickItem set and keeps the
-    /// cursor on 2. indexSelectWingman is not changed by a click.
+    /// Ignores clicks while one is being handled or on the index clicked last, until a reset not
+    /// caused by a click. Example: after clicking 4, clicking 4 again does nothing, while clicking
+    /// 2 shows 2 in the current panel, moves the cursor to 2, and the nested ResetDetailWingman
+    /// sees clickItem set and keeps the cursor on 2. indexSelectWingman is not changed by a click.
     /// </summary>
     public void OnClickSelectWingman(int index)
     {

@@ -96,12 +96,12 @@ public class PlayerDataTests
             ServerClassConverter.GetCampaignLevelServer().Take(5).Select(l => l.state));
         Assert.Equal(0, ServerClassConverter.GetCampaignLevelServer()[3].star);
 
-        // Nothing Passed: level 0 Passed, level 1 Unlocked.
+        // Nothing Passed: level 0 Unlocked, the rest locked.
         TestScene.Fresh();
         levels = Levels("Lock", "Lock");
         levels[1].number = 5;
         ClientClassConverter.SetCampaignLevelServer(levels);
-        Assert.Equal(new[] { "Passed", "Unlocked", "Lock" }, ServerClassConverter.GetCampaignLevelServer().Take(3).Select(l => l.state));
+        Assert.Equal(new[] { "Unlocked", "Lock", "Lock" }, ServerClassConverter.GetCampaignLevelServer().Take(3).Select(l => l.state));
 
         // A state that is no LevelStateData name throws; the levels before it stay saved.
         TestScene.Fresh();

@@ -57,7 +57,8 @@ public class QuestTests : IDisposable
         Assert.False(Shell.Find(Card + "1/stateActiveQuest/reward_1").activeSelf);
         Assert.True(Shell.Find(Card + "2/stateDeactiveQuest").activeSelf);
 
-        Run("click " + Card + "0/stateActiveQuest/btnGoQuest");
+        // A second tap during the claim animation claims nothing more.
+        Run("click " + Card + "0/stateActiveQuest/btnGoQuest", "click " + Card + "0/stateActiveQuest/btnGoQuest");
         Assert.Equal(money + 300, GameUnitWrapper.Instance.Money);
         Assert.Equal(gem + 5, GameUnitWrapper.Instance.Gem);
         Assert.False(ZUIManager.Instance.EscIsBack);
