@@ -684,10 +684,10 @@ public class PanelShop : MonoBehaviour
         }
     }
 
-    private void OnBuyComboCompleted(int obj)
+    private void OnBuyComboCompleted(int comboIndex)
     {
         //Container reward ads
-        if (obj == 3)
+        if (comboIndex == 3)
         {
             Debug.Log("Open Complete Ads Container");
             int indexContainer = Singleton<ShopHandler>.Instance.GetCurrentShopAdsIndex();
