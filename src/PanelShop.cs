@@ -560,10 +560,10 @@ public class PanelShop : MonoBehaviour
     /// </summary>
     private void SetSoldOffer(int indexUIOffer)
     {
-        UIOffer uiStarterPack = uiOffers[indexUIOffer];
-        uiStarterPack.btnPriceOffer.interactable = false;
-        uiStarterPack.txtPriceOriginal.SetText(string.Empty);
-        uiStarterPack.txtPriceSale.SetText(soldString);
+        UIOffer uiOffer = uiOffers[indexUIOffer];
+        uiOffer.btnPriceOffer.interactable = false;
+        uiOffer.txtPriceOriginal.SetText(string.Empty);
+        uiOffer.txtPriceSale.SetText(soldString);
         cacheFunctionShowPopupOffer[indexUIOffer] = new Action(() =>
         {
             switch (indexUIOffer)
@@ -585,8 +585,8 @@ public class PanelShop : MonoBehaviour
                     break;
             }
         });
-        uiStarterPack.btnOpenPopup.onClick.RemoveAllListeners();
-        uiStarterPack.btnOpenPopup.onClick.AddListener(() => {
+        uiOffer.btnOpenPopup.onClick.RemoveAllListeners();
+        uiOffer.btnOpenPopup.onClick.AddListener(() => {
             cacheFunctionShowPopupOffer[indexUIOffer].Invoke();
         });
     }
