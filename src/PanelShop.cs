@@ -224,8 +224,7 @@ public class PanelShop : MonoBehaviour
         IDisposableRedDot.Clear();
         for (int i = 0; i < maxTypeRedDotNotifyTab; i++)
         {
-            int iCopy = i;
-            if (PlayerPrefs.GetInt(((RedDotNotifyTab)iCopy).ToString()) == 1)
+            if (PlayerPrefs.GetInt(((RedDotNotifyTab)i).ToString()) == 1)
             {
                 conditionApplyRedDotNotify.Add(true);
             }
@@ -236,13 +235,12 @@ public class PanelShop : MonoBehaviour
         ObserveExtensions.ObserveEveryValueChanged<PanelShop, int>(this, x => x.conditionApplyRedDotNotify.Count).Subscribe(a => {
             for (int i = 0; i < maxTypeRedDotNotifyTab; i++)
             {
-                int iCopy = i;
-                if (PlayerPrefs.GetInt(((RedDotNotifyTab)iCopy).ToString()) == 0)
+                if (PlayerPrefs.GetInt(((RedDotNotifyTab)i).ToString()) == 0)
                 {
-                    redDotNotifyTabShops[iCopy].SetActive(false);
+                    redDotNotifyTabShops[i].SetActive(false);
                     continue;
                 }
-                redDotNotifyTabShops[iCopy].SetActive(true);
+                redDotNotifyTabShops[i].SetActive(true);
             }
             if (a > 0)
             {
