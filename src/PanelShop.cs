@@ -232,7 +232,7 @@ public class PanelShop : MonoBehaviour
         // ObserveEveryValueChanged checks Count every frame, emitting once on subscribe and again
         // on each change. The main navigation dot, redDots[0], is on while the count is above
         // zero.
-        ObserveExtensions.ObserveEveryValueChanged<PanelShop, int>(this, x => x.conditionApplyRedDotNotify.Count).Subscribe(a => {
+        ObserveExtensions.ObserveEveryValueChanged<PanelShop, int>(this, x => x.conditionApplyRedDotNotify.Count).Subscribe(redDotCount => {
             for (int i = 0; i < maxTypeRedDotNotifyTab; i++)
             {
                 if (PlayerPrefs.GetInt(((RedDotNotifyTab)i).ToString()) == 0)
@@ -242,7 +242,7 @@ public class PanelShop : MonoBehaviour
                 }
                 redDotNotifyTabShops[i].SetActive(true);
             }
-            if (a > 0)
+            if (redDotCount > 0)
             {
                 Singleton<NavigationTabMenu>.Instance.redDots[0].SetActive(true);
             }
