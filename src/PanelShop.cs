@@ -663,22 +663,21 @@ public class PanelShop : MonoBehaviour
         int currentIndexContainer = Singleton<ShopHandler>.Instance.GetCurrentShopAdsIndex();
         for (int i = 0; i < containerSupplyAds.Length; i++)
         {
-            int iCopy = i;
-            containerSupplyAds[iCopy].clockContainer.enabled = false;
-            if (iCopy < currentIndexContainer)
+            containerSupplyAds[i].clockContainer.enabled = false;
+            if (i < currentIndexContainer)
             {
-                containerSupplyAds[iCopy].txtTimerContainerSupplyAds.SetText(ScriptLocalization.key_done);
-                containerSupplyAds[iCopy].iconContainer.AnimationState.SetAnimation(0, "open_idle", false);
+                containerSupplyAds[i].txtTimerContainerSupplyAds.SetText(ScriptLocalization.key_done);
+                containerSupplyAds[i].iconContainer.AnimationState.SetAnimation(0, "open_idle", false);
                 continue;
             }
-            if (iCopy == currentIndexContainer)
+            if (i == currentIndexContainer)
             {
-                containerSupplyAds[iCopy].iconContainer.AnimationState.SetAnimation(0, "close_idle", false);
-                containerSupplyAds[iCopy].clockContainer.enabled = true;
+                containerSupplyAds[i].iconContainer.AnimationState.SetAnimation(0, "close_idle", false);
+                containerSupplyAds[i].clockContainer.enabled = true;
                 continue;
             }
-            containerSupplyAds[iCopy].txtTimerContainerSupplyAds.SetText(ScriptLocalization.key_waiting);
-            containerSupplyAds[iCopy].iconContainer.AnimationState.SetAnimation(0, "close_idle", false);
+            containerSupplyAds[i].txtTimerContainerSupplyAds.SetText(ScriptLocalization.key_waiting);
+            containerSupplyAds[i].iconContainer.AnimationState.SetAnimation(0, "close_idle", false);
         }
     }
 
