@@ -877,8 +877,7 @@ public class PanelShop : MonoBehaviour
     /// </summary>
     private void GetInfoShopMoney()
     {
-        int countMax;
-        countMax = txtPriceShopGemNormals.Length;
+        int countMax = txtPriceShopGemNormals.Length;
         // At most one gem pack is on sale: the one at currentIndexOfGem, and only if it has not
         // been bought on the current date. For example, index 2 not yet bought gives slot 2 the
         // sale price and BuyGemSale, while every other slot uses the normal package.
