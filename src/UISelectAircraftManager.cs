@@ -136,9 +136,9 @@ public class UISelectAircraftManager : ScrollLoopManager
     /// The second argument is shown as the module count. The golden module count is read again from
     /// GameUnitWrapper.
     /// </summary>
-    private  void OnModuleAircraftChanged(AircraftKind arg1, int arg2)
+    private  void OnModuleAircraftChanged(AircraftKind aircraftKind, int moduleCount)
     {
-        txtCountModule.SetText("{0}", arg2);
+        txtCountModule.SetText("{0}", moduleCount);
         txtCountGoldenModule.SetText("{0}", GameUnitWrapper.Instance.ModuleGoldenAircraft);
     }
 

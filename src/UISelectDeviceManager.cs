@@ -141,12 +141,12 @@ public class UISelectDeviceManager : ScrollLoopManager
         scrollSnap.SetupSnap();
     }
     /// <summary>
-    /// arg1 is not used and arg2 is shown as the module count, while the golden module count is
-    /// read again from GameUnitWrapper on every change.
+    /// deviceKind is not used and moduleCount is shown as the module count, while the golden module
+    /// count is read again from GameUnitWrapper on every change.
     /// </summary>
-    void OnModuleDeviceChanged(DeviceKind arg1, int arg2)
+    void OnModuleDeviceChanged(DeviceKind deviceKind, int moduleCount)
     {
-        txtCountModule.SetText("{0}", arg2);
+        txtCountModule.SetText("{0}", moduleCount);
         txtCountGoldenModule.SetText("{0}", GameUnitWrapper.Instance.ModuleGoldenDevice);
     }
     private void Update()

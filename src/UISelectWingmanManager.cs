@@ -162,9 +162,9 @@ public class UISelectWingmanManager : ScrollLoopManager
     /// Shows the count passed with the event; the wingman kind argument is ignored and the golden
     /// count is read fresh from GameUnitWrapper.
     /// </summary>
-    private void OnModuleWingmanChanged(WingmanKind arg1, int arg2)
+    private void OnModuleWingmanChanged(WingmanKind wingmanKind, int moduleCount)
     {
-        txtCountModule.SetText("{0}", arg2);
+        txtCountModule.SetText("{0}", moduleCount);
         txtCountGoldenModule.SetText("{0}", GameUnitWrapper.Instance.ModuleGoldenWingman);
     }
 
