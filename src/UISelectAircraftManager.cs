@@ -87,7 +87,7 @@ public class UISelectAircraftManager : ScrollLoopManager
 
     public TextMeshProUGUI txtCountGoldenModule;
     [HideInInspector] public SlotInfo slotInfo;
-    private int tempIndexDefaultUIListView = -1;
+    private int lastClickedIndex = -1;
     private bool isSetupSnapDone;
     private bool clickItem;
     private bool isInitUIAircraftUpgrade;
@@ -231,7 +231,7 @@ if (GameStatistic.Instance.equipmentKind == TryEquipment.TryAircraft)
     private void RemoveCacheItemSlotSuperScroll()
     {
         // -1 matches no item index, so the next click on any row is accepted.
-        tempIndexDefaultUIListView = -1;
+        lastClickedIndex = -1;
         lstItemSlotAircraft = new List<ItemSlotAircraft>();
         listAircraftInfoCache = new List<AircraftInfo>();
     }
@@ -262,7 +262,7 @@ if (GameStatistic.Instance.equipmentKind == TryEquipment.TryAircraft)
         if (!clickItem && isSetupSnapDone)
         {
             ActiveCursorItemSlot(indexSelectAircraft);
-            tempIndexDefaultUIListView = -1;
+            lastClickedIndex = -1;
         }
 
         clickItem = false;
@@ -274,9 +274,9 @@ if (GameStatistic.Instance.equipmentKind == TryEquipment.TryAircraft)
         // A repeat click on the same index is ignored until a reset not caused by a click
         // forgets it. clickItem is cleared again by the ResetDetailAircraft call in this same
         // block.
-        if (!clickItem && tempIndexDefaultUIListView != index)
+        if (!clickItem && lastClickedIndex != index)
         {
-            tempIndexDefaultUIListView = index;
+            lastClickedIndex = index;
             clickItem = true;
             uiListViewDetailAircrafts[scrollSnap.CurrentIndex].tempIndexAircraft =
                 index;

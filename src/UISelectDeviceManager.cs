@@ -29,7 +29,7 @@ public class UISelectDeviceManager : ScrollLoopManager
 	/// Index of the last slot clicked, where -1 means none. OnClickSelectDevice ignores a repeat
 	/// click on this index until RemoveCacheItemSlotSuperScroll sets it back to -1.
 	/// </summary>
-	int tempIndexDefaultUIListView = -1;
+	int lastClickedIndex = -1;
 
     [Header("Upgrade Device Manager")]
     public int indexSelectDevice;
@@ -239,12 +239,12 @@ public class UISelectDeviceManager : ScrollLoopManager
         }
     }
 	/// <summary>
-	/// Clearing tempIndexDefaultUIListView lets the same slot be clicked again after the panel
+	/// Clearing lastClickedIndex lets the same slot be clicked again after the panel
 	/// reopens.
 	/// </summary>
 	void RemoveCacheItemSlotSuperScroll()
     {
-        tempIndexDefaultUIListView = -1;
+        lastClickedIndex = -1;
         lstItemSlotDevice = new List<ItemSlotDevice>();
         listDeviceInfoCache = new List<DeviceInfo>();
     }
@@ -275,7 +275,7 @@ public class UISelectDeviceManager : ScrollLoopManager
         if (!clickItem && isSetupSnapDone)
         {
             ActiveCursorItemSlot(indexSelectDevice);
-            tempIndexDefaultUIListView = -1;
+            lastClickedIndex = -1;
         }
 
         clickItem = false;
@@ -287,9 +287,9 @@ public class UISelectDeviceManager : ScrollLoopManager
     /// </summary>
     public void OnClickSelectDevice(int index)
     {
-        if (!clickItem && tempIndexDefaultUIListView != index)
+        if (!clickItem && lastClickedIndex != index)
         {
-            tempIndexDefaultUIListView = index;
+            lastClickedIndex = index;
             clickItem = true;
             uiListViewDetailDevices[scrollSnap.CurrentIndex].tempIndexDevice = index;
             uiListViewDetailDevices[scrollSnap.CurrentIndex].SetupUISelf();

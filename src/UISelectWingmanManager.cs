@@ -28,7 +28,7 @@ public class UISelectWingmanManager : ScrollLoopManager
     /// Index of the last list item accepted by OnClickSelectWingman; -1 means none, so the next
     /// click on any index is accepted.
     /// </summary>
-    int tempIndexDefaultUIListView = -1;
+    int lastClickedIndex = -1;
 
     [Header("Upgrade Wingman Manager")]
     public int indexSelectWingman;
@@ -239,7 +239,7 @@ public class UISelectWingmanManager : ScrollLoopManager
         if (isSetupSnapDone)
         {
             clickItem = false;
-            // Also puts tempIndexDefaultUIListView back to -1, so the last clicked item can be
+            // Also puts lastClickedIndex back to -1, so the last clicked item can be
             // clicked again after reopening.
             RemoveCacheItemSlotSuperScroll();
 
@@ -256,7 +256,7 @@ public class UISelectWingmanManager : ScrollLoopManager
 
     private void RemoveCacheItemSlotSuperScroll()
     {
-        tempIndexDefaultUIListView = -1;
+        lastClickedIndex = -1;
         lstItemSlotWingman = new List<ItemSlotWingman>();
         listWingmanInfoCache = new List<WingmanInfo>();
     }
@@ -293,7 +293,7 @@ public class UISelectWingmanManager : ScrollLoopManager
         if (!clickItem && isSetupSnapDone)
         {
             ActiveCursorItemSlot(indexSelectWingman);
-            tempIndexDefaultUIListView = -1;
+            lastClickedIndex = -1;
         }
         clickItem = false;
 
@@ -309,9 +309,9 @@ public class UISelectWingmanManager : ScrollLoopManager
     /// </summary>
     public void OnClickSelectWingman(int index)
     {
-        if (!clickItem && tempIndexDefaultUIListView != index)
+        if (!clickItem && lastClickedIndex != index)
         {
-            tempIndexDefaultUIListView = index;
+            lastClickedIndex = index;
             clickItem = true;
             uiListViewDetailWingmans[scrollSnap.CurrentIndex].tempIndexWingman = index;
             uiListViewDetailWingmans[scrollSnap.CurrentIndex].SetupUISelf();
