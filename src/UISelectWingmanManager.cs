@@ -329,10 +329,10 @@ public class UISelectWingmanManager : ScrollLoopManager
     /// </summary>
     private void ActiveCursorItemSlot(int index)
     {
-        int countSortWingmanInfoCache = lstItemSlotWingman.Count;
-        if (countSortWingmanInfoCache > 0)
+        int count = lstItemSlotWingman.Count;
+        if (count > 0)
         {
-            for (int i = 0; i < countSortWingmanInfoCache; i++)
+            for (int i = 0; i < count; i++)
             {
                 if (i == index)
                 {
