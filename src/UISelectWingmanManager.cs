@@ -184,7 +184,7 @@ public class UISelectWingmanManager : ScrollLoopManager
         {
 
             indexSelectWingman =
-                WingmanHandler.Instance.GetIndexOfOnListAfterSort((int)PersistentSingleton<GameStatistic>.Instance.kindOfModuleToTry);
+                WingmanHandler.Instance.GetIndexOfOnListAfterSort(PersistentSingleton<GameStatistic>.Instance.kindOfModuleToTry);
         }
         else if (slotInfo.wingmanHolding.HasValue)
         {
