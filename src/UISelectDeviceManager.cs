@@ -188,17 +188,17 @@ public class UISelectDeviceManager : ScrollLoopManager
 	/// </summary>
 	void CloneItemWrap()
     {
-        ItemDeviceWrap itemClone = uiListViewDetailDevices[0];
+        ItemDeviceWrap itemTemplate = uiListViewDetailDevices[0];
         uiListViewDetailDevices = new ItemDeviceWrap[3];
         for (int i = 0; i < 3; i++)
         {
-            ItemDeviceWrap itemDevice = Instantiate(itemClone);
+            ItemDeviceWrap itemDevice = Instantiate(itemTemplate);
             itemDevice.gameObject.name = "Item Wrap " + i;
             itemDevice.transform.SetParent(rootItemWrapTransform);
             itemDevice.transform.localScale = Vector3.one;
             uiListViewDetailDevices[i] = itemDevice;
         }
-        itemClone.gameObject.SetActive(false);
+        itemTemplate.gameObject.SetActive(false);
     }
     #endregion
 
