@@ -54,50 +54,50 @@ public class ClientClassConverter
 
 	public static void SetCampaignLevelServer(List<CampainLevelServer> listCampaignLevel)
 	{
-		int num = listCampaignLevel.Count;
+		int levelCount = listCampaignLevel.Count;
 		// The list must not be empty, since the last entry is read first. If that entry's number
 		// equals its index, the list is taken as it stands. Otherwise it is rebuilt: every level
 		// up to the last Passed one becomes Passed with its star count, and the next level is
 		// Unlocked with 0 stars. For example, with 5 entries and the last Passed at index 2,
 		// entries 0–2 are Passed and entry 3 is Unlocked.
-		if (listCampaignLevel[num - 1].number != num - 1)
+		if (listCampaignLevel[levelCount - 1].number != levelCount - 1)
 		{
 			// Stays -1 when nothing is Passed, so the rebuilt list is level 0 Unlocked alone.
-			int num2 = -1;
-			for (int i = 0; i < num; i++)
+			int lastPassedIndex = -1;
+			for (int i = 0; i < levelCount; i++)
 			{
 				if (listCampaignLevel[i].state == LevelStateData.Passed.ToString())
 				{
-					num2 = i;
+					lastPassedIndex = i;
 				}
 			}
-			List<CampainLevelServer> list = new List<CampainLevelServer>();
-			for (int j = 0; j <= num2; j++)
+			List<CampainLevelServer> rebuiltLevels = new List<CampainLevelServer>();
+			for (int j = 0; j <= lastPassedIndex; j++)
 			{
-				CampainLevelServer campainLevelServer = new CampainLevelServer();
-				if (j < num)
+				CampainLevelServer passedLevel = new CampainLevelServer();
+				if (j < levelCount)
 				{
-					campainLevelServer.number = j;
-					campainLevelServer.star = listCampaignLevel[j].star;
-					campainLevelServer.state = LevelStateData.Passed.ToString();
+					passedLevel.number = j;
+					passedLevel.star = listCampaignLevel[j].star;
+					passedLevel.state = LevelStateData.Passed.ToString();
 				}
 				else
 				{
-					campainLevelServer.number = j;
-					campainLevelServer.star = 1;
-					campainLevelServer.state = LevelStateData.Passed.ToString();
+					passedLevel.number = j;
+					passedLevel.star = 1;
+					passedLevel.state = LevelStateData.Passed.ToString();
 				}
-				list.Add(campainLevelServer);
+				rebuiltLevels.Add(passedLevel);
 			}
-			CampainLevelServer campainLevelServer2 = new CampainLevelServer();
-			campainLevelServer2.number = num2 + 1;
-			campainLevelServer2.star = 0;
-			campainLevelServer2.state = LevelStateData.Unlocked.ToString();
-			list.Add(campainLevelServer2);
+			CampainLevelServer unlockedLevel = new CampainLevelServer();
+			unlockedLevel.number = lastPassedIndex + 1;
+			unlockedLevel.star = 0;
+			unlockedLevel.state = LevelStateData.Unlocked.ToString();
+			rebuiltLevels.Add(unlockedLevel);
 			listCampaignLevel = new List<CampainLevelServer>();
-			for (int k = 0; k < list.Count; k++)
+			for (int k = 0; k < rebuiltLevels.Count; k++)
 			{
-				listCampaignLevel.Add(list[k]);
+				listCampaignLevel.Add(rebuiltLevels[k]);
 			}
 		}
 		// Server entries are matched to local levels by position, not by their number field.
