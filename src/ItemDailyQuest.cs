@@ -278,11 +278,11 @@ public class ItemDailyQuest : MonoBehaviour
         {
             AnimationSpawnItemUI.Instance.PoolItem(AnimationSpawnItemUI.TypeItem.ItemEnergy, txtAmountRewards[1].transform.parent.GetChild(0).transform.position);
         }
-        // Snapshot taken before the waits; indexOf is this card's place in
+        // Snapshot taken before the waits; claimedIndex is this card's place in
         // UIDailyQuest.itemDailyQuests.
-        var cacheList = UIDailyQuest.Instance.itemDailyQuests.ToList();
-        int indexOf = cacheList.IndexOf(this);
-        int countCacheLst = cacheList.Count;
+        var cards = UIDailyQuest.Instance.itemDailyQuests.ToList();
+        int claimedIndex = cards.IndexOf(this);
+        int cardCount = cards.Count;
 
         // Waits 0.7 s, then slides the card in x to three times its cached x plus 76 over 0.5 s;
         // with x = 100 the target is 376.
@@ -292,14 +292,14 @@ public class ItemDailyQuest : MonoBehaviour
         // Every active card after this one moves up to the y the card before it held. Claiming
         // card 1 of 4: card 2 takes card 1's y and card 3 takes card 2's; all targets are read in
         // this loop before any card moves.
-        for (int i = 0; i < countCacheLst; ++i)
+        for (int i = 0; i < cardCount; ++i)
         {
             int iMod = i;
-            if (iMod > indexOf)
+            if (iMod > claimedIndex)
             {
-                if (cacheList[iMod].gameObject.activeInHierarchy)
+                if (cards[iMod].gameObject.activeInHierarchy)
                 {
-                    cacheList[iMod].rectItem.DOAnchorPos3DY(cacheList[iMod - 1].cacheAnchorPos.y, 0.25f).SetEase(Ease.Linear);
+                    cards[iMod].rectItem.DOAnchorPos3DY(cards[iMod - 1].cacheAnchorPos.y, 0.25f).SetEase(Ease.Linear);
                 }
             }
         }
