@@ -294,12 +294,11 @@ public class ItemDailyQuest : MonoBehaviour
         // this loop before any card moves.
         for (int i = 0; i < cardCount; ++i)
         {
-            int iMod = i;
-            if (iMod > claimedIndex)
+            if (i > claimedIndex)
             {
-                if (cards[iMod].gameObject.activeInHierarchy)
+                if (cards[i].gameObject.activeInHierarchy)
                 {
-                    cards[iMod].rectItem.DOAnchorPos3DY(cards[iMod - 1].cacheAnchorPos.y, 0.25f).SetEase(Ease.Linear);
+                    cards[i].rectItem.DOAnchorPos3DY(cards[i - 1].cacheAnchorPos.y, 0.25f).SetEase(Ease.Linear);
                 }
             }
         }
