@@ -99,7 +99,7 @@ public class ItemDailyQuest : MonoBehaviour
 
         // Float division: 3 of 5 gives 0.6, a 60% bar and the text 3/5; any progress at or past
         // the target shows the complete label.
-        float progress = (float)dataQuest.questProgess / (float)dataQuest.TargetQuestAmount;
+        float progress = (float)dataQuest.questProgess / dataQuest.TargetQuestAmount;
         imgBarProgressQuest.fillAmount = progress;
 
         if (progress >= 1)
