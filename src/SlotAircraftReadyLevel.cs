@@ -28,7 +28,7 @@ public class SlotAircraftReadyLevel : MonoBehaviour
         SlotHandler.OnSlotHasNotification -= OnSlotHasNotification;
     }
 
-    private void OnSlotHasNotification(List<int> obj)
+    private void OnSlotHasNotification(List<int> changedSlots)
     {
         // Exactly four slots. Both image arrays and SlotHandler must provide at least four
         // entries.
