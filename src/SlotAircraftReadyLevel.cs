@@ -32,9 +32,8 @@ public class SlotAircraftReadyLevel : MonoBehaviour
     {
         // Exactly four slots. Both image arrays and SlotHandler must provide at least four
         // entries.
-        for (int i = 0; i < 4; i++)
+        for (int index = 0; index < 4; index++)
         {
-            var index = i;
             SlotInfo slotInfo = Singleton<SlotHandler>.Instance.GetSlot(index);
             if (slotInfo.isUnlocked)
             {
