@@ -32,7 +32,7 @@ public class SlotAircraftReadyLevel : MonoBehaviour
     {
         // Exactly four slots. Both image arrays and SlotHandler must provide at least four
         // entries.
-        for (int index = 0; index < 4; index++)
+        for (int index = 0; index < SlotHandler.NumberOfSlot; index++)
         {
             SlotInfo slotInfo = Singleton<SlotHandler>.Instance.GetSlot(index);
             if (slotInfo.isUnlocked)
