@@ -10,39 +10,39 @@ public class SSItemPool : MonoBehaviour
     public GameObject content;
     public int index;
 
-    private GameObject tempContent;
+    private GameObject contentInstance;
 
     public void RecyleItem(int currentIndex)
     {
-        if (tempContent == null)
+        if (contentInstance == null)
         {
-            tempContent = Instantiate(content, transform);
+            contentInstance = Instantiate(content, transform);
 
             // With currentIndex 5 the window is 4 to 6, so pages 4, 5 and 6 stay active.
-            int tempIndexMin = currentIndex - 1;
-            int tempIndexMax = currentIndex + 1;
+            int firstActiveIndex = currentIndex - 1;
+            int lastActiveIndex = currentIndex + 1;
 
-            if (index < tempIndexMin || index > tempIndexMax)
+            if (index < firstActiveIndex || index > lastActiveIndex)
             {
-                tempContent.SetActive(false);
+                contentInstance.SetActive(false);
             }
             else
             {
-                tempContent.SetActive(true);
+                contentInstance.SetActive(true);
             }
         }
         else
         {
-            int tempIndexMin = currentIndex - 1;
-            int tempIndexMax = currentIndex + 1;
+            int firstActiveIndex = currentIndex - 1;
+            int lastActiveIndex = currentIndex + 1;
 
-            if (index < tempIndexMin || index > tempIndexMax)
+            if (index < firstActiveIndex || index > lastActiveIndex)
             {
-                tempContent.SetActive(false);
+                contentInstance.SetActive(false);
             }
             else
             {
-                tempContent.SetActive(true);
+                contentInstance.SetActive(true);
             }
         }
     }
