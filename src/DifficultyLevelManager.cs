@@ -58,11 +58,11 @@ public class DifficultyLevelManager : MonoBehaviour
     /// <summary>
     /// register event choose difficult from class CampainLevelManager
     /// </summary>
-    /// <param name="arg1"> Level I chose ti unlock</param>
-    /// <param name="arg2"> Level I chose to unlock reward</param>
-    private void EventChooseDifficult(CampainLevel arg1, LevelRewardInfo arg2)
+    /// <param name="level"> Level I chose ti unlock</param>
+    /// <param name="rewardInfo"> Level I chose to unlock reward</param>
+    private void EventChooseDifficult(CampainLevel level, LevelRewardInfo rewardInfo)
     {
-        campainLevelInfo = arg1;
+        campainLevelInfo = level;
         // stateLevel is kept for SetupActiveDifficulty, which reads whatever the last event
         // stored.
         stateLevel = campainLevelInfo.state;
