@@ -48,9 +48,9 @@ public class RewardLevelManager : MonoBehaviour
     /// Claimed state is read from the manager's current difficulty and level, not from the level
     /// passed with the event.
     /// </summary>
-    private void EventChooseDifficult(CampainLevel arg1, LevelRewardInfo arg2)
+    private void EventChooseDifficult(CampainLevel level, LevelRewardInfo rewardInfo)
     {
-        SetupActiveSlotReward(arg2.GetListReward(),
+        SetupActiveSlotReward(rewardInfo.GetListReward(),
             Singleton<CampainLevelManager>.Instance.IsRewardClaimed(
                 Singleton<CampainLevelManager>.Instance.CurrentDifficult,
                 Singleton<CampainLevelManager>.Instance.CurrentLevel));
