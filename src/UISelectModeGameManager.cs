@@ -171,9 +171,9 @@ public class UISelectModeGameManager : Popup
     /// <summary>
     /// Only an exact, case-sensitive "NotEnoughEnergy" opens the energy shop.
     /// </summary>
-    private void EventOnPlayGameFaild(string obj)
+    private void EventOnPlayGameFaild(string failReason)
     {
-        if (obj.Equals("NotEnoughEnergy"))
+        if (failReason.Equals("NotEnoughEnergy"))
         {
             OpenPanelShopEnergy();
         }
