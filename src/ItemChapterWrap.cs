@@ -69,27 +69,27 @@ public class ItemChapterWrap : MonoBehaviour
 		yield return null;
 		if (rectTransform.anchoredPosition3D.x < chapterManager.posXMiddle)
 		{
-			int indexTemp = chapterManager.indexChapter - 1;
+			int previousIndex = chapterManager.indexChapter - 1;
 
 			// Wrap-around: with maxCountChapter 5, the page left of chapter 0 shows chapter 4, and
 			// the page right of chapter 4 shows chapter 0.
-			if (indexTemp < 0)
+			if (previousIndex < 0)
 			{
-				indexTemp = chapterManager.maxCountChapter - 1;
+				previousIndex = chapterManager.maxCountChapter - 1;
 			}
 
-			tempIndexChapter = indexTemp;
+			tempIndexChapter = previousIndex;
 		}
 		else if (rectTransform.anchoredPosition3D.x > chapterManager.posXMiddle)
 		{
-			int indexTemp = chapterManager.indexChapter + 1;
+			int nextIndex = chapterManager.indexChapter + 1;
 
-			if (indexTemp >= chapterManager.maxCountChapter)
+			if (nextIndex >= chapterManager.maxCountChapter)
 			{
-				indexTemp = 0;
+				nextIndex = 0;
 			}
 
-			tempIndexChapter = indexTemp;
+			tempIndexChapter = nextIndex;
 		}
 
 		SetupUI();
