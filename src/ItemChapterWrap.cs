@@ -141,11 +141,11 @@ public class ItemChapterWrap : MonoBehaviour
 		for (int i = 0; i < countElem; i++)
 		{
 			// A per-iteration copy, so each click closure opens its own level.
-			int tempIndex = i;
-			var uiSelectLevel = uiSelectLevels[tempIndex];
-			CampainLevel campainLevel = campainChapter.listLevelInChapter[tempIndex];
+			int levelIndex = i;
+			var uiSelectLevel = uiSelectLevels[levelIndex];
+			CampainLevel campainLevel = campainChapter.listLevelInChapter[levelIndex];
 
-			chapterData.SetupAnchorPosition3D(uiSelectLevel.rectObjectSelect, tempIndex);
+			chapterData.SetupAnchorPosition3D(uiSelectLevel.rectObjectSelect, levelIndex);
 
 			Action actionStatusUnlockLevel = (() =>
 			{
@@ -201,7 +201,7 @@ public class ItemChapterWrap : MonoBehaviour
 				}
 
 				UIChapterManager.positionLevelSelected = uiSelectLevel.rectObjectSelect.transform.position;
-				CampainLevelManager.Instance.OpenLevel(tempIndex, tempIndexChapter);
+				CampainLevelManager.Instance.OpenLevel(levelIndex, tempIndexChapter);
 				ZUIManager.Instance.OpenPopup("UIRoot_SelectModeGameManager");
 			}));
 
