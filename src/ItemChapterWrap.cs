@@ -26,7 +26,7 @@ public class ItemChapterWrap : MonoBehaviour
 	[ToggleGroup("uiGroup")] public UILineRenderer uiLineRender;
 	[ToggleGroup("uiGroup")] public UISelectLevel[] uiSelectLevels;
 
-	private Vector3 tempPosition;
+	private Vector3 lastUnlockedAnchor;
 	private RectTransform rectTransform;
 
 	[System.Serializable]
@@ -106,17 +106,17 @@ public class ItemChapterWrap : MonoBehaviour
 		chapterData.SetupAvatarBackground(backgroundChapter);
 		// Each locked level repeats the last unlocked anchor, so the drawn line ends at the
 		// frontier. With 3 of 10 unlocked, points 3 to 9 equal point 2. With none unlocked,
-		// tempPosition keeps its earlier value.
+		// lastUnlockedAnchor keeps its earlier value.
 		for (int i = 0; i < countElem; i++)
 		{
 			if (i <= numberOfUnlockedLevel - 1)
 			{
-				tempPosition = chapterData.anchorPos3D[i];
-				uiLineRender.Points[i] = tempPosition;
+				lastUnlockedAnchor = chapterData.anchorPos3D[i];
+				uiLineRender.Points[i] = lastUnlockedAnchor;
 			}
 			else
 			{
-				uiLineRender.Points[i] = tempPosition;
+				uiLineRender.Points[i] = lastUnlockedAnchor;
 			}
 		}
 
