@@ -1,8 +1,8 @@
 /*
  * Lets the player pick boosters for the next mission and buy more of them with gems. Two counts
- * are kept per booster: tempCounAdTech holds the owned amount and decides whether a booster can be
- * toggled, while defaultAdTech is the displayed amount, lowered by one while that booster is
- * toggled on. A UniRx observer per booster redraws the count text whenever defaultAdTech changes.
+ * are kept per booster: ownedCountAdTech holds the owned amount and decides whether a booster can be
+ * toggled, while shownCountAdTech is the displayed amount, lowered by one while that booster is
+ * toggled on. A UniRx observer per booster redraws the count text whenever shownCountAdTech changes.
  * The purchase methods deduct gems, add to the booster and reload both counts from BoostHandler.
  */
 using DG.Tweening;
@@ -35,8 +35,8 @@ public class AdvancedTechManager : MonoBehaviour
     /// Sized for exactly four boosters, so btnUseAdvancedTechs and the other per-booster arrays
     /// must have no more than four entries.
     /// </summary>
-    int[] defaultAdTech = new int[4];
-    int[] tempCounAdTech = new int[4];
+    int[] shownCountAdTech = new int[4];
+    int[] ownedCountAdTech = new int[4];
     bool[] flagUseAdvanceTech;
     bool isSetupDone;
     private void Start()
@@ -58,7 +58,7 @@ public class AdvancedTechManager : MonoBehaviour
             // The observer polls the value every frame and fires only when it changes. Counts
             // above 99 read "99+", and zero or less reads 0. AddTo ties the subscription's
             // lifetime to this component.
-            this.ObserveEveryValueChanged(x => defaultAdTech[id])
+            this.ObserveEveryValueChanged(x => shownCountAdTech[id])
                     .Subscribe(x =>
                     {
                         if (x > 0)
@@ -125,7 +125,7 @@ public class AdvancedTechManager : MonoBehaviour
         {
             iconSelectTechs[i].DOFade(0f, 0f);
             //ad tech default = 0
-            if (defaultAdTech[i] > 0)
+            if (shownCountAdTech[i] > 0)
             {
                 iconBuyAdvancedTechs[i].DOFade(0f, 0f);
             }
@@ -145,8 +145,8 @@ public class AdvancedTechManager : MonoBehaviour
         {
             int id = i;
             BoostInfo info = BoostHandler.Instance.GetBoost((BoosterKind)id);
-            defaultAdTech[id] = info.numberOfBoost;
-            tempCounAdTech[id] = info.numberOfBoost;
+            shownCountAdTech[id] = info.numberOfBoost;
+            ownedCountAdTech[id] = info.numberOfBoost;
         }
         flagUseAdvanceTech = new bool[4] { false, false, false, false };
     }
@@ -166,22 +166,22 @@ public class AdvancedTechManager : MonoBehaviour
     /// </summary>
     void SelectAdvancedTech(int index)
     {
-        if (tempCounAdTech[index] == 0)
+        if (ownedCountAdTech[index] == 0)
         {
             ZUIManager.Instance.OpenPopup(popupAdTechs[index]);
         }
-        else if (tempCounAdTech[index] > 0)
+        else if (ownedCountAdTech[index] > 0)
         {
             flagUseAdvanceTech[index] = !flagUseAdvanceTech[index];
             if (flagUseAdvanceTech[index])
             {
                 iconSelectTechs[index].DOFade(1f, 0f);
-                defaultAdTech[index]--;
+                shownCountAdTech[index]--;
             }
             else
             {
                 iconSelectTechs[index].DOFade(0f, 0f);
-                defaultAdTech[index]++;
+                shownCountAdTech[index]++;
             }
             BoostHandler.Instance.ChooseBoost((BoosterKind)index);
         }
@@ -219,8 +219,8 @@ public class AdvancedTechManager : MonoBehaviour
             return;
         }
         boost.AddBoostNumber(boost.numberOfBoostCanBuy[0]);
-        defaultAdTech[index] = boost.numberOfBoost;
-        tempCounAdTech[index] = boost.numberOfBoost;
+        shownCountAdTech[index] = boost.numberOfBoost;
+        ownedCountAdTech[index] = boost.numberOfBoost;
         iconBuyAdvancedTechs[index].DOFade(0f, 0f);
         ZUIManager.Instance.Back();
 
@@ -241,8 +241,8 @@ public class AdvancedTechManager : MonoBehaviour
             return;
         }
         boost.AddBoostNumber(boost.numberOfBoostCanBuy[1]);
-        defaultAdTech[index] = boost.numberOfBoost;
-        tempCounAdTech[index] = boost.numberOfBoost;
+        shownCountAdTech[index] = boost.numberOfBoost;
+        ownedCountAdTech[index] = boost.numberOfBoost;
         iconBuyAdvancedTechs[index].DOFade(0f, 0f);
         ZUIManager.Instance.Back();
 
