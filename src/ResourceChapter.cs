@@ -25,7 +25,7 @@ public class ResourceChapter : PersistentHumbleSingleton<ResourceChapter>
         /// <summary>
         /// Defaults to 10 anchors, one per level button. An index at or past the length throws.
         /// </summary>
-        public Vector3[] anchorPos3D = new Vector3[10];
+        public Vector3[] anchorPos3D = new Vector3[CampainLevelManager.NumberOfLevelInChapter];
 
         public void SetupAnchorPosition3D(RectTransform rect, int index)
         {
