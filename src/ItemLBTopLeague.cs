@@ -24,7 +24,7 @@ public class ItemLBTopLeague : ScrollLoopItem
 
     public TextMeshProUGUI txtOffsetLeaderboard;
     public Image iconLeaderboardUpOrDown;
-    UIScrollViewLBTopLeague uIGlobalLeaderboard;
+    UIScrollViewLBTopLeague scrollView;
 
     FakeUserLeaderboardInfo fakeUserData;
     public override void Init(ScrollLoopManager input)
@@ -32,12 +32,12 @@ public class ItemLBTopLeague : ScrollLoopItem
         base.Init(input);
         // The manager must be a UIScrollViewLBTopLeague. Otherwise this is null and SetItemData
         // throws.
-        uIGlobalLeaderboard = input as UIScrollViewLBTopLeague;
+        scrollView = input as UIScrollViewLBTopLeague;
     }
     public override void SetItemData(int itemIndex)
     {
         base.SetItemData(itemIndex);
-        fakeUserData = uIGlobalLeaderboard.dataFakeUsers[mItemDataIndex];
+        fakeUserData = scrollView.dataFakeUsers[mItemDataIndex];
 
         // Ranks 1 to 3 use the medal sprite at rank - 1, so sprIconSTTs needs three entries. A
         // rank of 0 or below would index out of range.
@@ -45,7 +45,7 @@ public class ItemLBTopLeague : ScrollLoopItem
         {
             txtSTT.gameObject.SetActive(false);
             iconSTT.gameObject.SetActive(true);
-            iconSTT.sprite = uIGlobalLeaderboard.uiLeaderboard.sprIconSTTs[fakeUserData.leaderboardRank - 1];
+            iconSTT.sprite = scrollView.uiLeaderboard.sprIconSTTs[fakeUserData.leaderboardRank - 1];
             iconSTT.SetNativeSize();
             // SetNativeSize resets the size on each rebind, so the x3 scale does not compound when
             // the row is reused.
@@ -84,12 +84,12 @@ public class ItemLBTopLeague : ScrollLoopItem
         switch (fakeUserData.rankState)
         {
             case RankMovementState.Up:
-                iconLeaderboardUpOrDown.sprite = uIGlobalLeaderboard.uiLeaderboard.sprIconLeaderboardUpOrDowns[0];
+                iconLeaderboardUpOrDown.sprite = scrollView.uiLeaderboard.sprIconLeaderboardUpOrDowns[0];
                 iconLeaderboardUpOrDown.gameObject.SetActive(true);
                 txtOffsetLeaderboard.SetText("<color=#82B441>{0}</color>", fakeUserData.offset);
                 break;
             case RankMovementState.Down:
-                iconLeaderboardUpOrDown.sprite = uIGlobalLeaderboard.uiLeaderboard.sprIconLeaderboardUpOrDowns[1];
+                iconLeaderboardUpOrDown.sprite = scrollView.uiLeaderboard.sprIconLeaderboardUpOrDowns[1];
                 iconLeaderboardUpOrDown.gameObject.SetActive(true);
                 txtOffsetLeaderboard.SetText("<color=#CC461F>{0}</color>", fakeUserData.offset);
                 break;
