@@ -53,7 +53,7 @@ public class UIScrollViewLBTopLeague : ScrollLoopManager
         btnRefreshData.gameObject.SetActive(false);
         objectLoadingData.gameObject.SetActive(true);
     }
-    private void OnGotTopLeague(LeaderboardKind lbKind, int arg1, List<FakeUserLeaderboardInfo> arg2)
+    private void OnGotTopLeague(LeaderboardKind lbKind, int userRank, List<FakeUserLeaderboardInfo> fakeUsers)
     {
         // Replies for a kind other than the handler's current top leaderboard are ignored.
         if(Singleton<FakeLeaderboardHandler>.Instance.currentTopLeaderboard != lbKind)
@@ -62,7 +62,7 @@ public class UIScrollViewLBTopLeague : ScrollLoopManager
         }
 
         // Ranks above 99999 show as "99999+".
-        txtSTT.SetText((arg1 > 99999) ? "99999+" : arg1.ToString());
+        txtSTT.SetText((userRank > 99999) ? "99999+" : userRank.ToString());
         avatar.sprite = PersistentHumbleSingleton<ResourceChapter>.Instance.spriteAvatarPilots[Singleton<UserInfoHandler>.Instance.UserInfo.idAvatar];
         avatar.SetNativeSize();
         avatar.rectTransform.sizeDelta *= 1.5f;
@@ -70,7 +70,7 @@ public class UIScrollViewLBTopLeague : ScrollLoopManager
         txtName.text = Singleton<UserInfoHandler>.Instance.UserInfo.name;
         txtNumberLeaderboardPilot.SetText(Singleton<FakeLeaderboardHandler>.Instance.GetUserLeaderboardScore(lbKind).score.ToString());
 
-        dataFakeUsers = arg2;
+        dataFakeUsers = fakeUsers;
         // The first reply builds the loop view from totalItemCount. Later replies resize it,
         // redraw the shown rows and scroll back to the top.
         if (!isInitLoopVew)

@@ -47,7 +47,7 @@ public class UIScrollViewLBYourLeague : ScrollLoopManager
         objectLoadingData.gameObject.SetActive(true);
     }
 
-    private void OnGotYourLeague(LeaderboardKind lbKind, List<FakeUserLeaderboardInfo> arg2)
+    private void OnGotYourLeague(LeaderboardKind lbKind, List<FakeUserLeaderboardInfo> fakeUsers)
     {
         // Replies for another kind are ignored.
         if (Singleton<FakeLeaderboardHandler>.Instance.currentYourLeaderboard != lbKind)
@@ -55,7 +55,7 @@ public class UIScrollViewLBYourLeague : ScrollLoopManager
             return;
         }
 
-        dataFakeUsers = arg2;
+        dataFakeUsers = fakeUsers;
         // The first reply builds the loop view. Later replies resize it, redraw and scroll back to
         // the top.
         if (!isInitLoopVew)
