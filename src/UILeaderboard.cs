@@ -117,7 +117,7 @@ public class UILeaderboard : Popup
     {
         Timing.RunCoroutine(_PoolReward(listReward));
     }
-    private void OnGotYourLeague(LeaderboardKind lbKind, List<FakeUserLeaderboardInfo> arg2)
+    private void OnGotYourLeague(LeaderboardKind lbKind, List<FakeUserLeaderboardInfo> fakeUsers)
     {
         // Hides the spinner and enables the card's button once data for this kind arrives.
         statisLeaderboardUsers[(int)lbKind].objectLoadingData.gameObject.SetActive(false);
