@@ -82,11 +82,11 @@ public class UILeaderboard : Popup
         statisLeaderboardUsers[3].groupInfoLeaderboard.gameObject.SetActive(false);
         if (GameStatistic.Instance.IsHasEvent())
         {
-            statisLeaderboardUsers[4].groupInfoLeaderboard.gameObject.SetActive(true);
+            statisLeaderboardUsers[(int)LeaderboardKind.Event].groupInfoLeaderboard.gameObject.SetActive(true);
         }
         else
         {
-            statisLeaderboardUsers[4].groupInfoLeaderboard.gameObject.SetActive(false);
+            statisLeaderboardUsers[(int)LeaderboardKind.Event].groupInfoLeaderboard.gameObject.SetActive(false);
         }
     }
 
