@@ -47,7 +47,7 @@ public abstract class EquipmentHandler<THandler, TKind, TInfo> : Singleton<THand
 	{
 		var rows = JsonConvert.DeserializeObject<List<EquipmentInfo<TKind>.Row>>(
 			Resources.Load<TextAsset>(SheetName).text);
-		var list = new List<TInfo>();
+		var loaded = new List<TInfo>();
 		foreach (var row in rows)
 		{
 			string key = typeof(TInfo).Name + "_" + row.id;
@@ -57,9 +57,9 @@ public abstract class EquipmentHandler<THandler, TKind, TInfo> : Singleton<THand
 			info.data = row;
 			info.moduleChanged = RaiseModuleChanged;
 			info.saved = SetDataForServer;
-			list.Add(info);
+			loaded.Add(info);
 		}
-		return list;
+		return loaded;
 	}
 
 	public TInfo GetInfo(TKind kind)
