@@ -18,19 +18,19 @@ public static partial class Scene
         var screen = new GameObject("UI-Leaderboard");
         screen.transform.SetParent(root);
         Leaderboard = screen.AddComponent<UILeaderboard>();
-        var list = SceneFiller.Create<Popup>("popupShowListLeaderboard", screen.transform);
-        Leaderboard.popupShowListLeaderboard = list;
-        var yourLeague = LeagueList<UIScrollViewLBYourLeague, ItemLBYourLeague>("uiScrollViewYourLeague", list.transform,
+        var listPopup = SceneFiller.Create<Popup>("popupShowListLeaderboard", screen.transform);
+        Leaderboard.popupShowListLeaderboard = listPopup;
+        var yourLeague = LeagueList<UIScrollViewLBYourLeague, ItemLBYourLeague>("uiScrollViewYourLeague", listPopup.transform,
             view => view.uiLeaderboard = Leaderboard);
-        var topLeague = LeagueList<UIScrollViewLBTopLeague, ItemLBTopLeague>("uIScrollViewLBTopLeague", list.transform,
+        var topLeague = LeagueList<UIScrollViewLBTopLeague, ItemLBTopLeague>("uIScrollViewLBTopLeague", listPopup.transform,
             view => view.uiLeaderboard = Leaderboard);
         Leaderboard.uiScrollViewYourLeague = yourLeague;
         Leaderboard.uIScrollViewLBTopLeague = topLeague;
         topLeague.gameObject.SetActive(false);
-        AddButton("btnTabYourLeague", list.transform, () => Leaderboard.OpenScrollViewLeaderboard(0));
-        AddButton("btnTabTopLeague", list.transform, () => Leaderboard.OpenScrollViewLeaderboard(1));
-        AddButton("btnClose", list.transform, Leaderboard.ClosePopup);
-        list.gameObject.SetActive(false);
+        AddButton("btnTabYourLeague", listPopup.transform, () => Leaderboard.OpenScrollViewLeaderboard(0));
+        AddButton("btnTabTopLeague", listPopup.transform, () => Leaderboard.OpenScrollViewLeaderboard(1));
+        AddButton("btnClose", listPopup.transform, Leaderboard.ClosePopup);
+        listPopup.gameObject.SetActive(false);
 
         SceneFiller.Fill(Leaderboard, screen, new Dictionary<string, int>
         {
