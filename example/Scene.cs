@@ -17,7 +17,7 @@ public static partial class Scene
         SceneFiller.Create<ZUIManager>("ZUIManager", root);
         Resources = SceneFiller.Create<ResourceChapter>("ResourceChapter", root, new Dictionary<string, int>
         {
-            { "chapterDatas", 3 }, { "sprIconContainer", 3 }, { "sprIconRankUnlockAircraft", 20 },
+            { "chapterDatas", CampainLevelManager.NumberOfChapter }, { "sprIconContainer", 3 }, { "sprIconRankUnlockAircraft", 20 },
             { "spriteNewUpgradeSkills", 4 }, { "spriteNewUpgradeSkillLocks", 4 }, { "spriteIconBells", 3 },
             { "spriteAvatarPilots", 10 }
         });
